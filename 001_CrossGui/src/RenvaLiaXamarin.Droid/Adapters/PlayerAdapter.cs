@@ -1,0 +1,11 @@
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using RenvaLia.SocketAPI;
+
+namespace RenvaLia.Droid.Adapters
+{
+    sealed class PlayerAdapter
+    {
+    }
+}

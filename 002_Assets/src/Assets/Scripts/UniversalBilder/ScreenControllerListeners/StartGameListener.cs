@@ -1,0 +1,10 @@
+using RenvaLia.CrossGUI;
+
+
+namespace RenvaLia.ScreenControllerListeners
+{
+    public interface StartGameListener : NativeGUI
+    {
+        void StartScaner();
+    }
+}

@@ -1,0 +1,10 @@
+namespace RenvaLia.CrossGUI
+{
+    public interface CrossButton : CrossView
+    {
+        void SetText(string text);
+        string GetText();
+        
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace RenvaLia.CrossGUI
+{
+    public interface CrossTable
+    {
+        void Update();
+        void SetTableControlller(CrossTableController controller);
+    }
+
+}

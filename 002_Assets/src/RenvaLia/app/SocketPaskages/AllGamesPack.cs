@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RenvaLia.SocketPaskages
+{
+    public class AllGamesPack
+    {
+        public List<GameInfo> gameInfo;
+    }
+}

@@ -1,0 +1,10 @@
+namespace RenvaLia.ViewModels
+{
+    public class CreateGameVM
+    {
+        public string GameName;
+        public string UserBarcode;
+        public bool GameStarted;
+        public int PlayersInGame;
+    }
+}
