@@ -2,7 +2,6 @@ using System;
 using RenvaLia.Bean;
 using RenvaLia.ScreenControllerListeners;
 using RenvaLia.ScreenControllers;
-using RenvaLia.Dummies;
 using RenvaLia.CrossGUI;
 using RenvaLia.WeaponAndTools;
 using RenvaLia.SocketPaskages;

@@ -13,8 +13,6 @@ using RenvaLia.HardwareInterfaces;
 using RenvaLia.WeaponAndTools;
 using RenvaLia.CrossGUI;
 using Newtonsoft.Json;
-using RenvaLia.WebService;
-using RenvaLia.ScreenControllers.SettingsControllers;
 
 namespace RenvaLia.ScreenControllers
 {

@@ -281,7 +281,7 @@ namespace RenvaLia.Shop
             product.ImageB64 = image;
             product.Price = price;
             product.Quantity = quant;
-            product.MaxQuant = maxQuant;
+            product.MaxQuant = (short)maxQuant;
             product.IsAvaible = isAvaible;
             product.MinRang = minRank;
 

@@ -20,7 +20,7 @@ namespace RenvaLia.WeaponAndTools
             name = Strings.Granade_F1;
            AlarmImage = "granate";
             BtnImage = "granate";
-            Type = EquipmentType.Granate_F1;
+            Type = EquipmentType.GrenadeF1;
             PrepareSoundID = SoundHandler.grenade_prepare;
             UseSoundID = SoundHandler.grenade_drop;
         }

@@ -14,7 +14,7 @@ namespace RenvaLia.WeaponAndTools
             name = Strings.FirstAidKit;
             AlarmImage= "medicine_shop";
             BtnImage = "first_aid";
-            this.Type=EquipmentType.FirstAidKit;
+            this.Type=EquipmentType.Medicine;
         }
 
         protected override void Action()

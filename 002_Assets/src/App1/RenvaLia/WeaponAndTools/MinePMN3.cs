@@ -13,7 +13,7 @@ namespace RenvaLia.WeaponAndTools
             name = Strings.Mine_PMN3;
             AlarmImage= "mine_s";
             BtnImage= "mine_s";
-            Type = EquipmentType.PMN3;
+            Type = EquipmentType.MinePMN3;
             PrepareSoundID = SoundHandler.get_equip;
             UseSoundID = SoundHandler.zoom;
         }

@@ -123,7 +123,7 @@ namespace RenvaLia.ScreenControllers
         {
             switch (ButonId)
             {
-                case Touches.MAIN_MENU_BTN:
+                case ButtonID.TO_BACK:
                     ((NativwApp)App.NativeApp).StartScreenController(typeof(MainMenuSC), false);
                     return;
                 default:

@@ -69,19 +69,19 @@ namespace RenvaLia.ScreenControllers
         {
             switch (ButonId)
             {
-                case Touches.MAIN_MENU_BTN:
+                case ButtonID.TO_BACK:
                     ((NativwApp)App.NativeApp).StartScreenController(typeof(MainMenuSC), false);
                     break;
-                case Touches.CREATE_BTN:
+                case ButtonID.START_GAME:
                     CreateGame();
                     break;
-                case Touches.STOP_GAME_BTN:
+                case ButtonID.STOP_GAME:
                     App.SocketManager.StopGame(this);
                     break;
-                case Touches.BACK_BTN:
+                case ButtonID.TO_PLAY:
                     ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
                     break;
-                case Touches.CHANGE_GAME_TYPE_BTN:
+                case ButtonID.CHANGE_SCENE:
                     if (scene > 2)
                         scene = 0;
                     else

@@ -35,11 +35,11 @@ namespace RenvaLia.ScreenControllers
             base.OnCreate();
             SetTranslate();
 
-            ivToStartGame.OnTouchDown(() => { ButtonDown(Touches.TO_TRAINIG_GAME); });
-            ivToCreateGame.OnTouchDown(() => { ButtonDown(Touches.TO_CREATE_GAME); });
-            ivToConnectToGame.OnTouchDown(() => { ButtonDown(Touches.TO_CONNECT_TO_GAME); });
-            ivToProfileSettings.OnTouchDown(() => { ButtonDown(Touches.TO_PROFILE_SETTINGS); });
-            imageMoney.OnTouchDown(() => { ButtonDown(Touches.TO_SHOP); });
+            ivToStartGame.OnTouchDown(() => { ButtonDown(ButtonID.TO_TRANING); });
+            ivToCreateGame.OnTouchDown(() => { ButtonDown(ButtonID.TO_CREATE_GAME); });
+            ivToConnectToGame.OnTouchDown(() => { ButtonDown(ButtonID.TO_CONNECT_TO_GAME); });
+            ivToProfileSettings.OnTouchDown(() => { ButtonDown(ButtonID.TO_SETTINGS); });
+            imageMoney.OnTouchDown(() => { ButtonDown(ButtonID.TO_SHOP); });
             ivHowToPlay.OnTouchDown(() => 
             {App.ShowManual(null, null); });
             buttonBack.OnTouchDown(() => { App.SaveSettings(); App.NativeApp.StopApp(); });
@@ -93,11 +93,11 @@ namespace RenvaLia.ScreenControllers
             try { 
             switch (ButonId)
             {
-                case Touches.TO_TRAINIG_GAME:
+                case ButtonID.TO_TRANING:
                     App.CreateTrainingGame();
                     ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
                     break;
-                case Touches.TO_CREATE_GAME:
+                case ButtonID.TO_CREATE_GAME:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow() )
                     {
                         App.ShowMessage(Strings.No_connection_to_server);
@@ -117,7 +117,7 @@ namespace RenvaLia.ScreenControllers
                     else
                         ((NativwApp)App.NativeApp).StartScreenController(typeof(CreateGameSC), false);
                     break;
-                case Touches.TO_CONNECT_TO_GAME:
+                case ButtonID.TO_CONNECT_TO_GAME:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow())
                     {
                         App.ShowMessage(Strings.No_connection_to_server);
@@ -137,10 +137,10 @@ namespace RenvaLia.ScreenControllers
                     else
                         ((NativwApp)App.NativeApp).StartScreenController(typeof(ConnectToGameSC), false);
                     break;
-                case Touches.TO_PROFILE_SETTINGS:
+                case ButtonID.TO_SETTINGS:
                     ((NativwApp)App.NativeApp).StartScreenController(typeof(ProfileSettingsSC), false);
                     break;
-                case Touches.TO_SHOP:
+                case ButtonID.TO_SHOP:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow())
                     {
                         App.ShowMessage(Strings.No_connection_to_server);
@@ -281,10 +281,10 @@ namespace RenvaLia.ScreenControllers
                 labelHowToPlay.Text = Strings.How_to_play.ToUpper();
             }
 
-            labelTraining.OnTouchDown(() => { ButtonDown(Touches.TO_TRAINIG_GAME); });
-            labelCreate.OnTouchDown(() => { ButtonDown(Touches.TO_CREATE_GAME); });
-            labelConnect.OnTouchDown(() => { ButtonDown(Touches.TO_CONNECT_TO_GAME); });
-            labelSettings.OnTouchDown(() => { ButtonDown(Touches.TO_PROFILE_SETTINGS); });
+            labelTraining.OnTouchDown(() => { ButtonDown(ButtonID.TO_TRANING); });
+            labelCreate.OnTouchDown(() => { ButtonDown(ButtonID.TO_CREATE_GAME); });
+            labelConnect.OnTouchDown(() => { ButtonDown(ButtonID.TO_CONNECT_TO_GAME); });
+            labelSettings.OnTouchDown(() => { ButtonDown(ButtonID.TO_SETTINGS); });
             if (DeviceInfo.IsAndroid)
             {
                 labelHowToPlay.OnTouchDown(() => { App.ShowManual(null, null); });

@@ -103,7 +103,7 @@ namespace RenvaLia.ScreenControllers
         {
             switch (ButonId)
             {
-                case Touches.MAIN_MENU_BTN:
+                case ButtonID.TO_BACK:
                     ShopGUI.ToBack();
                     return;
             }

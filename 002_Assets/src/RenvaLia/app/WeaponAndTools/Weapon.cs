@@ -5,6 +5,7 @@ using RenvaLia.HardwareInterfaces;
 using RenvaLia.PCLHelpers;
 using RenvaLia.ScreenControllers;
 using RenvaLia.Сonstants;
+using RenvaLia.WeaponAndEquip;
 
 namespace RenvaLia.WeaponAndTools
 {
@@ -168,7 +169,7 @@ namespace RenvaLia.WeaponAndTools
                     imName = "pk";
                     break;
                      
-                case WeaponType.BarretM82:
+                case WeaponType.BARRETT99:
                     Accuracy = 1;
                     BulletInMagazine = 10;
                     DestructiveForce = 160;
@@ -185,7 +186,7 @@ namespace RenvaLia.WeaponAndTools
                     break;
                     
                
-                case WeaponType.REMINGTON870:
+                case WeaponType.REMINGTON:
 
                     Accuracy = 8;
                     BulletInMagazine = 8;

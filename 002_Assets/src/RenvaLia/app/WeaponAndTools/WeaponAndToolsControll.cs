@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RenvaLia.HardwareInterfaces;
 using RenvaLia.ScreenControllers;
 using RenvaLia.Сonstants;
+using RenvaLia.WeaponAndEquip;
 
 namespace RenvaLia.WeaponAndTools
 {
@@ -89,11 +90,11 @@ namespace RenvaLia.WeaponAndTools
             Weapons.Clear();
             Equipment.Clear();
             GC.Collect();
-            if (game != null && game.GetApp.GameState.GameScene == SceneId.SCENE_TUTORIAL)
+            if (game != null && game.GetApp.GameState.GameScene == MatchScena.BATLE_ROYALE)
             {
                 Weapons.Add(new Weapon(game, WeaponType.PM, 0));
                 Weapons[0].LoseAmmo();
-                Equipment.Add(EquipmentType.Get(game, EquipmentType.Granate_F1, 0));
+                Equipment.Add(EquipmentType.Get(game, EquipmentType.GrenadeF1, 0));
                 return;
             }
             switch (Role)
@@ -101,7 +102,7 @@ namespace RenvaLia.WeaponAndTools
                 case 0:
                     if (User.AddMagazinesRem870 > 0)
                     {
-                        Weapons.Add(new Weapon(game, WeaponType.REMINGTON870, 2 + User.AddMagazinesAK));
+                        Weapons.Add(new Weapon(game, WeaponType.REMINGTON, 2 + User.AddMagazinesAK));
                     }
                     else
                     {
@@ -110,7 +111,7 @@ namespace RenvaLia.WeaponAndTools
                     Equipment.Add(new GranadeF1(game, 2 + User.AddGranades));
                     if (User.AddMines > 0)
                     {
-                        Equipment.Add(EquipmentType.Get(game, EquipmentType.PMN3, User.AddMines));
+                        Equipment.Add(EquipmentType.Get(game, EquipmentType.MinePMN3, User.AddMines));
                     }
                     if (User.AddLandMine > 0)
                     {
@@ -129,7 +130,7 @@ namespace RenvaLia.WeaponAndTools
                     Equipment.Add(new GranadeF1(game, 1 + User.AddGranades));
                     if (User.AddMines > 0)
                     {
-                        Equipment.Add(EquipmentType.Get(game, EquipmentType.PMN3, User.AddMines));
+                        Equipment.Add(EquipmentType.Get(game, EquipmentType.MinePMN3, User.AddMines));
                     }
                     if (User.AddLandMine > 0)
                     {
@@ -139,15 +140,15 @@ namespace RenvaLia.WeaponAndTools
                 case 2:
                     if (User.AddMagazinesBarret > 0)
                     {
-                        Weapons.Add(new Weapon(game, WeaponType.BarretM82, 3 + User.AddMagazinesSVD));
+                        Weapons.Add(new Weapon(game, WeaponType.BARRETT99, 3 + User.AddMagazinesSVD));
                     }
 
                     else
                     {
                         Weapons.Add(new Weapon(game, WeaponType.SVD, 3 + User.AddMagazinesSVD));
                     }
-                    Equipment.Add(EquipmentType.Get(game, EquipmentType.Granate_F1, 2 + User.AddGranades));
-                    Equipment.Add(EquipmentType.Get(game, EquipmentType.PMN3, 1 + User.AddMines));
+                    Equipment.Add(EquipmentType.Get(game, EquipmentType.GrenadeF1, 2 + User.AddGranades));
+                    Equipment.Add(EquipmentType.Get(game, EquipmentType.MinePMN3, 1 + User.AddMines));
                     if (User.AddLandMine > 0)
                     {
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
@@ -162,8 +163,8 @@ namespace RenvaLia.WeaponAndTools
                     {
                         Weapons.Add(new Weapon(game, WeaponType.AKS74U, 3 + User.AddMagazinesAK));
                     }
-                    Equipment.Add(EquipmentType.Get(game, EquipmentType.Granate_F1, 2 + User.AddGranades));
-                    Equipment.Add(EquipmentType.Get(game, EquipmentType.PMN3, 1 + User.AddMines));
+                    Equipment.Add(EquipmentType.Get(game, EquipmentType.GrenadeF1, 2 + User.AddGranades));
+                    Equipment.Add(EquipmentType.Get(game, EquipmentType.MinePMN3, 1 + User.AddMines));
                     Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, 1 + User.AddLandMine));
                     break;
 
@@ -178,7 +179,7 @@ namespace RenvaLia.WeaponAndTools
                 Weapons[0].ShotSoundID=SoundHandler.silenced_shot;
             }
             if (User.FirstAidKit > 0)
-                Equipment.Add(EquipmentType.Get(game, EquipmentType.FirstAidKit, User.FirstAidKit));
+                Equipment.Add(EquipmentType.Get(game, EquipmentType.Medicine, User.FirstAidKit));
             Weapons.Add(new Weapon(game, WeaponType.PM, 2 + User.AddMagazinesPM));
             if (PmWeapon != null)
             {

@@ -2,7 +2,6 @@ using System;
 using RenvaLia.Bean;
 using RenvaLia.SocketPaskages;
 using RenvaLia.Shop;
-using RenvaLia.DateBase;
 using RenvaLia.PCLHelpers;
 
 
