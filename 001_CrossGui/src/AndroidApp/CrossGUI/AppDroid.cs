@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Preferences;
 using Plugin.CurrentActivity;
 using RenvaLia.CrossGUI;
-using RenvaLia.Helpers;
 using Android.Provider;
 using Android.Content.PM;
 using RenvaLia.Droid.HardwareClasses;

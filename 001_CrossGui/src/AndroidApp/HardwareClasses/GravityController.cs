@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using RenvaLia.Bean;
 using RenvaLia.Droid.AllActivity;
-using RenvaLia.Helpers;
 using RenvaLia.PCLHelpers;
 using RenvaLia.ScreenControllers;
 using System;

@@ -72,7 +72,7 @@ namespace RenvaLia.Droid.HardwareClasses
 
             if (state == State.Initialized)
             {
-                controller.Sound.Play(HardwareInterfaces.SoundHandler.radio_on);
+                controller.Sound.Play(HardwareInterfaces.SoundHandler.radio_on, controller.VolumeFX);
                 record = true;
                 audioRecord.StartRecording();
                 StartSending();

@@ -4,12 +4,10 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using RenvaLia.BarodeGUN;
 using RenvaLia.Bean;
 using RenvaLia.CrossGUI;
-using RenvaLia.LooperAPI;
-using RenvaLia.Renders;
 using RenvaLia.ScreenControllerListeners;
+using RenvaLia.ScreenControllers;
 using RenvaLia.SocketPaskages;
 using RenvaLia.Сonstants;
 

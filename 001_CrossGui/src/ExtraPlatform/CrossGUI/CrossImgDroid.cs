@@ -1,6 +1,5 @@
 using Android.Graphics.Drawables;
 using Android.Views.Animations;
-using RenvaLia.ComplexGraphic;
 using RenvaLia.CrossGUI;
 
 namespace RenvaLia.Droid.CrossGUI

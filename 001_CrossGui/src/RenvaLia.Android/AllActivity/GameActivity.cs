@@ -141,15 +141,15 @@ namespace RenvaLia.Droid.AllActivity
             else 
                     particle = new ParticleEffectDroid(this, ivDetector);
             buttonRadio.Touch += ButtonRadio_Touch;
-            buttonBack.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.Comeback); };
+            buttonBack.Click += (a, b) => { controller.ButtonDown((int)ButtonID.TO_BACK); };
             ivShot.Touch += IvShot_Touch;
             ivUseEquip.Touch += IvUseEquip_Touch;
-            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.ChangeWeapon); };
-            tvWeaponName.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.ChangeCopyWeapon); };
-            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.Reload); };
-            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.ChangeZoom); };
-            buttonNextEquip.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.ChangeEquip); };
-            buttonGPS.Click += (a, b) => { controller.ButtonDown((int)Scenes.ButtonsCodes.GPS); };
+            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_WEAPON); };
+            tvWeaponName.Click += (a, b) => { controller.ButtonDown((int)ButtonID.PREV_WEAPON); };
+            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown((int)ButtonID.RELOAD); };
+            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown((int)ButtonID.ZOOM); };
+            buttonNextEquip.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_EQUIP); };
+            buttonGPS.Click += (a, b) => { controller.ButtonDown((int)ButtonID.MAP_OPEN); };
             myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
             if (AppDroid.controller.UserSettings.ShowWeapon)
                 myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
@@ -173,10 +173,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.PressUse);
+                    controller.ButtonDown((int)ButtonID.USE_EQUIP_DOWN);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.ReleaseUse);
+                    controller.ButtonDown((int)ButtonID.USE_EQUIP_UP);
                     break;
             }
         }
@@ -186,10 +186,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.ChangeCountry);
+                    controller.ButtonDown((int)ButtonID.RADIO_SET_DOWD);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.NexAlarm);
+                    controller.ButtonDown((int)ButtonID.RADIO_SET_UP);
                     break;
             }
         }
@@ -199,14 +199,14 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.Shot);
+                    controller.ButtonDown((int)ButtonID.SHOT_DOWN);
                     break;
 
                 case MotionEventActions.Move:
                     break;
 
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)Scenes.ButtonsCodes.ReleaseShot);
+                    controller.ButtonDown((int)ButtonID.SHOT_UP);
                     break;
             }
         }

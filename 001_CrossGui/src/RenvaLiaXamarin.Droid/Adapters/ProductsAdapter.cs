@@ -4,7 +4,6 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using RenvaLia.Droid.Helpers;
-using RenvaLia.PublicAPI;
 using RenvaLia.Shop;
 using RenvaLia.Сonstants;
 

@@ -19,7 +19,6 @@ using RenvaLia.ScreenControllers;
 using Plugin.CurrentActivity;
 using Android.Content;
 using RenvaLia.ScreenControllerListeners;
-using RenvaLia.PublicAPI;
 
 namespace RenvaLia.Droid.AllActivity
 {

@@ -6,7 +6,6 @@ using Android.Views;
 using RenvaLia.CrossGUI;
 using RenvaLia.ScreenControllers;
 using RenvaLia.ScreenControllerListeners;
-using RenvaLia.PublicAPI;
 
 namespace RenvaLia.Droid.AllActivity
 {

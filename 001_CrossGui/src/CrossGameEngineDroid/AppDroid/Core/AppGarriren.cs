@@ -11,7 +11,6 @@ using RenvaLia.CrossGUI;
 using RenvaLia.Droid.CrossGUI;
 using RenvaLia.HardwareClasses;
 using RenvaLia.HardwareInterfaces;
-using RenvaLia.Renders;
 using RenvaLia.ScreenControllerListeners;
 using RenvaLia.ScreenControllers;
 using RenvaLia.SocketAPI;

@@ -48,7 +48,7 @@ namespace RenvaLia.Droid.Helpers
         public static ShotResult StaticScan(byte[] frame, int width, int height, int accuracy)
         {
             if (frame == null)
-                return new ShotResult();
+                return new ShotResult(0, 0);
             if (scannersPol == null)
             {
                 scannersPol = new List<ScreenScanner>();
@@ -74,7 +74,7 @@ namespace RenvaLia.Droid.Helpers
         public ShotResult Scan(byte[] frame, int Width, int Height, int accuracy)
         {
             if (frame == null || frame.Length == 0)
-                return new ShotResult();
+                return new ShotResult(0, 0);
             isBusy = true;
             bool isCentral = false;
             if (accuracy > 3)

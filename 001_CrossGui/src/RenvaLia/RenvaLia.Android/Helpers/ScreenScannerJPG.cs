@@ -48,7 +48,7 @@ namespace RenvaLia.Droid.Helpers
         public static ShotResult StaticScan(Bitmap frame, int accuracy)
         {
             if (frame == null)
-                return new ShotResult();
+                return new ShotResult(0, 0);
             if (scannersPol == null)
             {
                 scannersPol = new List<ScreenScannerJPG>();
@@ -72,7 +72,7 @@ namespace RenvaLia.Droid.Helpers
         public ShotResult Scan(Bitmap frame, int accuracy)
         {
             if (frame == null)
-                return new ShotResult();
+                return new ShotResult(0, 0);
             isBusy = true;
             bool isCentral = false;
             if (accuracy == 0) isCentral = true;
