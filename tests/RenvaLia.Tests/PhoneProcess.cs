@@ -24,7 +24,7 @@ namespace RenvaLia.Tests
                 File.WriteAllText(Path.Combine(DataDir, "shared_prefs", "garriren.renvalia_preferences.xml"),
                     "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<map>\n  <string name=\"AppSettings3\">" + System.Security.SecurityElement.Escape(settings) + "</string>\n</map>\n");
             }
-            string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+            string config = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
             var start = new ProcessStartInfo("dotnet", Path.Combine(Root, "stubs", "AndroidHost", "bin", config, "net10.0", "AndroidHost.dll"))
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, StandardOutputEncoding = Encoding.UTF8
