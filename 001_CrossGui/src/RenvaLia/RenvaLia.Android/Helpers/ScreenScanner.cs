@@ -157,9 +157,9 @@ namespace RenvaLia.Droid.Helpers
                 }
             }
             ColorBorder = (Max + Min) / 2;// граница цвета
-            if ((Max - Min) < 5) return false; // нет камеры или сменился контекст.
             if (BuferCodeLine == null) BuferCodeLine = new short[WIDTH/4];
             if (BuferCodeLineR == null) BuferCodeLineR = new short[WIDTH/4];
+            if ((Max - Min) < 5) return false; // нет камеры или сменился контекст.
             return true;
         }
         /// <summary>
