@@ -49,7 +49,7 @@ namespace RenvaLia.Droid
         {
             try
             {
-                if (socket != null)
+                if (socket != null && socket.Connected)
                 {
                     socket.Disconnect(true);
                 }
