@@ -1,5 +1,4 @@
-// The phone's part: runs the app's UI thread, acts on host commands and prints the screen (format in the README).
-// Tests may use it in-process: new Phone().Start(), then Command(line) → the print.
+// Stand-in for the phone (Android's host), for running the app here. The phone's part: runs the app's UI thread, acts on host commands and prints the screen (format in the README).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The host: starts the app on this (the UI) thread, prints the screen, then one command a line from stdin.
+// Stand-in for the phone (Android's host), for running the app here: starts the app on this (the UI) thread, prints the screen, then one command a line from stdin.
 using System;
 
 namespace AndroidHost
