@@ -1,11 +1,18 @@
 using System.IO;
+using System.Text.RegularExpressions;
+using RenvaLia.Shop;
+using RenvaLia.SocketPaskages;
 using Xunit;
 
 namespace RenvaLia.Tests;
 
-// Issue 6, jobs 1-3: the training game, offline (no server at 127.0.0.2), against targets seen through camera frames.
+// Issue 6, jobs 1-3: the training game against targets seen through camera frames; offline (no server at 127.0.0.2),
+// but job 3's player logs in to the server stand-in first to buy his equipment in the shop.
+[Collection("Game server")]
 public class TrainingJobsTests
 {
+    const string T5 = "{\"Login\":\"t5\",\"Name\":\"T5\",\"BarCode\":5,\"isCTOteam\":false}";
+
     static PhoneProcess Lobby(string target)
     {
         var phone = new PhoneProcess("{\"ServerURL\":\"127.0.0.2\",\"ShowHint\":false,\"showCaut\":0,\"Targets\":[" + target + "]}");
@@ -37,7 +44,7 @@ public class TrainingJobsTests
     [Fact]
     public void Job2_shooting_weapons_win_and_restart()
     {
-        using var phone = Lobby("{\"Login\":\"t5\",\"Name\":\"T5\",\"BarCode\":5,\"isCTOteam\":false}");
+        using var phone = Lobby(T5);
         phone.Do("tap buttonInGame");
         Assert.Contains("tvWeaponName TextView text=\"PM\"", phone.Do("tap buttonChangeWeapon"));
         Assert.Contains("tvWeaponName TextView text=\"AK-74\"", phone.Do("tap tvWeaponName"));
@@ -60,17 +67,42 @@ public class TrainingJobsTests
     }
 
     [Fact]
-    public void Job3_equipment_grenade_thrown_by_holding_use()
+    public void Job3_equipment_grenade_mine_and_first_aid_kit_with_their_counts()
     {
-        using var phone = Lobby("{\"Login\":\"t5\",\"Name\":\"T5\",\"BarCode\":5,\"isCTOteam\":false}");
+        using (var gifts = new Shooter()) // the same player picks up ten coin gifts in network games
+        {
+            gifts.Send(5, new AuthorPack { Login = "equip_user", Name = "Eve" });
+            gifts.Receive<UserPack>(10);
+            for (int i = 0; i < 10; i++) { gifts.Send(105, new PurchasePack("equip_user", ShopProducts.COINS_100)); gifts.Receive<UserPack>(10); }
+        }
+        using var phone = new PhoneProcess("{\"ServerURL\":\"127.0.0.1\",\"Login\":\"equip_user\",\"Name\":\"Eve\",\"ShowHint\":false,\"showCaut\":0,\"Targets\":[" + T5 + ",{\"Login\":\"t6\",\"Name\":\"Comrade\",\"BarCode\":6,\"isCTOteam\":true}]}");
+        phone.Do("tap button");
+        phone.WaitFor("view labelMoney TextView text=\"1100\"");
+        phone.Do("tap imageMoney");
+        foreach (var (product, coins) in new[] { ("Sergeants School", 100), ("Mine", 90), ("First Aid Kit", 80) })
+        {
+            phone.Do("tap listViewProducts " + Regex.Match(phone.WaitFor("Pistol ammo"), "row (\\d+):[^\\n]*text=\"" + product + "\"").Groups[1].Value + " buttonBuy");
+            phone.WaitFor("view tvCoins TextView text=\"" + coins + "\"");
+        }
+        Assert.Contains("dialog message=\"If you like our game", phone.Do("back")); // rate us, now that the rank is 3
+        phone.Do("dialog cancel");
+        phone.Do("tap ivToStartGame");
         phone.Do("tap buttonInGame");
         phone.Do("gps 55.75 37.61");
-        Assert.Contains("sound next_equip", phone.Do("tap buttonNextEquip"));
+        string Use() => phone.Do("down ivUseEquipB") + phone.Do("wait 1500") + phone.Do("up ivUseEquipB") + phone.Do("wait 300"); // hold, then release
         Assert.Contains("tvNextEquipCount TextView text=\"2\"", phone.Screen);
-        phone.Do("down ivUseEquipB");
-        Assert.Contains("ivAlarmImage ImageView image=granate", phone.Do("wait 1500"));
-        phone.Do("up ivUseEquipB");
-        phone.Do("wait 500");
-        Assert.Contains("tvNextEquipCount TextView text=\"1\"", phone.Do("tap buttonNextEquip"));
+        Assert.Contains("ivAlarmImage ImageView image=granate", Use());
+        Assert.Contains("buttonNextEquip ImageButton image=mine_s", phone.Do("tap buttonNextEquip"));
+        Assert.Contains("tvNextEquipCount TextView text=\"1\"", phone.Screen);
+        Assert.Contains("toast \"The mine will be activated", Use());
+        Assert.Contains("buttonNextEquip ImageButton image=first_aid", phone.Do("tap buttonNextEquip"));
+        Assert.Contains("tvNextEquipCount TextView text=\"1\"", phone.Screen);
+        Frame(phone, 6);
+        Assert.Contains("labelAlarmText TextView text=\"Comrade\"", Use()); // the kit heals a comrade it sees
+        foreach (var (image, count) in new[] { ("granate", 1), ("mine_s", 0), ("first_aid", 0) })
+        {
+            Assert.Contains("buttonNextEquip ImageButton image=" + image, phone.Do("tap buttonNextEquip"));
+            Assert.Contains("tvNextEquipCount TextView text=\"" + count + "\"", phone.Screen);
+        }
     }
 }
