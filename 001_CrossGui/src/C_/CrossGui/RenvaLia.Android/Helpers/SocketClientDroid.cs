@@ -26,7 +26,6 @@ namespace RenvaLia.Droid
                 catch (Exception) { ipPoint = null; }
                 socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 Errors = 0;
-                listener.OnConnect();
             }
             try
             {
