@@ -280,6 +280,7 @@ public class SharedRulesTests
     {
         var o = new LatLong(0, 0);
         Assert.Equal(111.19, GeoHelper.Distance(o, new LatLong(0.001, 0)), 2);
+        Assert.Equal(0, GeoHelper.Distance(new LatLong(50.0273, 37), new LatLong(50.0273, 37))); // rounding once gave NaN here
         foreach (var az in new[] { 45.0, 135, 225, 315 })
         {
             Assert.Equal(100, GeoHelper.Distance(o, At(o, 100, az)), 1);
