@@ -75,6 +75,7 @@ public class NetworkGameJobsTests
         b.Do("gps 55.00027 37.000157"); // 30 m north and 10 m east of Gina
         a.Do("down ivUseEquipB"); // a grenade, thrown 30 m north when let go
         a.Do("wait 2000");
+        a.WaitFor("view labelAlarmText TextView text=\"30m\""); // held till aimed
         a.Do("up ivUseEquipB");
         b.WaitFor("view labelAlarmText TextView text=\"10m\" visible");
         Assert.Contains("view viewAlarmArrow ImageView image=n_arrow_red visible", b.Screen);

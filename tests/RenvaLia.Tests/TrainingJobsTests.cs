@@ -89,16 +89,16 @@ public class TrainingJobsTests
         phone.Do("tap ivToStartGame");
         phone.Do("tap buttonInGame");
         phone.Do("gps 55.75 37.61");
-        string Use() => phone.Do("down ivUseEquipB") + phone.Do("wait 1500") + phone.Do("up ivUseEquipB") + phone.Do("wait 300"); // hold, then release
+        string Use(string shows) => phone.Do("down ivUseEquipB") + phone.Do("wait 1500") + phone.WaitFor(shows) + phone.Do("up ivUseEquipB") + phone.Do("wait 300"); // hold till it shows, then release
         Assert.Contains("tvNextEquipCount TextView text=\"2\"", phone.Screen);
-        Assert.Contains("ivAlarmImage ImageView image=granate", Use());
+        Use("ivAlarmImage ImageView image=granate");
         Assert.Contains("buttonNextEquip ImageButton image=mine_s", phone.Do("tap buttonNextEquip"));
         Assert.Contains("tvNextEquipCount TextView text=\"1\"", phone.Screen);
-        Assert.Contains("toast \"The mine will be activated", Use());
+        Assert.Contains("toast \"The mine will be activated", Use("ivAlarmImage ImageView image=mine_s"));
         Assert.Contains("buttonNextEquip ImageButton image=first_aid", phone.Do("tap buttonNextEquip"));
         Assert.Contains("tvNextEquipCount TextView text=\"1\"", phone.Screen);
         Frame(phone, 6);
-        Assert.Contains("labelAlarmText TextView text=\"Comrade\"", Use()); // the kit heals a comrade it sees
+        Use("labelAlarmText TextView text=\"Comrade\""); // the kit heals a comrade it sees
         foreach (var (image, count) in new[] { ("granate", 1), ("mine_s", 0), ("first_aid", 0) })
         {
             Assert.Contains("buttonNextEquip ImageButton image=" + image, phone.Do("tap buttonNextEquip"));

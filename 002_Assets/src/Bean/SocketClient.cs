@@ -42,9 +42,9 @@ namespace RenvaLia.SocketAPI
         public void StartListening(SocketHandlerListener listener)
         {
             this.listener = listener;
+            running = true;
             Task.Run(() =>
             {
-                running = true;
                 while (running)
                 {
                     try

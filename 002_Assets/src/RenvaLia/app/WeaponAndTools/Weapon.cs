@@ -275,12 +275,12 @@ namespace RenvaLia.WeaponAndTools
                 return false;
             }
 
+            isShooting = true;
             Task.Factory.StartNew(() =>
             {
 
                 var accur = Accuracy;
                 var maxAccur = Accuracy * 3;
-                isShooting = true;
 
                 do
                 {
