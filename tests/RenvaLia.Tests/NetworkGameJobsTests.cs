@@ -128,10 +128,14 @@ public class NetworkGameJobsTests
         p.Do("keyup 99");
         Assert.Contains("view tvWeaponName TextView text=\"PM\"", p.Do("key D"));
         Assert.Contains("view tvWeaponName TextView text=\"AK-74\"", p.Do("key A"));
-        p.Do("gun A down");
-        p.Do("wait 300");
-        p.Do("gun A up");
-        int left = int.Parse(Regex.Match(p.WaitFor("view tvAmmoCount TextView text=\"30/2"), "text=\"30/(\\d+)\"").Groups[1].Value);
+        // the gun connects on a thread of its own (as on a phone): press till the game hears it
+        for (int i = 0; i < 20 && !Regex.IsMatch(p.Screen, "tvAmmoCount TextView text=\"30/2\\d\""); i++)
+        {
+            p.Do("gun A down");
+            p.Do("gun A up");
+            p.Do("wait 200");
+        }
+        int left = int.Parse(Regex.Match(p.Screen, "tvAmmoCount TextView text=\"30/(2\\d)\"").Groups[1].Value);
         p.Do("gun B down");
         p.Do("gun B up");
         p.WaitFor("view tvAmmoCount TextView text=\"" + left + "/30\"");

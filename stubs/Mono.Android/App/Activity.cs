@@ -8,7 +8,7 @@ using Android.Views;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     public class Activity : Context
     {
@@ -70,8 +70,7 @@ namespace Android.App
             if (v is ViewGroup g) for (int i = 0; i < g.ChildCount; i++) Surfaces(g.GetChildAt(i), make);
         }
 
-        public void SetContentView(int layoutResID) => content = LayoutInflater.From(this).Inflate(layoutResID, null);
-        public void SetContentView(View view) => content = view;
+        public void SetContentView(int layoutResID) => content = LayoutInflater.From(this).Inflate(layoutResID, null, false);
         public View FindViewById(int id) => content?.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
         public bool RequestWindowFeature(WindowFeatures featureId) => true;

@@ -15,7 +15,6 @@ namespace Android.App
         internal static readonly List<Activity> Stack = new List<Activity>();
         internal static readonly List<AlertDialog> Dialogs = new List<AlertDialog>();
         public static Activity Current => Stack.Count == 0 ? null : Stack[^1];
-        public static Application App => Application.Instance;
 
         // Creates the [Application] of the assembly, calls its OnCreate, then starts the MainLauncher activity.
         // The calling thread becomes the UI thread.

@@ -38,7 +38,6 @@ namespace Android.Bluetooth
         internal BluetoothDevice(string address) { Address = address; }
 
         public string Address { get; }
-        public string Name => "AR-GUN";
 
         public BluetoothSocket CreateRfcommSocketToServiceRecord(Java.Util.UUID uuid) => new BluetoothSocket(this);
 

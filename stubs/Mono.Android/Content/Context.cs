@@ -55,7 +55,6 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
-        public Intent() { }
         public Intent(Context context, Type type) { Component = type; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Type Component { get; }
@@ -121,17 +120,7 @@ namespace Android.Content
         }
     }
 
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
-    }
-
-    public interface IDialogInterface
-    {
-        void Cancel();
-        void Dismiss();
-    }
+    public class DialogClickEventArgs : EventArgs { }
 }
 
 namespace Android.Net

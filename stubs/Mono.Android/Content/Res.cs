@@ -58,34 +58,19 @@ namespace Android.Content.Res
 
     public class AssetManager : Java.Lang.Object
     {
-        string PathOf(string fileName) => AppFiles.Find(Path.Combine("Assets", fileName)) ?? throw new FileNotFoundException(fileName);
-        public Stream Open(string fileName) => File.OpenRead(PathOf(fileName));
-        public AssetFileDescriptor OpenFd(string fileName) => new AssetFileDescriptor(PathOf(fileName));
-    }
-
-    public class AssetFileDescriptor : Java.Lang.Object
-    {
-        internal AssetFileDescriptor(string path) { FilePath = path; Length = new FileInfo(path).Length; }
-        public string FilePath { get; }
-        public long StartOffset => 0;
-        public long Length { get; }
-        public long DeclaredLength => Length;
-        public Stream CreateInputStream() => File.OpenRead(FilePath);
-        public void Close() { }
+        public Stream Open(string fileName) => File.OpenRead(AppFiles.Find(Path.Combine("Assets", fileName)) ?? throw new FileNotFoundException(fileName));
     }
 }
 
 namespace Android.Content.PM
 {
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, SensorLandscape = 6 }
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum ScreenOrientation { Landscape = 0 }
+    public enum LaunchMode { Multiple = 0, SingleTask = 2 }
     public enum Permission { Granted = 0, Denied = -1 }
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
-        public int VersionCode { get; internal set; }
     }
 
     public class PackageManager : Java.Lang.Object
@@ -94,7 +79,7 @@ namespace Android.Content.PM
         {
             var m = AppFiles.Manifest;
             if (packageName != m.Package) throw new NameNotFoundException(packageName);
-            return new PackageInfo { PackageName = m.Package, VersionName = m.VersionName, VersionCode = int.TryParse(m.VersionCode, out var c) ? c : 1 };
+            return new PackageInfo { VersionName = m.VersionName };
         }
 
         public Permission CheckPermission(string permName, string packageName) =>

@@ -19,7 +19,6 @@ namespace Android.Graphics
         {
             internal SKEncodedImageFormat F;
             public static readonly CompressFormat Png = new CompressFormat { F = SKEncodedImageFormat.Png };
-            public static readonly CompressFormat Jpeg = new CompressFormat { F = SKEncodedImageFormat.Jpeg };
         }
 
         static SKImageInfo Info(int w, int h) => new SKImageInfo(w, h, SKColorType.Bgra8888, SKAlphaType.Premul);

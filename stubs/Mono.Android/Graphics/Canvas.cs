@@ -5,7 +5,6 @@ namespace Android.Graphics
 {
     public class Canvas
     {
-        Bitmap bitmap;
         SKCanvas sk;
 
         public Canvas(Bitmap bitmap) { SetBitmap(bitmap); }
@@ -13,7 +12,6 @@ namespace Android.Graphics
         public void SetBitmap(Bitmap bitmap)
         {
             sk?.Dispose();
-            this.bitmap = bitmap;
             sk = bitmap == null ? null : new SKCanvas(bitmap.Sk);
         }
 
@@ -27,7 +25,7 @@ namespace Android.Graphics
         internal SKPaint Sk = new SKPaint { IsAntialias = false };
         internal SKFont Font = new SKFont();
 
-        public enum Style { Fill, Stroke, FillAndStroke }
+        public enum Style { Stroke = 1 }
 
         public Color Color
         {
@@ -50,12 +48,10 @@ namespace Android.Graphics
 
     public class Rect
     {
-        public int Left, Top, Right, Bottom;
-
-        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public Rect(int left, int top, int right, int bottom) { }
     }
 
-    public enum Format { Unknown = 0, Translucent = -3, Transparent = -2, Opaque = -1, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4 }
+    public enum Format { }
 
     public class Typeface
     {

@@ -1,6 +1,4 @@
 // Stand-in for Android's Android.Graphics.Drawables (Drawable, BitmapDrawable, AnimationDrawable, ColorDrawable), for running the app here.
-using System.Collections.Generic;
-
 namespace Android.Graphics.Drawables
 {
     public class Drawable : Java.Lang.Object
@@ -11,10 +9,8 @@ namespace Android.Graphics.Drawables
 
     public class BitmapDrawable : Drawable
     {
-        public Bitmap Bitmap { get; }
-
         public BitmapDrawable() { }
-        public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; Name = bitmap?.Name; }
+        public BitmapDrawable(Bitmap bitmap) { Name = bitmap?.Name; }
     }
 
     public class ColorDrawable : Drawable
@@ -26,9 +22,7 @@ namespace Android.Graphics.Drawables
 
     public class AnimationDrawable : Drawable
     {
-        readonly List<(Drawable frame, int duration)> frames = new List<(Drawable, int)>();
-
-        public void AddFrame(Drawable frame, int duration) => frames.Add((frame, duration));
+        public void AddFrame(Drawable frame, int duration) { }
         public void Start() { }
         public void Stop() { }
     }

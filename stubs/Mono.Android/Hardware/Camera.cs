@@ -21,9 +21,7 @@ namespace Android.Hardware
 
         public class Area
         {
-            public Rect Rect;
-            public int Weight;
-            public Area(Rect rect, int weight) { Rect = rect; Weight = weight; }
+            public Area(Rect rect, int weight) { }
         }
 
         public class CameraInfo

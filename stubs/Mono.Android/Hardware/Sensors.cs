@@ -6,8 +6,8 @@ using Android.Runtime;
 namespace Android.Hardware
 {
     public enum SensorType { Gravity = 9, RotationVector = 11 }
-    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
-    public enum SensorStatus { NoContact = -1, Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+    public enum SensorDelay { Game = 1 }
+    public enum SensorStatus { }
 
     public class Sensor : Java.Lang.Object
     {

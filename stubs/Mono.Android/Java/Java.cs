@@ -7,10 +7,7 @@ namespace Java.Lang
     {
         object value;
         public Object() { }
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
-        public IntPtr Handle => IntPtr.Zero;
-        public void Dispose() { Dispose(true); }
-        protected virtual void Dispose(bool disposing) { }
+        public void Dispose() { }
         public override string ToString() => value?.ToString() ?? base.ToString();
         public static implicit operator Object(string s) => s == null ? null : new Object { value = s };
         public static implicit operator Object(int i) => new Object { value = i };

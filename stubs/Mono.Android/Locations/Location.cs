@@ -5,7 +5,7 @@ using Android.Runtime;
 
 namespace Android.Locations
 {
-    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
+    public enum Availability { }
 
     public class Location : Java.Lang.Object
     {

@@ -6,13 +6,13 @@ using Android.Runtime;
 
 namespace Android.Media
 {
-    public enum ChannelIn { Default = 1, Mono = 16, Stereo = 12 }
-    public enum ChannelOut { Default = 1, Mono = 4, Stereo = 12 }
-    public enum Encoding { Default = 1, Pcm16bit = 2, Pcm8bit = 3 }
-    public enum AudioSource { Default = 0, Mic = 1 }
-    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5, NotificationDefault = 5 }
-    public enum AudioTrackMode { Static = 0, Stream = 1 }
-    public enum State { Uninitialized = 0, Initialized = 1 }
+    public enum ChannelIn { Mono = 16 }
+    public enum ChannelOut { Stereo = 12 }
+    public enum Encoding { Pcm16bit = 2 }
+    public enum AudioSource { Mic = 1 }
+    public enum Stream { Music = 3, NotificationDefault = 5 }
+    public enum AudioTrackMode { Stream = 1 }
+    public enum State { Initialized = 1 }
     public enum RecordState { Stopped = 1, Recording = 3 }
 
     public class AudioRecord : Java.Lang.Object

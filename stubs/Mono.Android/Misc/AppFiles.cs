@@ -79,7 +79,7 @@ namespace Android.Content
 
         internal sealed class ManifestInfo
         {
-            public string Package = "", VersionName = "", VersionCode = "1";
+            public string Package = "", VersionName = "";
             public HashSet<string> Permissions = new HashSet<string>();
         }
 
@@ -96,7 +96,6 @@ namespace Android.Content
                     var root = XDocument.Load(p).Root;
                     m.Package = (string)root.Attribute("package") ?? "";
                     m.VersionName = (string)root.Attribute(A + "versionName") ?? "";
-                    m.VersionCode = (string)root.Attribute(A + "versionCode") ?? "1";
                     foreach (var e in root.Elements("uses-permission")) m.Permissions.Add((string)e.Attribute(A + "name"));
                 }
                 return manifest = m;

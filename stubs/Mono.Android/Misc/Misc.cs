@@ -43,7 +43,6 @@ namespace Android.Accounts
     public class Account : Java.Lang.Object
     {
         public string Name { get; }
-        public string Type { get; }
     }
 
     // The phone here has no accounts.
@@ -56,7 +55,7 @@ namespace Android.Accounts
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class GeneratedEnumAttribute : Attribute { }
@@ -103,10 +102,9 @@ namespace Android
         public static class Permission
         {
             public const string Camera = "android.permission.CAMERA", RecordAudio = "android.permission.RECORD_AUDIO",
-                AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION", AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION",
+                AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION",
                 Bluetooth = "android.permission.BLUETOOTH", BluetoothAdmin = "android.permission.BLUETOOTH_ADMIN",
-                ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE", WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE",
-                Internet = "android.permission.INTERNET", GetAccounts = "android.permission.GET_ACCOUNTS";
+                ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE", GetAccounts = "android.permission.GET_ACCOUNTS";
         }
     }
 }

@@ -10,25 +10,23 @@ namespace Android.OS
     {
         public static Looper MainLooper { get; } = new Looper();
         public Thread Thread { get; set; }
-        readonly List<(long due, Action action)> queue = new List<(long, Action)>();
+        readonly List<Action> queue = new List<Action>();
 
         public bool IsCurrentThread => Thread == System.Threading.Thread.CurrentThread;
 
-        internal void Post(Action action, long delayMs = 0)
+        internal void Post(Action action)
         {
-            lock (queue) queue.Add((System.Environment.TickCount64 + delayMs, action));
+            lock (queue) queue.Add(action);
         }
 
-        // Takes the next action that is due (null when none); the host runs it.
+        // Takes the next action (null when none); the host runs it.
         internal Action Next()
         {
             lock (queue)
             {
-                long now = System.Environment.TickCount64;
-                int i = queue.FindIndex(q => q.due <= now);
-                if (i < 0) return null;
-                var a = queue[i].action;
-                queue.RemoveAt(i);
+                if (queue.Count == 0) return null;
+                var a = queue[0];
+                queue.RemoveAt(0);
                 return a;
             }
         }
@@ -44,15 +42,13 @@ namespace Android.OS
     public class Handler : Java.Lang.Object
     {
         readonly Looper looper;
-        public Handler() : this(Looper.MainLooper) { }
         public Handler(Looper looper) { this.looper = looper; }
         public bool Post(Action action) { looper.Post(action); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { looper.Post(action, delayMillis); return true; }
     }
 
     public class Bundle : Java.Lang.Object { }
 
-    public enum BuildVersionCodes { Lollipop = 21, M = 23, O = 26, P = 28 }
+    public enum BuildVersionCodes { P = 28 }
 
     public static class Build
     {

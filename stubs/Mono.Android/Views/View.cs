@@ -28,7 +28,6 @@ namespace Android.Views
         public bool FocusableInTouchMode { get; set; }
         public bool Clickable { get; set; }
         public Java.Lang.Object Tag { get; set; }
-        public int Width => Math.Max(LayoutParameters?.Width ?? 0, 0);
         public int Height => Math.Max(LayoutParameters?.Height ?? 0, 0);
         public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
 
@@ -116,7 +115,6 @@ namespace Android.Views
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int MatchParent = -1, WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public int Width { get; set; }
             public int Height { get; set; }
@@ -125,7 +123,6 @@ namespace Android.Views
         public int ChildCount => children.Count;
         public View GetChildAt(int index) => index < children.Count ? children[index] : null;
         public virtual void AddView(View child) { children.Add(child); child.Parent = this; (child as SurfaceView)?.Attached(); }
-        public void AddView(View child, LayoutParams p) { child.LayoutParameters = p; AddView(child); }
         public void RemoveView(View child) { children.Remove(child); (child as SurfaceView)?.SetSurface(false); child.Parent = null; }
         public virtual void RemoveAllViews() { foreach (var c in children.ToArray()) RemoveView(c); }
 

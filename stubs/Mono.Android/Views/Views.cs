@@ -5,7 +5,7 @@ using Android.Content;
 
 namespace Android.Views
 {
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2 }
 
     public class MotionEvent : Java.Lang.Object
     {
@@ -17,9 +17,7 @@ namespace Android.Views
 
     public class KeyEvent : Java.Lang.Object
     {
-        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
-        public KeyEventActions Action { get; }
-        public Keycode KeyCode { get; }
+        public KeyEvent(KeyEventActions action, Keycode code) { }
     }
 
     public enum Keycode
@@ -38,9 +36,8 @@ namespace Android.Views
 
     public class Window : Java.Lang.Object
     {
-        public WindowManagerFlags Flags { get; private set; }
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
+        public void AddFlags(WindowManagerFlags flags) { }
+        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
     }
 
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
@@ -69,7 +66,6 @@ namespace Android.Views
     public interface ISurfaceHolder
     {
         void AddCallback(ISurfaceHolderCallback callback);
-        void RemoveCallback(ISurfaceHolderCallback callback);
     }
 
     public class SurfaceView : View, ISurfaceHolder
@@ -79,7 +75,6 @@ namespace Android.Views
         public SurfaceView(Context context) : base(context) { LayoutParameters = new ViewGroup.LayoutParams(-1, -1); }
         public ISurfaceHolder Holder => this;
         public void AddCallback(ISurfaceHolderCallback callback) => callbacks.Add(callback);
-        public void RemoveCallback(ISurfaceHolderCallback callback) => callbacks.Remove(callback);
 
         // The surface is made once the view is in the shown window, and goes when the activity stops.
         internal void Attached() => Post(() => SetSurface(true));
@@ -100,7 +95,6 @@ namespace Android.Views
         readonly Context context;
         internal LayoutInflater(Context context) { this.context = context; }
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
-        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var view = LayoutBuilder.Build(context, resource);
@@ -117,16 +111,13 @@ namespace Android.Views.Animations
         public long Duration { get; set; }
         public bool FillAfter { get; set; }
         public int RepeatCount { get; set; }
-        public event EventHandler<AnimationStartEventArgs> AnimationStart;
         public event EventHandler<AnimationEndEventArgs> AnimationEnd;
 
-        public class AnimationStartEventArgs : EventArgs { }
         public class AnimationEndEventArgs : EventArgs { }
 
         // Nothing is drawn here: the animation ends at once.
         internal void Run()
         {
-            AnimationStart?.Invoke(this, new AnimationStartEventArgs());
             AnimationEnd?.Invoke(this, new AnimationEndEventArgs());
         }
     }

@@ -11,7 +11,6 @@ namespace Android.Widget
 {
     public class FrameLayout : ViewGroup { public FrameLayout(Context context) : base(context) { } }
     public class LinearLayout : ViewGroup { public LinearLayout(Context context) : base(context) { } }
-    public class RelativeLayout : ViewGroup { public RelativeLayout(Context context) : base(context) { } }
 
     public class TextView : View
     {
@@ -23,12 +22,10 @@ namespace Android.Widget
             get => text;
             set
             {
-                string old = text;
                 text = value ?? "";
-                TextChanged?.Invoke(this, new Android.Text.TextChangedEventArgs(text, 0, old.Length, text.Length));
+                TextChanged?.Invoke(this, new Android.Text.TextChangedEventArgs(text));
             }
         }
-        public void SetText(string value) => Text = value;
     }
 
     public class EditText : TextView
@@ -50,11 +47,10 @@ namespace Android.Widget
     {
         public ImageView(Context context) : base(context) { }
         public Drawable Drawable { get; private set; }
-        public int ImageAlpha { get; private set; } = 255;
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm);
         public void SetImageResource(int resId) => Drawable = resId == 0 ? null : Context.Resources.GetDrawable(resId);
-        public void SetAlpha(int alpha) => ImageAlpha = alpha;
+        public void SetAlpha(int alpha) { }
     }
 
     public class ImageButton : ImageView { public ImageButton(Context context) : base(context) { Clickable = true; Focusable = true; } }
@@ -72,25 +68,18 @@ namespace Android.Widget
             value = Math.Clamp(value, 0, Max);
             if (value == progress) return;
             progress = value;
-            ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, value, fromUser));
+            ProgressChanged?.Invoke(this, new ProgressChangedEventArgs());
         }
 
-        public class ProgressChangedEventArgs : EventArgs
-        {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
-            public SeekBar SeekBar { get; }
-            public int Progress { get; }
-            public bool FromUser { get; }
-        }
+        public class ProgressChangedEventArgs : EventArgs { }
     }
 
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ToastLength { Short = 0 }
 
     public class Toast : Java.Lang.Object
     {
         string text;
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast { text = text };
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast { text = context.Resources.GetText(resId) };
         public void Show() => Android.Runtime.HostDevices.Report("toast " + Android.App.ActivityThread.Quote(text));
     }
 }
@@ -101,10 +90,7 @@ namespace Android.Text
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int before, int after) { Text = text; Start = start; BeforeCount = before; AfterCount = after; }
+        public TextChangedEventArgs(IEnumerable<char> text) { Text = text; }
         public IEnumerable<char> Text { get; }
-        public int Start { get; }
-        public int BeforeCount { get; }
-        public int AfterCount { get; }
     }
 }
