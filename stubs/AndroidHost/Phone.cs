@@ -215,6 +215,7 @@ namespace AndroidHost
             if (v is CheckBox c) sb.Append(c.Checked ? " checked" : " unchecked");
             if (v is SeekBar s) sb.Append(" progress=").Append(s.Progress);
             if (v is ListView l) sb.Append(" rows=").Append(l.ChildCount);
+            if (v.Rotation != 0) sb.Append(" rotation=").Append(v.Rotation.ToString("0", System.Globalization.CultureInfo.InvariantCulture));
             sb.Append(v.IsShown ? " visible" : " hidden").Append(v.Enabled ? " enabled" : " disabled");
             return sb.ToString();
         }

@@ -78,7 +78,7 @@ public class NetworkGameJobsTests
         a.WaitFor("view labelAlarmText TextView text=\"30m\""); // held till aimed
         a.Do("up ivUseEquipB");
         b.WaitFor("view labelAlarmText TextView text=\"10m\" visible");
-        Assert.Contains("view viewAlarmArrow ImageView image=n_arrow_red visible", b.Screen);
+        Assert.Contains("view viewAlarmArrow ImageView image=n_arrow_red rotation=270 visible", b.Screen); // the grenade lies west of Gary
         Assert.Contains("view ivAlarmImage ImageView image=granate visible", b.Screen);
         b.WaitFor("sound bomb_exploded");
         b.WaitFor("view tvMyLife TextView text=\"██████\""); // 150 power at 10 of 15 m: life 51, Gary's position was on the server
