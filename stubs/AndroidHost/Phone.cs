@@ -174,7 +174,6 @@ namespace AndroidHost
                 sb.Append("dialog message=").Append(ActivityThread.Quote(d.Message));
                 if (FirstEdit(d.View) is EditText e) sb.Append(" input=").Append(ActivityThread.Quote(e.Text));
                 if (d.IconName != null) sb.Append(" image=").Append(d.IconName);
-                if (d.Title != null) sb.Append(" title=").Append(ActivityThread.Quote(d.Title));
                 sb.Append('\n');
             }
             foreach (var r in HostDevices.TakeReports()) sb.Append(r).Append('\n');

@@ -9,7 +9,7 @@ namespace Android.App
     public class AlertDialog : Java.Lang.Object
     {
         internal Context Owner;
-        internal string Title, Message, IconName;
+        internal string Message, IconName;
         internal View View;
         internal string NegativeText;
         internal EventHandler<DialogClickEventArgs> Positive, Negative;
