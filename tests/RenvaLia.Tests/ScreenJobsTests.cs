@@ -47,6 +47,8 @@ public class ScreenJobsTests
         Assert.Contains("view TvShotBtn TextView text=\"VolumeUp\"", phone.Do("key 24"));
         foreach (var c in new[] { "type EtName Ann", "type EtGameName War", "type EtBarcode 1234", "type EtPin 42", "tap CbAutofocus", "tap CbShowWeapon", "seek SbVolume 30" })
             phone.Do(c);
+        phone.Do("tap TvZoomBtn");
+        Assert.Contains("view EtGameName EditText text=\"War\"", phone.Do("key 25"));
         Assert.Contains("text=\"EU\"", phone.Do("tap bServer"));
         Assert.Contains("text=\"US\"", phone.Do("tap bServer"));
         Assert.Contains("view EtServer EditText text=\"127.0.0.2\"", phone.Do("tap bServer"));

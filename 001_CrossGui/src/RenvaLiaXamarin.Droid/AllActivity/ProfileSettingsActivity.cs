@@ -313,8 +313,8 @@ namespace RenvaLia.Droid.AllActivity
                     return base.OnKeyDown(keyCode, e);
             }
             currentBTNredact = 0;
-            SetViewModel(settings);
             SaveSettings();
+            SetViewModel(settings);
             return true;
         }
 
