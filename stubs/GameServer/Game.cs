@@ -61,7 +61,12 @@ namespace GameServer
                 case 72: Leave(game, c.Login); return;
                 case 165: Leave(game, Read<PlayerPack>(body).Login); return;
                 case 100: Send(c, 63, game); return;
-                case 30: Broadcast(game, 30, body, c); return;
+                case 30: // a team game's radio: to the team, and to an opponent with radio exploration unless the set is protected
+                    var sender = game.GetPlayer(c.Login);
+                    foreach (var o in conns)
+                        if (o != c && o.Login != null && game.GetPlayer(o.Login) is PlayerPack to &&
+                            (game.GameScene != 0 || to.isCTOteam == sender.isCTOteam || users[o.Login].RadioExploration && !user.ProfRadioSet)) Send(o, 30, body);
+                    return;
                 case 150: Broadcast(game, 150, body, c); return;
                 case 75:
                     var p = Read<PlayerPack>(body);
@@ -80,6 +85,11 @@ namespace GameServer
                     var me = game.GetPlayer(c.Login);
                     me.LatPosition = pos.LatPosition;
                     me.LongPosition = pos.LongPosition;
+                    if (game.GameScene == 3 && c.Login == game.CreatorLogin && game.XPosition.isEmty)
+                    {
+                        game.XLat = pos.LatPosition; // the deathmatch's X point: where the creator stands
+                        game.XLot = pos.LongPosition;
+                    }
                     break;
                 case 77:
                     var hit = Read<PlayerPack>(body);
@@ -181,7 +191,7 @@ namespace GameServer
             }
         }
 
-        // teams: over when one team has nobody alive; the other scenes: when at most one player is alive
+        // teams: over when one team has nobody alive; deathmatch: a round of 10 minutes; the other scenes: when at most one player is alive
         static void CheckOver(GamePack g)
         {
             if (!g.IsStarted) return;
@@ -193,6 +203,10 @@ namespace GameServer
                 if (cto > 0) g.CTOWins++;
                 else g.TerrorWins++;
             }
+            else if (g.GameScene == 3)
+            {
+                if ((Timer.GetCurrTime() - g.StartTime + 86400000) % 86400000 < 600000) return; // the time of day in ms
+            }
             else if (g.Players.Count < 2 || g.Players.FindAll(p => p.isAlive()).Count > 1) return;
             g.IsStarted = false;
         }
@@ -201,6 +215,12 @@ namespace GameServer
         void Tick()
         {
             foreach (var game in games.ToArray())
+            {
+                if (game.GameScene == 3 && game.IsStarted)
+                {
+                    CheckOver(game);
+                    if (!game.IsStarted) Broadcast(game, 63, game);
+                }
                 foreach (var bomb in game.BombsOnField.ToArray())
                 {
                     if (Environment.TickCount64 - bombTimes[bomb.ID] < bomb.DelayTime) continue;
@@ -216,19 +236,17 @@ namespace GameServer
                     CheckOver(game);
                     Broadcast(game, 63, game);
                 }
+            }
         }
 
-        // a player with no position yet is nowhere; GeoHelper can give NaN for one and the same point
+        // a player with no position yet is nowhere
         static double Distance(PlayerPack p, BombPack b)
         {
-            if (p.GetPosition().isEmty) return double.MaxValue;
-            double d = GeoHelper.Distance(p.GetPosition(), b.GetPosition());
-            return double.IsNaN(d) ? 0 : d;
+            return p.GetPosition().isEmty ? double.MaxValue : GeoHelper.Distance(p.GetPosition(), b.GetPosition());
         }
 
         void Buy(UserPack u, PurchasePack p)
         {
-            bool paid = !string.IsNullOrEmpty(p.PurchId); // real money (VIP, coins) only with a store purchase
             (int price, Action give) buy = p.ProductId switch
             {
                 ShopProducts.MAGAZINE_AK => (prices.MAGAZINE_AK, () => u.AddMagazinesAK++),
@@ -258,9 +276,6 @@ namespace GameServer
                 ShopProducts.OFFICER_SCHOOL => (prices.OFFICER_SCHOOL, () => u.Rank = Math.Max(u.Rank, 9)),
                 ShopProducts.COINS_50 => (0, () => u.Money += 50), // coins picked up as a gift in the game
                 ShopProducts.COINS_100 => (0, () => u.Money += 100),
-                ShopProducts.VIP => (0, paid ? () => u.Vip = true : null),
-                ShopProducts.COINS_1000 => (0, paid ? () => u.Money += 1000 : null),
-                ShopProducts.COINS_2000 => (0, paid ? () => u.Money += 2000 : null),
                 _ => (0, null)
             };
             if (buy.give == null || buy.price > u.Money) return;

@@ -23,7 +23,6 @@ namespace GameServer
         readonly object gate = new object();
         Timer ticker;
         public Action<string> Log;
-        public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
         public Server(int port)
         {

@@ -20,22 +20,26 @@ public class NetworkGameJobsTests
 
     static int Row(string screen, string text) => int.Parse(Regex.Match(screen, "row (\\d+):[^\\n]*" + Regex.Escape(text)).Groups[1].Value);
 
-    // a creates a game, b joins it with the pin, both go from the lobby to the game screen
-    static void InGame(PhoneProcess a, PhoneProcess b, string aName)
+    // a creates a game, the others join it with the pin, all go from the lobby to the game screen
+    static void InGame(PhoneProcess a, string aName, params PhoneProcess[] others)
     {
         a.Do("tap ivToCreateGame");
         a.Do("tap buttonStart");
         string pin = Regex.Match(a.WaitFor("Game created"), "textPincode TextView text=\"(\\d+)\"").Groups[1].Value;
         a.Do("tap imageButtonPlay");
-        b.Do("tap ivToConnectToGame");
-        b.Do("tap listViewGames " + Row(b.WaitFor("\"" + aName + "\""), "\"" + aName + "\""));
-        b.Do("dialog ok " + pin);
-        b.WaitFor("tablePlayers ListView rows=2");
-        a.WaitFor("tablePlayers ListView rows=2");
-        a.Do("tap buttonInGame");
-        b.Do("tap buttonInGame");
-        a.WaitFor("activity RenvaLia.Droid.AllActivity.GameActivity");
-        b.WaitFor("activity RenvaLia.Droid.AllActivity.GameActivity");
+        foreach (var b in others)
+        {
+            b.Do("tap ivToConnectToGame");
+            b.Do("tap listViewGames " + Row(b.WaitFor("\"" + aName + "\""), "\"" + aName + "\""));
+            b.Do("dialog ok " + pin);
+        }
+        var all = others.Prepend(a).ToArray();
+        foreach (var p in all)
+            p.WaitFor("tablePlayers ListView rows=" + all.Length);
+        foreach (var p in all)
+            p.Do("tap buttonInGame");
+        foreach (var p in all)
+            p.WaitFor("activity RenvaLia.Droid.AllActivity.GameActivity");
     }
 
     [Fact]
@@ -43,7 +47,7 @@ public class NetworkGameJobsTests
     {
         using var a = LoggedIn("Hana", 11);
         using var b = LoggedIn("Hugo", 22);
-        InGame(a, b, "Hana");
+        InGame(a, "Hana", b);
         string frame = Path.Combine(a.DataDir, "hugo.png");
         Frames.Write(frame, 22);
         a.Do("camera " + frame);
@@ -70,7 +74,7 @@ public class NetworkGameJobsTests
     {
         using var a = LoggedIn("Gina", 11);
         using var b = LoggedIn("Gary", 22);
-        InGame(a, b, "Gina");
+        InGame(a, "Gina", b);
         a.Do("gps 55.0 37.0");
         b.Do("gps 55.00027 37.000157"); // 30 m north and 10 m east of Gina
         a.Do("down ivUseEquipB"); // a grenade, thrown 30 m north when let go
@@ -94,15 +98,16 @@ public class NetworkGameJobsTests
     }
 
     [Fact]
-    public void Holding_the_radio_button_sends_the_microphone_to_the_other_phone()
+    public void Holding_the_radio_button_sends_the_microphone_to_a_teammate()
     {
         using var a = LoggedIn("Rita", 11);
         using var b = LoggedIn("Rudi", 22);
+        using var c = LoggedIn("Cleo", 33);
         a.Do("tap imageMoney");
         a.Do("tap listViewProducts " + Row(a.WaitFor("\"Radio set\""), "\"Radio set\"") + " buttonBuy");
         a.WaitFor("view tvCoins TextView text=\"90\"");
         a.Do("back");
-        InGame(a, b, "Rita");
+        InGame(a, "Rita", b, c); // the server puts the first and the third player on one team
         string mic = Path.Combine(a.DataDir, "voice.pcm");
         File.WriteAllBytes(mic, Enumerable.Range(0, 16000).SelectMany(i => System.BitConverter.GetBytes((short)(8000 * System.Math.Sin(i * 0.3)))).ToArray());
         a.Do("mic " + mic);
@@ -110,7 +115,7 @@ public class NetworkGameJobsTests
         a.WaitFor("sound radio_on");
         a.Do("wait 500");
         a.Do("up buttonRadio");
-        b.WaitFor("sound radio 4096 bytes");
+        c.WaitFor("sound radio 4096 bytes");
     }
 
     [Fact]

@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Content.PM;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AndroidHost")]
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RenvaLia.Tests")]
 
 namespace Android.Preferences
 {
