@@ -126,6 +126,7 @@ public class NetworkGameJobsTests
             "\"Targets\":[{\"Login\":\"box5\",\"Name\":\"Box\",\"BarCode\":5,\"LifeLevel\":100,\"isActive\":true,\"isCTOteam\":false}]}");
         p.Do("gun declare 00:11:22:33:44:55");
         p.Do("tap button");
+        p.Do("wait 1000"); // the main menu makes the gun on a task of its own; a screen opened before that doesn't get its buttons
         p.Do("tap ivToStartGame");
         p.Do("tap buttonInGame");
         Assert.Contains("sound zoom", p.Do("key 97"));
