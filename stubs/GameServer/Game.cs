@@ -63,9 +63,7 @@ namespace GameServer
                 case 100: Send(c, 63, game); return;
                 case 30: // a team game's radio: to the team, and to an opponent with radio exploration unless the set is protected
                     var sender = game.GetPlayer(c.Login);
-                    foreach (var o in conns)
-                        if (o != c && o.Login != null && game.GetPlayer(o.Login) is PlayerPack to &&
-                            (game.GameScene != 0 || to.isCTOteam == sender.isCTOteam || users[o.Login].RadioExploration && !user.ProfRadioSet)) Send(o, 30, body);
+                    Broadcast(game, 30, body, c, to => game.GameScene != 0 || to.isCTOteam == sender.isCTOteam || users[to.Login].RadioExploration && !user.ProfRadioSet);
                     return;
                 case 150: Broadcast(game, 150, body, c); return;
                 case 75:
@@ -167,10 +165,10 @@ namespace GameServer
             else Broadcast(game, 63, game);
         }
 
-        void Broadcast(GamePack game, short cmd, object pack, Conn except = null)
+        void Broadcast(GamePack game, short cmd, object pack, Conn except = null, Func<PlayerPack, bool> hears = null)
         {
             foreach (var c in conns)
-                if (c != except && c.Login != null && game.GetPlayer(c.Login) != null) Send(c, cmd, pack);
+                if (c != except && c.Login != null && game.GetPlayer(c.Login) is PlayerPack to && (hears == null || hears(to))) Send(c, cmd, pack);
         }
 
         static GameInfo Info(GamePack g)
