@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using RenvaLia.Bean;
+using RenvaLia.CrossGUI;
 using RenvaLia.HardwareInterfaces;
 using RenvaLia.PCLHelpers;
 using RenvaLia.ScreenControllerListeners;
@@ -28,6 +29,31 @@ public class SharedRulesTests
             m.Name == "GetLocalSettings" ? a[0] : m.Name == "GetUserLogin" ? "me_player" : null;
     }
     class Pool : CrossSoundPool { int n; public int Load(string s) => ++n; public void Play(int id, float v) { } }
+    // ...and a screen that has none of the views.
+    public class ScreenListener : Listener
+    {
+        protected override object Invoke(MethodInfo m, object[] a) =>
+            m.Name == "GetGUIcontroller" ? DispatchProxy.Create<NativeGUI, Listener>() : base.Invoke(m, a);
+    }
+    // A socket that reads back what it sends; its listener records each frame and fails on command 4.
+    class Loopback : SocketClient, SocketHandlerListener
+    {
+        readonly Queue<byte> wire = new Queue<byte>();
+        public readonly List<(short, short)> Frames = new List<(short, short)>();
+        public Loopback() : base(UrlConst.SOCKET_PORT, "127.0.0.2") { }
+        protected override void Send(byte[] data) { lock (wire) foreach (var b in data) wire.Enqueue(b); }
+        public override int Available() { lock (wire) return wire.Count; }
+        public override byte[] Receive(int n) { lock (wire) { var r = new byte[n]; for (int i = 0; i < n; i++) r[i] = wire.Dequeue(); return r; } }
+        public void OnConnect() { }
+        public void OnDisconect() { }
+        public void OnError(string error) { }
+        public void OnDataRcieve(short comand, short size)
+        {
+            lock (Frames) Frames.Add((comand, size));
+            Receive(size);
+            if (comand == 4) throw new System.InvalidOperationException();
+        }
+    }
 
     static AppController App(UserPack user = null)
     {
@@ -245,6 +271,8 @@ public class SharedRulesTests
         Assert.Equal("e2", Hit(1200, new ColorP(30, 200, 30)).Login);
         app.AddColor(new ColorP(200, 100, 30, "e2"));
         Assert.Null(Hit(1200, new ColorP(30, 200, 30)));
+        app.AddColor(new ColorP(100, 100, 100, "e1")); // e1 now wears grey
+        Assert.Equal("e1", Hit(1200, new ColorP(100, 100, 100)).Login);
         g.GameScene = MatchScena.SURVIVAL;
         Assert.Equal("mate", Hit(1200).Login);
     }
@@ -261,6 +289,41 @@ public class SharedRulesTests
             new ColorP(40, 30, 200, "near"), new ColorP(30, 30, 200) };
         Assert.Equal("near", new ColorP(30, 30, 200).CompareList(list, "me").Login);
         Assert.Null(new ColorP(30, 200, 30).CompareList(list, "me"));
+    }
+
+    [Fact]
+    public void SocketClient_SendsOnlyFramesItsSizeHeaderHolds_AndListensOnAfterAFailedFrame()
+    {
+        var socket = new Loopback();
+        socket.StartListening(socket);
+        socket.SendData(new byte[40000], 3);
+        socket.SendData(new byte[] { 1, 2 }, 4);
+        socket.SendData(new byte[] { 5 }, 5);
+        for (int i = 0; i < 100 && socket.Frames.Count < 2; i++) System.Threading.Thread.Sleep(20);
+        socket.StopListening();
+        lock (socket.Frames) Assert.Equal(new (short, short)[] { (4, 2), (5, 1) }, socket.Frames);
+    }
+
+    [Fact]
+    public void RadioCompression_KeepsEverySampleWithinOneStep()
+    {
+        var pcm = Enumerable.Range(0, 512).SelectMany(i => System.BitConverter.GetBytes((short)(8000 * System.Math.Sin(i * 0.3)))).ToArray();
+        var back = AudioHelper.Decompress(AudioHelper.Compress(pcm));
+        Assert.Equal(pcm.Length, back.Length);
+        for (int i = 0; i < pcm.Length; i += 2)
+            Assert.InRange(System.BitConverter.ToInt16(back, i) - System.BitConverter.ToInt16(pcm, i), -512, 512);
+    }
+
+    [Fact]
+    public void LeavingTheMainMenuWithoutAGun_ClearsTheApp_ThenSettingsSaveWithoutASocket()
+    {
+        var app = new AppController(DispatchProxy.Create<IAppListener, ScreenListener>()) { Sound = new SoundHandler(new Pool()) };
+        var menu = new MainMenuSC();
+        app.SocketManager = new SocketService(new Loopback(), menu, app.UserSettings);
+        menu.OnExit();
+        Assert.Null(app.SocketManager);
+        Assert.Null(app.Sound);
+        new ProfileSettingsSC(app, null).SaveSettings(new LocalSettings { Name = "Renamed" });
     }
 
     [Fact]

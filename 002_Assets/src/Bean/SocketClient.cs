@@ -7,8 +7,8 @@ namespace RenvaLia.SocketAPI
 {
     public class SocketClient
     {
-        protected static int port;
-        public static String address;
+        protected int port;
+        public String address;
 
         protected SocketHandlerListener listener;
 
@@ -62,6 +62,7 @@ namespace RenvaLia.SocketAPI
                     }
                     catch (Exception)
                     {
+                        isBusy = false;
                         listener.OnError("ERROR SocketManager listner");
                     }
                     Task.Delay(25).Wait();
@@ -101,6 +102,8 @@ namespace RenvaLia.SocketAPI
         {
             try
             {
+                if (data.Length > short.MaxValue)
+                    throw new ArgumentOutOfRangeException("data");
                 byte[] buffer = new byte[data.Length + 4];
                 byte[] comand_b = convertShort(comand);
                 byte[] size_b = convertShort((short)data.Length);

@@ -61,7 +61,7 @@ namespace RenvaLia.PCLHelpers
         public static byte[] Compress(byte[] data)
         {
             byte[] compData = new byte[data.Length / 2];
-            for (int x = 0; x < compData.Length; x+=2)
+            for (int x = 0; x < compData.Length; x++)
             {
                 compData[x] = CompressBytes(BitConverter.ToInt16(data, x * 2));
             }
@@ -72,7 +72,7 @@ namespace RenvaLia.PCLHelpers
         public static byte[] Decompress(byte[] data)
         {
             byte[] decompData = new byte[data.Length * 2];
-            for (int i = 0; i < data.Length; i+=2)
+            for (int i = 0; i < data.Length; i++)
             {
                 byte[] ii = BitConverter.GetBytes(DecompressBytes(data[i]));
                 decompData[i*2] = ii[0];

@@ -38,7 +38,7 @@ namespace RenvaLia.ScreenControllers
             
             App.UserSettings = settings;
 
-            if (!App.SocketManager.ServerURL.Equals(App.UserSettings.ServerURL) || App.ThisUser == null || !App.UserSettings.Name.Equals(App.ThisUser.Name))
+            if (App.SocketManager == null || !App.SocketManager.ServerURL.Equals(App.UserSettings.ServerURL) || App.ThisUser == null || !App.UserSettings.Name.Equals(App.ThisUser.Name))
             {
 
                     App.NativeApp.LogErrors(" Settings Socket ", "recconect");

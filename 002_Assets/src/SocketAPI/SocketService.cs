@@ -28,7 +28,7 @@ namespace RenvaLia.SocketAPI
 
         public String ServerURL
         {
-            get { return SocketClient.address; }
+            get { return socket.address; }
         }
         private bool isPingOk = false;
         private Action OnStoped;
@@ -569,7 +569,7 @@ namespace RenvaLia.SocketAPI
             Pass = settings.Password;
             Name = settings.Name;
             Settings = settings;
-            SocketClient.address = settings.ServerURL;
+            socket.address = settings.ServerURL;
             Reconnect();
         }
 

@@ -180,7 +180,7 @@ namespace RenvaLia.Bean
             max = Math.Max(Math.Max(r, g), b);
             v = max;
             delta = max - min;
-            if (max != 0)
+            if (delta != 0)
                 s = delta / max;
             else
             {
@@ -239,6 +239,8 @@ namespace RenvaLia.Bean
 
                     Hue = (byte)h;
                 }
+                else
+                    Hue = 0;
 
                 
 

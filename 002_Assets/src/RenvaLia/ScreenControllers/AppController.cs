@@ -439,6 +439,7 @@ namespace RenvaLia.ScreenControllers
 				if (color.Login.Equals(pl.Login))
 				{
 					pl.Update(color);
+					SaveColors();
 					return;
 				}
 			}

@@ -296,7 +296,8 @@ namespace RenvaLia.ScreenControllers
             base.OnExit();
              try { 
             App.SocketManager.Stop();
-            App.BluetoothGun.Stop();
+            if (App.BluetoothGun != null)
+                App.BluetoothGun.Stop();
             App.Sound.Stop();
 
             App.SaveSettings();

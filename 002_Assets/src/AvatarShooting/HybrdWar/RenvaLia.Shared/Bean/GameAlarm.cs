@@ -45,7 +45,7 @@ namespace RenvaLia.Bean
 
         public GameAlarm Clone()
         {
-            return new GameAlarm(IsDanger,Rotate,Text,ImageB64,OnClick);
+            return new GameAlarm(IsDanger,Rotate,Text,ImageB64,OnClick) { AlarmId = AlarmId };
         }
     }
 }
