@@ -142,6 +142,7 @@ namespace RenvaLia.ScreenControllers
 			try{
 				if (App.GameState == null) {
 					((NativwApp)App.NativeApp).StartScreenController (typeof(MainMenuSC));
+					return;
 				}
 				GameGUI.SetViewModel (App.GameState, App.Player, EnemyPlayer,App.Offline);
 				GameGUI.SetWeapons (App.WeaponAndTools);
