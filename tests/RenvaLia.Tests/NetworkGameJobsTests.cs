@@ -116,6 +116,14 @@ public class NetworkGameJobsTests
         a.Do("wait 500");
         a.Do("up buttonRadio");
         c.WaitFor("sound radio 4096 bytes");
+        a.Do("down buttonRadio"); // a short press, then pressed again while it still sends, and held
+        a.Do("up buttonRadio");
+        a.Do("down buttonRadio");
+        a.Do("wait 700");
+        c.Do("screen");
+        a.Do("wait 500");
+        Assert.Contains("sound radio 4096 bytes", c.Do("screen"));
+        a.Do("up buttonRadio");
     }
 
     [Fact]

@@ -55,7 +55,7 @@ namespace RenvaLia.Droid.HardwareClasses
         {
             AppDroid.Activity.RunOnUiThread(() =>
             {
-                if (record) BtnPress = 20;
+                if (record) { BtnPress = 20; isPress = true; }
                 else
                 {
                     BtnPress = 20;
