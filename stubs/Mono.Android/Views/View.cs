@@ -29,6 +29,7 @@ namespace Android.Views
         public bool Clickable { get; set; }
         public Java.Lang.Object Tag { get; set; }
         public int Height => Math.Max(LayoutParameters?.Height ?? 0, 0);
+        public int Width => Math.Max(LayoutParameters?.Width ?? 0, 0);
         public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
 
         public interface IOnTouchListener { bool OnTouch(View v, MotionEvent e); }

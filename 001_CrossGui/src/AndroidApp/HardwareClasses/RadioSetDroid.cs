@@ -88,10 +88,13 @@ namespace RenvaLia.Droid.HardwareClasses
         {
             try
             {
-                record = false;
+                lock (audioRecord)
+                {
+                    record = false;
 
-                myBuffer = new byte[myBuferSize];
-                audioRecord.Stop();
+                    myBuffer = new byte[myBuferSize];
+                    audioRecord.Stop();
+                }
                 mAudioTrack.Stop();
             }
             catch (Exception e) { mAudioTrack.Stop(); }
@@ -105,11 +108,15 @@ namespace RenvaLia.Droid.HardwareClasses
                 {
                     try { Task.Delay(10).Wait(); } catch (Exception e) { }
 
-                    var c = audioRecord.RecordingState;
-                    readSize += audioRecord.Read(myBuffer, 0, myBuffer.Length);
+                    lock (audioRecord)
+                    {
+                        if (!record) break;
+                        var c = audioRecord.RecordingState;
+                        readSize += audioRecord.Read(myBuffer, 0, myBuffer.Length);
 
-                    controller.GetSocket().SendSoundMsg(AudioHelper.Compress(myBuffer));
-                    myBuffer = new byte[myBuferSize];
+                        controller.GetSocket().SendSoundMsg(AudioHelper.Compress(myBuffer));
+                        myBuffer = new byte[myBuferSize];
+                    }
                 }
             });
         }

@@ -110,14 +110,15 @@ namespace RenvaLia.Droid.Helpers
                 {
                     for (int i = 0; i < bitmaps.Length; i++)
                     {
+                        int n = i;
                         activity.RunOnUiThread(() =>
                         {
-                            if (i > bitmaps.Length - 2)
+                            if (n > bitmaps.Length - 2)
                                 view.SetAlpha(128);
                             else
                                 view.SetAlpha(255);
-                            if (i < bitmaps.Length)
-                                view.SetImageBitmap(bitmaps[i]);
+                            if (n < bitmaps.Length)
+                                view.SetImageBitmap(bitmaps[n]);
                         });
                         Task.Delay(FrameTime).Wait();
                     }
@@ -141,13 +142,14 @@ namespace RenvaLia.Droid.Helpers
                     for (int i = 0; i < frames; i++)
                     {
                         var b = CreateFrame();
+                        int n = i;
                         activity.RunOnUiThread(() =>
                         {
-                            if (i > frames - 2)
+                            if (n > frames - 2)
                                 view.SetAlpha(128);
                             else
                                 view.SetAlpha(255);
-                            if (i < frames)
+                            if (n < frames)
                                 view.SetImageBitmap(b);
                         });
                         Task.Delay(FrameTime).Wait();

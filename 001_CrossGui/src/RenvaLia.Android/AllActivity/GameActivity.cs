@@ -377,7 +377,7 @@ namespace RenvaLia.Droid.AllActivity
                     continue;
                 if (player.BarCode > 99)
                     ScanTF = true;
-                if (player.BarCode < 99)
+                if (player.BarCode <= 99)
                     ScanBarcodes = true;
             }
             if (ScanTF)
@@ -460,7 +460,7 @@ namespace RenvaLia.Droid.AllActivity
 
         public void ShowHit(int size)
         {
-            if (((ScreenController)this.contr).GetApp.UserSettings.ShowWeapon)
+            if (((ScreenController)this.contr).GetApp.UserSettings.ShowWeapon && particle != null)
             {
                 if (size < 40)
                     size = 40;

@@ -176,7 +176,9 @@ namespace RenvaLia.Droid.AllActivity
             }
 
 
-            var bt = Android.Graphics.Bitmap.CreateScaledBitmap(Android.Graphics.BitmapFactory.DecodeFile(file.Path), 32, 48, true);
+            var full = Android.Graphics.BitmapFactory.DecodeFile(file.Path);
+            var bt = Android.Graphics.Bitmap.CreateScaledBitmap(full, 32, 48, true);
+            if (full != bt) full.Recycle();
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             bt.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 20, ms);
 

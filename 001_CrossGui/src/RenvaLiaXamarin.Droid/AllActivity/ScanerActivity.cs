@@ -28,6 +28,7 @@ namespace RenvaLia.Droid.AllActivity
         public static ShotResult ScanResult;
         TextView tv;
         ImageView objView;
+        System.EventHandler previewClick;
 
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -81,7 +82,7 @@ namespace RenvaLia.Droid.AllActivity
             preview.AddView(myCamera);
 
 
-            preview.Click += delegate
+            preview.Click += previewClick = delegate
             {
                 scannerRun = false;
                 Scan();
@@ -106,7 +107,7 @@ namespace RenvaLia.Droid.AllActivity
             myCamera = null;
 
             FrameLayout preview = FindViewById<FrameLayout>(Resource.Id.CameraPreview);
-            preview.Click -= delegate { };
+            preview.Click -= previewClick;
 
             preview.RemoveAllViews();
         }
@@ -135,8 +136,8 @@ namespace RenvaLia.Droid.AllActivity
                 SetResult(Result.Ok, data);
                 Finish();
             }
-            catch
-            { }
+            catch (System.Exception e)
+            { ShowInfo(Strings.Error + e.Message); }
         }
 
 

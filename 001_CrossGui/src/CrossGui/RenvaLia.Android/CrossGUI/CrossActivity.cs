@@ -90,7 +90,7 @@ namespace RenvaLia.CrossGUI
 
         public View FindNativeView(string name, ViewGroup parent)
         {
-            int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
+            int id = Resources.GetIdentifier(name, "layout", BaseContext.PackageName);
             LayoutInflater linflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
             View iv = linflater.Inflate(id, parent, false);
             return iv;

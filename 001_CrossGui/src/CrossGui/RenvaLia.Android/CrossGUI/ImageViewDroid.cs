@@ -88,8 +88,7 @@ namespace RenvaLia.CrossGUI
             else
             {
                 Animation(0, 0, 0, view.Height, duration, 0, null);
-                Task.Delay(500).Wait();
-                view.Visibility = ViewStates.Invisible;
+                Task.Delay(duration).ContinueWith(t => activity.RunOnUiThread(() => view.Visibility = ViewStates.Invisible));
             }
         }
 

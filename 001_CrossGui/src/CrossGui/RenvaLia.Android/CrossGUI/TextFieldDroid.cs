@@ -13,7 +13,9 @@ namespace RenvaLia.CrossGUI
         public TextFieldDroid(CrossAct activity, EditText view, string name = null) : base(activity, view, name)
         {
             Iview = view;
+            if (Iview.Tag is TextFieldDroid old) Iview.TextChanged -= old.Iview_TextChanged;
             Iview.TextChanged += Iview_TextChanged;
+            Iview.Tag = this;
         }
 
         Action onText = () => { };

@@ -48,11 +48,11 @@ namespace RenvaLia.CrossGUI
             Animation(intesity, 0, -intesity, 0, duration, 6, null);
         }
 
-        public int GetHeigth() => layoutParams.Height;
+        public int GetHeigth() => view.Height;
 
         public string GetName() => name;
 
-        public int GetWidth() => layoutParams.Width;
+        public int GetWidth() => view.Width;
 
         public void Post(Action action) => view.Post(action);
 
@@ -133,7 +133,7 @@ namespace RenvaLia.CrossGUI
                 case MotionEventActions.Down: onDown?.Invoke(); break;
                 case MotionEventActions.Up: onUp?.Invoke(); break;
             }
-            return true;
+            return onDown != null || onUp != null;
         }
     }
 }

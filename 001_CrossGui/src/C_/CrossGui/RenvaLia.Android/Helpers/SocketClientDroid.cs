@@ -52,6 +52,8 @@ namespace RenvaLia.Droid
                 {
                     socket.Disconnect(true);
                 }
+                stream?.Dispose();
+                socket?.Close();
                 socket = null;
                 listener.OnDisconect();
             }
