@@ -7,13 +7,14 @@ namespace RenvaLia.Tests
     // Camera frames (640x480 grey PNG) for the host's `camera` command, drawn by ScreenScanner's rules: nine bars across
     // the sight (the centre), the first wide (3 units), the last narrow (1 unit), the seven between wide or narrow:
     // five bits of barcode-1 (high bit first) and two parity bars; a positive code starts with black on white.
+    // Noisy: one-pixel stripes beside the code; diagonal: the code runs up to the right, its bars 8 pixels long.
     public static class Frames
     {
         const int W = 640, H = 480, Unit = 6;
 
         public static void Write(string path) => Png(path, Array.ConvertAll(new byte[W * H], _ => (byte)255));
 
-        public static void Write(string path, int barcode)
+        public static void Write(string path, int barcode, bool noisy = false, bool diagonal = false)
         {
             int v = Math.Abs(barcode) - 1, ones = 0;
             var wide = new bool[9];
@@ -28,8 +29,10 @@ namespace RenvaLia.Tests
             foreach (var w in wide) len += w ? 3 * Unit : Unit;
             for (int i = 0, x = (W - len) / 2; i < 9; x += wide[i++] ? 3 * Unit : Unit)
                 if (i % 2 == 0) row.AsSpan(x, wide[i] ? 3 * Unit : Unit).Fill((byte)(255 - paper));
+            for (int x = 80; noisy && x < (W - len) / 2 - 20; x++) row[x] = row[W - 1 - x] = (byte)(x % 2 * 255);
             var px = new byte[W * H];
-            for (int y = 0; y < H; y++) row.CopyTo(px, y * W);
+            for (int y = 0; y < H; y++)
+                for (int x = 0; x < W; x++) px[y * W + x] = !diagonal ? row[x] : Math.Abs(x + y - W / 2 - H / 2) < 8 ? row[W / 2 + (x - y - W / 2 + H / 2) / 2] : paper;
             Png(path, px);
         }
 

@@ -21,10 +21,10 @@ public class TrainingJobsTests
         return phone;
     }
 
-    static string Frame(PhoneProcess phone, int barcode)
+    static string Frame(PhoneProcess phone, int barcode, bool noisy = false, bool diagonal = false)
     {
         var file = Path.Combine(phone.DataDir, "frame" + barcode + ".png");
-        if (barcode == 0) Frames.Write(file); else Frames.Write(file, barcode);
+        if (barcode == 0) Frames.Write(file); else Frames.Write(file, barcode, noisy, diagonal);
         phone.Do("camera " + file);
         return phone.Do("wait 300");
     }
@@ -38,6 +38,12 @@ public class TrainingJobsTests
         Frame(phone, 7);
         Assert.Contains("rows=3", phone.Do("tap CameraPreview"));
         Assert.Matches("row 2:[^\\n]*PlayerBarcode TextView text=\"7\"", phone.Screen);
+        foreach (var (code, noisy, diagonal) in new[] { (9, true, false), (32, false, true) }) // a code beside a striped cloth; a code held at 45 degrees
+        {
+            phone.Do("tap buttonAddTarget");
+            Frame(phone, code, noisy, diagonal);
+            Assert.Matches("row \\d:[^\\n]*PlayerBarcode TextView text=\"" + code + "\"", phone.Do("tap CameraPreview"));
+        }
         Assert.Contains("activity RenvaLia.Droid.AllActivity.GameActivity", phone.Do("tap buttonInGame"));
     }
 

@@ -157,8 +157,8 @@ namespace RenvaLia.Droid.Helpers
                 }
             }
             ColorBorder = (Max + Min) / 2;// граница цвета
-            if (BuferCodeLine == null) BuferCodeLine = new short[WIDTH/4];
-            if (BuferCodeLineR == null) BuferCodeLineR = new short[WIDTH/4];
+            if (BuferCodeLine == null || BuferCodeLine.Length < Math.Max(WIDTH, HEIGHT)) BuferCodeLine = new short[Math.Max(WIDTH, HEIGHT)];
+            if (BuferCodeLineR == null || BuferCodeLineR.Length < Math.Max(WIDTH, HEIGHT)) BuferCodeLineR = new short[Math.Max(WIDTH, HEIGHT)];
             if ((Max - Min) < 5) return false; // нет камеры или сменился контекст.
             return true;
         }
@@ -336,7 +336,7 @@ namespace RenvaLia.Droid.Helpers
 
             for (int i = -Deviation; i <= Deviation; i+=step)
             {
-                lineArray = getHorisontCodeLine(0-a, HEIGHT-1, VerticalCenter);
+                lineArray = getHorisontCodeLine(0-a, HEIGHT-1, i + R);
                 barnum = FindCode(lineArray, VerticalCenter);
                 if (prebarnum != 0 && barnum != 0)
                 {
