@@ -226,7 +226,7 @@ namespace RenvaLia.Droid.HardwareClasses
                 else
                     camera = Android.Hardware.Camera.Open();
             }
-            catch (Exception e) { return; }
+            catch (Exception e) { AppDroid.controller.ShowMessage("Camera open error!"); return; }
 
             try
             {
@@ -293,6 +293,7 @@ namespace RenvaLia.Droid.HardwareClasses
             {
                 camera.Release();
                 camera = null;
+                isStartedPreview = false;
             }
         }
 
@@ -364,6 +365,7 @@ namespace RenvaLia.Droid.HardwareClasses
                     mtx.PostRotate(k * 25);
                     Bitmap bitmap = GetImage(j, i, size, size, scale, true);
                     res[k] = Bitmap.CreateBitmap(bitmap, 0, 0, size * scale, size * scale, mtx, false);
+                    if (rotate) mtx.PostRotate(-k * 25); // поворот только для этой плитки
                     k++;
                 }
             }
@@ -396,6 +398,7 @@ namespace RenvaLia.Droid.HardwareClasses
                     res[k] = Bitmap.CreateBitmap(top, 0, 0, size, size, mtx, false);
                     bottom = GetImageTriagles(j, i, size, size, false);
                     res[k + 1] = Bitmap.CreateBitmap(bottom, 0, 0, size, size, mtx, false);
+                    mtx.PostRotate(-k * 25); // поворот только для этой пары плиток
                     k += 2;
                 }
             }
@@ -495,9 +498,9 @@ namespace RenvaLia.Droid.HardwareClasses
             int pos1 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2]) - 128;
             int pos2 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2 + 1]) - 128;
 
-            int jpg = (int)(4278190080 | (Math.Max(Math.Min(pos0 + pos1 + (pos1 >> 1) + (pos1 >> 2) + (pos1 >> 6), 255), 0) << 16) |
-                                         (Math.Max(Math.Min(pos0 - (pos1 >> 2) + (pos1 >> 4) + (pos1 >> 5) - (pos2 >> 1) + (pos2 >> 3) + (pos2 >> 4) + (pos2 >> 5), 255), 0) << 8) |
-                                          Math.Max(Math.Min(pos0 + pos2 + (pos2 >> 2) + (pos2 >> 3) + (pos2 >> 5), 255), 0));
+            int jpg = (int)(4278190080 | (Math.Max(Math.Min(pos0 + pos1 + (pos1 >> 2) + (pos1 >> 3) + (pos1 >> 5), 255), 0) << 16) |
+                                         (Math.Max(Math.Min(pos0 - (pos2 >> 2) - (pos2 >> 4) - (pos2 >> 5) - (pos1 >> 1) - (pos1 >> 3) - (pos1 >> 4) - (pos1 >> 5), 255), 0) << 8) |
+                                          Math.Max(Math.Min(pos0 + pos2 + (pos2 >> 1) + (pos2 >> 2) + (pos2 >> 6), 255), 0));
             return jpg;
         }
 

@@ -59,7 +59,7 @@ namespace RenvaLia.Droid.Helpers
             }
             catch (Exception e)
             {
-                e.ToString();
+                Log.Error("TF", e.ToString());
             }
             scanner = new ScreenScannerTF();
         }
@@ -169,7 +169,7 @@ namespace RenvaLia.Droid.Helpers
                     else if (isPlayerInGame(recognition.Code))
                         res.Add(recognition);
                 }
-                a++;
+                a = res.Count;
             }
             return res;
         }
@@ -404,7 +404,7 @@ namespace RenvaLia.Droid.Helpers
                 int dy = ((int)(r.NextDouble() * (pers * 2))) - pers;
                 GorizontalCenter += dx;
                 VerticalCenter += dy;
-                CenterX += dx / size;
+                CenterX += dx * INPUT_SIZE / WIDTH;
                 CenterY += dy / size;
             }
         }

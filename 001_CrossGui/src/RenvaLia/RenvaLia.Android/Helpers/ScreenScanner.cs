@@ -18,6 +18,7 @@ namespace RenvaLia.Droid.Helpers
         int CurrentDirect; // код направленности сканирования
         static RenvaLia.SocketPaskages.PlayerPack[] Players; // массив игроков, чтобы игнорировать средние ributton не соовтествующие бар-кодам игроков
         static List<ScreenScanner> scannersPol;
+        static readonly object polLock = new object();
         readonly int DEV = 3;// отклонение от схемы сканирования
         int Deviation = 10;// расчетное отклонение
         readonly float SizeDeviation = 0.35f; // отклонение размеров отверстий кода в долях
@@ -49,18 +50,36 @@ namespace RenvaLia.Droid.Helpers
         {
             if (frame == null)
                 return new ShotResult(0, 0);
-            if (scannersPol == null)
+            ScreenScanner newScanner = null;
+            lock (polLock) // сканер из пула берет только один поток
             {
-                scannersPol = new List<ScreenScanner>();
+                if (scannersPol == null)
+                {
+                    scannersPol = new List<ScreenScanner>();
+                }
+                foreach (var i in scannersPol)
+                {
+                    if (!i.isBusy)
+                    {
+                        newScanner = i;
+                        break;
+                    }
+                }
+                if (newScanner == null)
+                {
+                    newScanner = new ScreenScanner();
+                    scannersPol.Add(newScanner);
+                }
+                newScanner.isBusy = true;
             }
-            foreach (var i in scannersPol)
+            try
             {
-                if (!i.isBusy)
-                    return i.Scan(frame, width, height, accuracy);
+                return newScanner.Scan(frame, width, height, accuracy);
             }
-            var newScanner = new ScreenScanner();
-            scannersPol.Add(newScanner);
-            return newScanner.Scan(frame, width, height, accuracy);
+            finally
+            {
+                newScanner.isBusy = false; // и после исключения сканер снова свободен
+            }
         }
 
         /// <summary>
@@ -81,9 +100,10 @@ namespace RenvaLia.Droid.Helpers
             {
                 MinBarSize = accuracy;
             }
+            else MinBarSize = 3;
             ByteArray = frame;
+            Deviation = DEV * Height / 100; // расчитать девиацию от размера высоты кадра.
             setParam(Width, Height, accuracy);// получить размеры и подготовить массивы
-            Deviation = DEV * HEIGHT / 100; // расчитать девиацию от размера высоты кадра.
             int res = getScanResult(); // если бар-код не обнаружен, то повторяем с другой границей цвета.
             if (res == 0 && !isCentral)
             {
@@ -108,7 +128,7 @@ namespace RenvaLia.Droid.Helpers
             ByteArray = null;
             
             isBusy = false;
-            return new ShotResult(res, lastSize, 1, "Target ", null); 
+            return new ShotResult(res, res == 0 ? 0 : lastSize, 1, "Target ", null); 
 
         }
 

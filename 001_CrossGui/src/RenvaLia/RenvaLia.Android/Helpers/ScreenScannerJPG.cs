@@ -81,13 +81,13 @@ namespace RenvaLia.Droid.Helpers
                 MinBarSize = accuracy;
             }
             Image = frame;
+            Deviation = DEV * frame.Height / 100; // расчитать девиацию от размера высоты кадра.
             setParam(frame.Width, frame.Height, accuracy);// получить размеры и подготовить массивы
-            Deviation = DEV * HEIGHT / 100; // расчитать девиацию от размера высоты кадра.
 
             int res = getScanResult();
             Image = null;
             isBusy = false;
-            return new ShotResult(res, lastSize, CurrentDirect, ColorBorder);
+            return new ShotResult(res, res == 0 ? 0 : lastSize, CurrentDirect, ColorBorder);
         }
 
         /// <summary>
