@@ -16,31 +16,31 @@ namespace RenvaLia.Сonstants
            }
            if (device.Equals("de"))
            {
-               new Translator2().De();
+               new Translator().De();
            }
            if (device.Equals("fr"))
            {
-               new Translator2().Fr();
+               new Translator().Fr();
            }
            if (device.Equals("es"))
            {
-               new Translator2().Es();
+               new Translator().Es();
            }
            if (device.Equals("ja"))
            {
-               new Translator3().Jp();
+               new Translator().Jp();
            }
            if (device.Equals("ko"))
            {
-               new Translator3().Ko();
+               new Translator().Ko();
            }
            if (device.Equals("pt"))
            {
-               new Translator2().Pt();
+               new Translator().Pt();
            }
            if (device.Equals("hi"))
            {
-               new Translator3().Hi();
+               new Translator().Hi();
            }
         }
     }

@@ -1,6 +1,6 @@
 namespace RenvaLia.Сonstants
 {
-    public class Translator3
+    public partial class Translator
     {
         public void Jp()//JP
         {

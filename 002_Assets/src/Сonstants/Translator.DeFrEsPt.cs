@@ -2,7 +2,7 @@ using RenvaLia.Shop;
 
 namespace RenvaLia.Сonstants
 {
-    public class Translator2
+    public partial class Translator
     {
         public void De()
         {

@@ -1,6 +1,6 @@
 namespace RenvaLia.Сonstants
 {
-    public class Translator
+    public partial class Translator
     {
         #region RU
         // Перевод на русский
