@@ -83,7 +83,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 25;
                     ShotSpeed = 100;
                     ReloadSpeed = 600;
-                    IconB64 = WeaponIconsB64.PM;
+                    IconB64 = WeaponIcons.PM;
                     isAutoGun = false;
                     Name = Strings.PM;
                     ShotSoundID = SoundHandler.pistol_shot;
@@ -97,7 +97,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 30;
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
-                    SightImageName = WeaponIconsB64.Collimator;
+                    SightImageName = WeaponIcons.Collimator;
                     IconB64 = "g_ak74";
                     isAutoGun = true;
                     Name = Strings.AK74;
@@ -112,8 +112,8 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 30;
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
-                    IconB64 = WeaponIconsB64.AKS74U;
-                    SightImageName = WeaponIconsB64.Collimator;
+                    IconB64 = WeaponIcons.AKS74U;
+                    SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.AKS74U;
                     ShotSoundID = SoundHandler.ak_shot;
@@ -127,8 +127,8 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 30;
                     ShotSpeed = 90;
                     ReloadSpeed = 2000;
-                    IconB64 = WeaponIconsB64.PK;
-                    SightImageName = WeaponIconsB64.Collimator;
+                    IconB64 = WeaponIcons.PK;
+                    SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.PK;
                     ShotSoundID = SoundHandler.ak_shot;
@@ -144,8 +144,8 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    IconB64 = WeaponIconsB64.SVD;
-                    SightImageName = WeaponIconsB64.Opticall;
+                    IconB64 = WeaponIcons.SVD;
+                    SightImageName = WeaponIcons.Opticall;
                     isAutoGun = false;
                     Name = Strings.SVD;
                     ShotSoundID = SoundHandler.svd_shot;
@@ -160,8 +160,8 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 80;
                     ReloadSpeed = 2000;
                     MaxZoom = 0.5f;
-                    IconB64 = WeaponIconsB64.NSV;
-                    SightImageName = WeaponIconsB64.Collimator;
+                    IconB64 = WeaponIcons.NSV;
+                    SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.NSV;
                     ShotSoundID = SoundHandler.nsv_shot;
@@ -176,8 +176,8 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 1000;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    IconB64 = WeaponIconsB64.BARRET;
-                    SightImageName = WeaponIconsB64.Opticall;
+                    IconB64 = WeaponIcons.BARRET;
+                    SightImageName = WeaponIcons.Opticall;
                     isAutoGun = false;
                     Name = Strings.BARRETT;
                     ShotSoundID = SoundHandler.barrett_shot;
@@ -193,8 +193,8 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 40;
                     ShotSpeed = 300;
                     ReloadSpeed = 5000;
-                    IconB64 = WeaponIconsB64.REMINGTON;
-                    SightImageName = WeaponIconsB64.Collimator;
+                    IconB64 = WeaponIcons.REMINGTON;
+                    SightImageName = WeaponIcons.Collimator;
                     isAutoGun = false;
                     BuletsInAmmo = 3;
                     Name = Strings.Remington870;
@@ -211,8 +211,8 @@ namespace RenvaLia.WeaponAndTools
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
                     ShotType = 30;
-                    IconB64 = WeaponIconsB64.VAL;
-                    SightImageName = WeaponIconsB64.Opticall;
+                    IconB64 = WeaponIcons.VAL;
+                    SightImageName = WeaponIcons.Opticall;
                     isAutoGun = true;
                     Name = Strings.Val;
                     ShotSoundID = SoundHandler.silenced_shot;

@@ -1,6 +1,6 @@
 namespace RenvaLia.Сonstants
 {
-    public static class WeaponIconsB64
+    public static class WeaponIcons
     {
         public const string AK = "g_ak74";
         public static string AKS74U = "g_aksu";
