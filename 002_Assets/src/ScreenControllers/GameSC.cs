@@ -204,10 +204,10 @@ namespace RenvaLia.ScreenControllers
 
 				switch (ButonId) {
 				
-				case 30:
+				case ButtonID.TO_BACK:
 					((NativwApp)App.NativeApp).StartScreenController (typeof(StartGameSC));
 					break;
-				case 57:
+				case ButtonID.SHOT_DOWN:
 					if (!App.GameState.IsStarted) {
 						if (!App.Offline) {
 							WinControll ();
@@ -240,36 +240,36 @@ namespace RenvaLia.ScreenControllers
 					}
 
 					break;
-				case 58:
+				case ButtonID.SHOT_UP:
 					App.WeaponAndTools.CurrWeapon.ReleaseShot ();
 					break;	
-				case 60:
+				case ButtonID.RELOAD:
 					App.WeaponAndTools.CurrWeapon.ReloadAmmo ();
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					break;
-				case 65:
+				case ButtonID.NEXT_WEAPON:
 					App.WeaponAndTools.NextWeapon ();
 					Sound.Play (SoundHandler.next_equip, VolumeFX);
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					GameGUI.SetZoom (App.WeaponAndTools.CurrWeapon.GetZoom ());
 					break;
-				case 70:
+				case ButtonID.PREV_WEAPON:
 					App.WeaponAndTools.PrevWeapon ();
 					Sound.Play (SoundHandler.next_equip, VolumeFX);
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					GameGUI.SetZoom (App.WeaponAndTools.CurrWeapon.GetZoom ());
 					break;
-				case 85:
+				case ButtonID.NEXT_EQUIP:
 					App.WeaponAndTools.NextEquip ();
 					Sound.Play (SoundHandler.next_equip, VolumeFX);
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					break;
-				case 90:
+				case ButtonID.PREV_EQUIP:
 					App.WeaponAndTools.PrewEquip ();
 					Sound.Play (SoundHandler.next_equip, VolumeFX);
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					break;
-				case 95:
+				case ButtonID.USE_EQUIP_DOWN:
 					if (!App.GameState.IsStarted) {
 						if (!App.Offline) {
 							WinControll ();
@@ -289,7 +289,7 @@ namespace RenvaLia.ScreenControllers
 					}
 					App.WeaponAndTools.CurrEquip.OnButton_Down ();
 					break;
-				case 97:
+				case ButtonID.USE_EQUIP_UP:
 					if (!App.GameState.IsStarted) {
 						if (!App.Offline) {
 							WinControll ();
@@ -310,7 +310,7 @@ namespace RenvaLia.ScreenControllers
 					GameGUI.SetWeapons (App.WeaponAndTools);
 					App.WeaponAndTools.CurrEquip.OnButton_Up ();
 					break;
-				case 80:
+				case ButtonID.RADIO_SET_DOWD:
 					if (App.Offline) {
 						Sound.Play (SoundHandler.radio_on, VolumeFX);
 						return;
@@ -319,24 +319,24 @@ namespace RenvaLia.ScreenControllers
 						RadioSet.StartCommunication ();
 					}
 					break;
-				case 82:
+				case ButtonID.RADIO_SET_UP:
 					if (App.Offline) {
 						return;
 					}
 					RadioSet.StopCommunication ();
 					break;	
-				case 75:
+				case ButtonID.ZOOM:
 					Sound.Play (SoundHandler.zoom, VolumeFX);
 					App.WeaponAndTools.CurrWeapon.ChangeZoom ();
 					GameGUI.SetZoom (App.WeaponAndTools.CurrWeapon.GetZoom ());
 					break;	
 				
-				case 100:
+				case ButtonID.MAP_OPEN:
 					showMap = !showMap;
 					UpdateMap ();
 					Sound.Play (SoundHandler.get_map, VolumeFX);
 					break;
-				case 120:
+				case ButtonID.GAME_ALARM:
 					if (alarm != null) {
 						alarm.OnClick ();		
 					}
@@ -354,19 +354,19 @@ namespace RenvaLia.ScreenControllers
 		{
 			try{
 			if (ButonId == App.UserSettings.ShotButtonCode) {
-				ButtonDown (57);
+				ButtonDown (ButtonID.SHOT_DOWN);
 			}
 			if (ButonId == App.UserSettings.ShotModeButtonCode) {
-				ButtonDown (60);
+				ButtonDown (ButtonID.RELOAD);
 			}
 			if (ButonId == App.UserSettings.ChangeWeaponsButtonCode) {
-				ButtonDown (65);
+				ButtonDown (ButtonID.NEXT_WEAPON);
 			}
 			if (ButonId == App.UserSettings.ZoomButtonCode) {
-				ButtonDown (75);
+				ButtonDown (ButtonID.ZOOM);
 			}
 			if (ButonId == App.UserSettings.RadioSetButtonCode) {
-				ButtonDown (80);
+				ButtonDown (ButtonID.RADIO_SET_DOWD);
 			}
 			}catch (Exception e){
 				App.NativeApp.LogErrors (GetType().Name, e.Message);
@@ -376,10 +376,10 @@ namespace RenvaLia.ScreenControllers
 		{
 			try{
 				if (ButonId == App.UserSettings.ShotButtonCode) {
-					ButtonDown (58);
+					ButtonDown (ButtonID.SHOT_UP);
 				}
 				if (ButonId == App.UserSettings.RadioSetButtonCode) {
-					ButtonDown (82);
+					ButtonDown (ButtonID.RADIO_SET_UP);
 				}
 			}catch (Exception e){
 				App.NativeApp.LogErrors (GetType().Name, "HardwareButtonUP " + e.Message);
@@ -440,7 +440,7 @@ namespace RenvaLia.ScreenControllers
 			}
 			if (gravity.ZY_angle < -8 && !isReload) {
 				isReload = true;
-				ButtonDown (60);
+				ButtonDown (ButtonID.RELOAD);
 			} else if (isReload && gravity.ZY_angle > -2) {
 				isReload =false;
 			}

@@ -2,6 +2,7 @@ using System;
 using RenvaLia.ScreenControllerListeners;
 using RenvaLia.Bean;
 using RenvaLia.CrossGUI;
+using RenvaLia.Сonstants;
 
 namespace RenvaLia.ScreenControllers
 {
@@ -62,12 +63,12 @@ namespace RenvaLia.ScreenControllers
             
             switch (ButonId)
             {
-                case 30:
+                case ButtonID.TO_BACK:
                     SettGUI.GoToMainMenu();
                     break;
 
 
-                case 125:
+                case ButtonID.RESET_SETT:
                     ResetSettings();
                     break;
 

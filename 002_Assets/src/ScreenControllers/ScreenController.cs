@@ -6,6 +6,7 @@ using System;
 using System.Reflection;
 using RenvaLia.HardwareInterfaces;
 using RenvaLia.SocketAPI;
+using RenvaLia.Сonstants;
 
 
 namespace RenvaLia.ScreenControllers
@@ -122,38 +123,38 @@ namespace RenvaLia.ScreenControllers
 			switch (key) {
 			
 				case "H":
-					ButtonDown(57);
+					ButtonDown(ButtonID.SHOT_DOWN);
 					break;
 				case "R":
-					ButtonDown(58);
+					ButtonDown(ButtonID.SHOT_UP);
 					break;
 				case "J":
-					ButtonDown(75);
+					ButtonDown(ButtonID.ZOOM);
 					break;
 				case "Y":
-					ButtonDown(95);
+					ButtonDown(ButtonID.USE_EQUIP_DOWN);
 					break;
 
 				case "T":
-					ButtonDown(97);
+					ButtonDown(ButtonID.USE_EQUIP_UP);
 					break;
 				case "U":
-					ButtonDown(80);
+					ButtonDown(ButtonID.RADIO_SET_DOWD);
 					break;
 				case "F":
-					ButtonDown(82);
+					ButtonDown(ButtonID.RADIO_SET_UP);
 					break;
 				case "D":
-					ButtonDown(65);
+					ButtonDown(ButtonID.NEXT_WEAPON);
 					break;
 				case "A":
-					ButtonDown(70);
+					ButtonDown(ButtonID.PREV_WEAPON);
 					break;
 				case "X":
-					ButtonDown(85);
+					ButtonDown(ButtonID.NEXT_EQUIP);
 					break;
 				case "W":
-					ButtonDown(90);
+					ButtonDown(ButtonID.PREV_EQUIP);
 					break;
                 default:
                     break;

@@ -70,10 +70,10 @@ namespace RenvaLia.ScreenControllers
             }
             TranslateGUI();
 
-            buttonBack.OnTouchDown(new Action(() => { ButtonDown(30); }));
-            buttonInGame.OnTouchDown(new Action(() => { ButtonDown(45); }));
-            buttonTeam.OnTouchDown(new Action(() => { ButtonDown(50); }));
-            buttonRole.OnTouchDown(new Action(() => { ButtonDown(115); }));
+            buttonBack.OnTouchDown(new Action(() => { ButtonDown(ButtonID.TO_BACK); }));
+            buttonInGame.OnTouchDown(new Action(() => { ButtonDown(ButtonID.TO_PLAY); }));
+            buttonTeam.OnTouchDown(new Action(() => { ButtonDown(ButtonID.CHANGE_TEAM); }));
+            buttonRole.OnTouchDown(new Action(() => { ButtonDown(ButtonID.CHANGE_ROLE); }));
             buttonShop.OnTouchDown(new Action(() => {
                 if (App.Sound != null)
                 {
@@ -81,7 +81,7 @@ namespace RenvaLia.ScreenControllers
                 }
                 App.NativeApp.StartScreenController(typeof(ShopSC), false);
             }));
-            buttonAddTarget.OnTouchDown(new Action(() => { ButtonDown(55); }));
+            buttonAddTarget.OnTouchDown(new Action(() => { ButtonDown(ButtonID.ADD_TARGET); }));
             buttonAddTarget.Show(App.Offline);
 
             TableControllerPlayers = new PlayersTableController(this, tablePlayers, "player_item", new List<PlayerPack>(0));
@@ -147,7 +147,7 @@ namespace RenvaLia.ScreenControllers
             {
                 switch (ButonId) 
                 {
-                    case 30:
+                    case ButtonID.TO_BACK:
                         if (App.GameState.CreatorLogin.Equals(App.UserSettings.Login))
                         {
                             ToBack();
@@ -159,39 +159,39 @@ namespace RenvaLia.ScreenControllers
                         });
                         App.NativeApp.ShowMessage(Strings.mes_you_want_logout_from_game, ok, null, "exit_game");
                         break; 
-                    case 45:
+                    case ButtonID.TO_PLAY:
                         if (GameStartErrorsHelper.Check(App, this))
                         {
                             App.NativeApp.StartScreenController(typeof(GameSC));
                         }                        
                         App.SaveSettings();
                         break;
-                    case 57:
+                    case ButtonID.SHOT_DOWN:
                         if (GameStartErrorsHelper.Check(App, this))
                         {
                             App.NativeApp.StartScreenController(typeof(GameSC));
                         }
                         App.SaveSettings();
                         break;
-                    case 115:
+                    case ButtonID.CHANGE_ROLE:
                         ChangeRole();
                         break;
-                    case 50:
+                    case ButtonID.CHANGE_TEAM:
                         ChangeTeam();
                         break;
-                    case 65:
+                    case ButtonID.NEXT_WEAPON:
                         ChangeRole();
                         break;
-                    case 85:
+                    case ButtonID.NEXT_EQUIP:
                         ChangeTeam();
                         break;
-                    case 70:
+                    case ButtonID.PREV_WEAPON:
                         ChangeRole();
                         break;
-                    case 90:
+                    case ButtonID.PREV_EQUIP:
                         ChangeTeam();
                         break;
-                    case 55:
+                    case ButtonID.ADD_TARGET:
                         if (!App.Offline || isScanerStarted) return;
                         if (App.Sound != null)
                             {
