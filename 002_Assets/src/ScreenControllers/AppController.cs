@@ -256,7 +256,7 @@ namespace RenvaLia.ScreenControllers
                 return;
             }
 
-			if ((ThisUser.Rank >= 2) && (!UserSettings.IsRate))
+			if ((ThisUser.Rank >= Ranks.Corporal) && (!UserSettings.IsRate))
 			{
 				Action ok = new Action(delegate
 				{
@@ -352,7 +352,7 @@ namespace RenvaLia.ScreenControllers
                     continue;
                 }
 
-				if (GameState.GameScene == 0 && !Offline && Player.isCTOteam == pl.isCTOteam)
+				if (GameState.GameScene == MatchScena.TEAMS && !Offline && Player.isCTOteam == pl.isCTOteam)
 				{
 					continue;
 				}

@@ -417,7 +417,7 @@ namespace RenvaLia.ScreenControllers
 					NearGift = null;
 				}
 				OnGravityChanged (CurrGravity);
-				if (App.GameState.GameScene == 3 && !App.Player.isAlive() && GeoHelper.Distance(App.GameState.XPosition,GetMyPosition()) < 3){
+				if (App.GameState.GameScene == MatchScena.DEADMATCH && !App.Player.isAlive() && GeoHelper.Distance(App.GameState.XPosition,GetMyPosition()) < 3){
 					Respown ();
 				}
 			}catch (Exception e){
@@ -533,13 +533,13 @@ namespace RenvaLia.ScreenControllers
 				lastConnection = Timer.GetCurrTime ();
 				double sonV = GeoHelper.VolumeByDistance (pack.GetPosition(), App.Player.GetPosition (), pack.MaxDistance);
 				Sound.PlayAudioFX (pack.Type, (float)sonV);
-				if (pack.Type == 3) {
+				if (pack.Type == AudioFX.EXPLOSION_TYPE) {
 					PreviewImage.Vibration ((float)(10*sonV),60);
 				}
-				if (pack.Type == 120) {
+				if (pack.Type == AudioFX.BOMBACTIVE) {
 					ActivateBomb ();
 				}
-				if (pack.Type == 125) {
+				if (pack.Type == AudioFX.BOMBDEACTIVE) {
 					showRespawn = false;
 				}
 				NearBomb = GeoHelper.FindNearBomb (App.GameState, App.Player,App.ThisUser);
@@ -565,7 +565,7 @@ namespace RenvaLia.ScreenControllers
 					string msg = Strings.YouAddedCoins + t + " " + Strings.Coins +"!";
 					((NativwApp)App.NativeApp).ShowMessage (msg, onOk, null, "coins_add");
 				}else if (t > 0) {
-                    Sound.PlayAudioFX(105,VolumeFX);
+                    Sound.PlayAudioFX(AudioFX.COINS,VolumeFX);
 				}
 			}catch (Exception e){
 				App.NativeApp.LogErrors (GetType().Name, "RecieveUser " + e.Message);
@@ -633,7 +633,7 @@ namespace RenvaLia.ScreenControllers
 							App.Player.Killing++;
 							App.Player.Score ++;
 							pl.LifeLevel = 0;
-							Sound.PlayAudioFX (100, VolumeFX);
+							Sound.PlayAudioFX (AudioFX.WHEN_KILLED, VolumeFX);
 						}
 						WinControllOfline ();
 						GameGUI.SetViewModel (App.GameState, App.Player, EnemyPlayer, App.Offline);
@@ -691,7 +691,7 @@ namespace RenvaLia.ScreenControllers
 			try{
 			Sound.Play (SoundHandler.uh, VolumeFX);
 			if (!App.Player.isAlive()) {
-				Sound.PlayAudioFX (100, VolumeFX);
+				Sound.PlayAudioFX (AudioFX.WHEN_KILLED, VolumeFX);
 				App.ShowMessage (Strings.You_are_lose);
 			}
 			Task.Factory.StartNew (() => {
@@ -711,7 +711,7 @@ namespace RenvaLia.ScreenControllers
 					}
 					GameGUI.ShowHitInMy (0.8f);
 					iamDead = true;
-					if (App.GameState.GameScene != 3) {
+					if (App.GameState.GameScene != MatchScena.DEADMATCH) {
 						((NativwApp)App.NativeApp).StartScreenController (typeof(StartGameSC));
 					}
 				}
@@ -736,7 +736,7 @@ namespace RenvaLia.ScreenControllers
 			}
 			if (!App.GameState.IsStarted) {
 				App.WeaponAndTools.CurrWeapon.ReleaseShot ();
-				if (App.GameState.GameScene == 0) {
+				if (App.GameState.GameScene == MatchScena.TEAMS) {
 					ShowMessage (Strings.GetGameOverMsg (App.GameState.TeamWinner, App.GameState.StartTime, App.Player.Killing));
 					if (App.Player.isCTOteam == App.GameState.TeamWinner && !isVictoryPlaed) {
 						isVictoryPlaed = true;
@@ -747,7 +747,7 @@ namespace RenvaLia.ScreenControllers
 						Task.Delay (200).Wait ();
 						Sound.Play (SoundHandler.mission_failed, VolumeFX);
 					}
-				} else if (App.GameState.GameScene == 1 || App.GameState.GameScene == 2){
+				} else if (App.GameState.GameScene == MatchScena.SURVIVAL || App.GameState.GameScene == MatchScena.BATLE_ROYALE){
 					PlayerPack lastPl = App.GameState.GetAlivePlayer ();
 					if (lastPl == null) {
 						lastPl = new PlayerPack ();

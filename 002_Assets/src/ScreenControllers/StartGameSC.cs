@@ -236,9 +236,9 @@ namespace RenvaLia.ScreenControllers
             try
             {
                 buttonRole.Vibration(5, 20);
-                if (App.UserSettings.GameRole == 3)
+                if (App.UserSettings.GameRole == Roles.Saboteur)
                 {
-                    App.UserSettings.GameRole = 0;
+                    App.UserSettings.GameRole = Roles.Stormtrooper;
                 }
                 else
                 {
@@ -271,7 +271,7 @@ namespace RenvaLia.ScreenControllers
                     plForDell = App.GameState.GetPlayer(login).ShortCopy();
                     Action ok = new Action(()=>
                     {
-                        App.SocketManager.SendPack(this, plForDell, 165); plForDell = null;
+                        App.SocketManager.SendPack(this, plForDell, SocketComands.DELETE_PLAYER); plForDell = null;
                     });
                     Action no = new Action(()=> 
                     {
@@ -455,16 +455,16 @@ namespace RenvaLia.ScreenControllers
 
                     switch (settings.GameRole)
                     {
-                        case 0:
+                        case Roles.Stormtrooper:
                             buttonRole.SetImage("icon_assault");
                             break;
-                        case 1:
+                        case Roles.Machine_gunner:
                             buttonRole.SetImage("icon_support");
                             break;
-                        case 2:
+                        case Roles.Sniper:
                             buttonRole.SetImage("icon_sniper");
                             break;
-                        case 3:
+                        case Roles.Saboteur:
                             buttonRole.SetImage("icon_dever");
                             break;
                     }

@@ -65,23 +65,23 @@ namespace RenvaLia.Сonstants
         {
             switch (id)
             {
-                case 0: return Recruit;
-                case 1: return Private;
-                case 2: return Corporal;
-                case 3: return Sergeant;
-                case 4: return StaffSergeant;
-                case 5: return FirstClassSergeant;
-                case 6: return MasterSergeant;
-                case 7: return FirstSergeant;
-                case 8: return SergeantMajor;
-                case 9: return SecondLieutenant;
-                case 10: return FirstLieutenant;
-                case 11: return Captain;
-                case 12: return Major;
-                case 13: return LieutenantColonel;
-                case 14: return Colonel;
-                case 15: return General;
-                case 16: return GeneraloftheArmy;
+                case Ranks.Recruit: return Recruit;
+                case Ranks.Private: return Private;
+                case Ranks.Corporal: return Corporal;
+                case Ranks.Sergeant: return Sergeant;
+                case Ranks.StaffSergeant: return StaffSergeant;
+                case Ranks.FirstClassSergeant: return FirstClassSergeant;
+                case Ranks.MasterSergeant: return MasterSergeant;
+                case Ranks.FirstSergeant: return FirstSergeant;
+                case Ranks.SergeantMajor: return SergeantMajor;
+                case Ranks.SecondLieutenant: return SecondLieutenant;
+                case Ranks.FirstLieutenant: return FirstLieutenant;
+                case Ranks.Captain: return Captain;
+                case Ranks.Major: return Major;
+                case Ranks.LieutenantColonel: return LieutenantColonel;
+                case Ranks.Colonel: return Colonel;
+                case Ranks.General: return General;
+                case Ranks.GeneraloftheArmy: return GeneraloftheArmy;
                 default: return Recruit;
             }
         }
@@ -242,10 +242,10 @@ namespace RenvaLia.Сonstants
         {
             switch (id)
             {
-                case 0: return Stormtrooper;
-                case 1: return Machine_gunner;
-                case 2: return Sniper;
-                case 3: return Saboteur;
+                case Roles.Stormtrooper: return Stormtrooper;
+                case Roles.Machine_gunner: return Machine_gunner;
+                case Roles.Sniper: return Sniper;
+                case Roles.Saboteur: return Saboteur;
                 default: return Stormtrooper;
             }
         }
