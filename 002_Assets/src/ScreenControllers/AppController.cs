@@ -203,7 +203,7 @@ namespace RenvaLia.ScreenControllers
 
 		public void ShowMessage(string text)
 		{
-			((CrossGUI.NativwApp)NativeApp).ShowMessage(text);
+			NativeApp.ShowMessage(text);
 		}
 
 		public void SaveSettings()
@@ -271,7 +271,7 @@ namespace RenvaLia.ScreenControllers
 					SaveSettings();
 				});
 
-				((CrossGUI.NativwApp)NativeApp).ShowMessage(Strings.Please_rate_it, ok, cancel, "rate_us");
+				NativeApp.ShowMessage(Strings.Please_rate_it, ok, cancel, "rate_us");
 			}
 		}
 
@@ -325,7 +325,7 @@ namespace RenvaLia.ScreenControllers
 
 			Sound.Play(SoundHandler.win, UserSettings.FxVolume);
 
-			((CrossGUI.NativwApp)NativeApp).ShowMessage(Strings.MultiplayerGame, action, action2, "frend");
+			NativeApp.ShowMessage(Strings.MultiplayerGame, action, action2, "frend");
 		}
 
 		public PlayerPack FindPlayer(ColorP color)

@@ -62,7 +62,7 @@ namespace RenvaLia.ScreenControllers
                 App.Sound.Play(SoundHandler.go_go, App.UserSettings.FxVolume);
             }
             App.ShowMessage(Strings.You_in_game);
-            ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
+            App.NativeApp.StartScreenController(typeof(StartGameSC), false);
         }
 
         public void SearchGame(string name)
@@ -90,7 +90,7 @@ namespace RenvaLia.ScreenControllers
         public void ClickAtGame(int index)
         {
             Selected_game = GamesList[index];
-            ((NativeGUI)ConectGUI).ShowAlert("", Strings.Enter_pin_code, RecieveAlertResult, true);
+            ConectGUI.ShowAlert("", Strings.Enter_pin_code, RecieveAlertResult, true);
         }
         public override void RecieveAlertResult(String text)
         {
@@ -124,7 +124,7 @@ namespace RenvaLia.ScreenControllers
             switch (ButonId)
             {
                 case ButtonID.TO_BACK:
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(MainMenuSC), false);
+                    App.NativeApp.StartScreenController(typeof(MainMenuSC), false);
                     return;
                 default:
                     return;

@@ -70,7 +70,7 @@ namespace RenvaLia.ScreenControllers
             switch (ButonId)
             {
                 case ButtonID.TO_BACK:
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(MainMenuSC), false);
+                    App.NativeApp.StartScreenController(typeof(MainMenuSC), false);
                     break;
                 case ButtonID.START_GAME:
                     CreateGame();
@@ -79,7 +79,7 @@ namespace RenvaLia.ScreenControllers
                     App.SocketManager.StopGame(this);
                     break;
                 case ButtonID.TO_PLAY:
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
+                    App.NativeApp.StartScreenController(typeof(StartGameSC), false);
                     break;
                 case ButtonID.CHANGE_SCENE:
                     if (scene > 2)
@@ -122,9 +122,9 @@ namespace RenvaLia.ScreenControllers
         public override void RecieveGame(GamePack pack)
         {
             if (App.GameState == null)
-                ((NativwApp)App.NativeApp).ShowMessage(Strings.Game_created);
+                App.NativeApp.ShowMessage(Strings.Game_created);
             else
-                ((NativwApp)App.NativeApp).ShowMessage(Strings.Game_restarted);
+                App.NativeApp.ShowMessage(Strings.Game_restarted);
             App.GameState = pack;
             App.Offline = false;
             if (App.Sound != null)
@@ -134,7 +134,7 @@ namespace RenvaLia.ScreenControllers
             CreateGUI.SetViewModel(App.GameState, App.UserSettings, new MatchScena(pack.GameScene));
             if (!pack.CreatorLogin.Equals(App.UserSettings.Login))
             {
-                ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
+                App.NativeApp.StartScreenController(typeof(StartGameSC), false);
             }
         }
 
@@ -145,7 +145,7 @@ namespace RenvaLia.ScreenControllers
             CreateGUI.SetViewModel(App.GameState, App.UserSettings, new MatchScena(scene));
             if (!pack.CreatorLogin.Equals(App.UserSettings.Login))
             {
-                ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
+                App.NativeApp.StartScreenController(typeof(StartGameSC), false);
             }
         }
 

@@ -141,7 +141,7 @@ namespace RenvaLia.ScreenControllers
 		{
 			try{
 				if (App.GameState == null) {
-					((NativwApp)App.NativeApp).StartScreenController (typeof(MainMenuSC));
+					App.NativeApp.StartScreenController (typeof(MainMenuSC));
 					return;
 				}
 				GameGUI.SetViewModel (App.GameState, App.Player, EnemyPlayer,App.Offline);
@@ -180,7 +180,7 @@ namespace RenvaLia.ScreenControllers
 					App.UserSettings.showCaut --;
 				};
 				if (App.UserSettings.showCaut > 0) {
-					((NativwApp)App.NativeApp).ShowMessage (Strings.Caution, onOk, onOk, "caution");
+					App.NativeApp.ShowMessage (Strings.Caution, onOk, onOk, "caution");
 				}
 
 			}catch (Exception e){
@@ -205,7 +205,7 @@ namespace RenvaLia.ScreenControllers
 				switch (ButonId) {
 				
 				case ButtonID.TO_BACK:
-					((NativwApp)App.NativeApp).StartScreenController (typeof(StartGameSC));
+					App.NativeApp.StartScreenController (typeof(StartGameSC));
 					break;
 				case ButtonID.SHOT_DOWN:
 					if (!App.GameState.IsStarted) {
@@ -508,10 +508,10 @@ namespace RenvaLia.ScreenControllers
 				lastConnection = Timer.GetCurrTime ();
 				if (pack.Type == 6) {
 					App.ShowMessage (Strings.You_left_the_game);
-					((NativwApp)App.NativeApp).StartScreenController (typeof(MainMenuSC));
+					App.NativeApp.StartScreenController (typeof(MainMenuSC));
 				} else if(pack.Type == 5){
 					App.ShowMessage (pack.Text);
-					((NativwApp)App.NativeApp).StartScreenController (typeof(MainMenuSC));
+					App.NativeApp.StartScreenController (typeof(MainMenuSC));
 				}
 			}catch (Exception e){
 				App.NativeApp.LogErrors (GetType().Name, e.Message);
@@ -563,7 +563,7 @@ namespace RenvaLia.ScreenControllers
                         Sound.Play (SoundHandler.coins, VolumeFX);
 					};
 					string msg = Strings.YouAddedCoins + t + " " + Strings.Coins +"!";
-					((NativwApp)App.NativeApp).ShowMessage (msg, onOk, null, "coins_add");
+					App.NativeApp.ShowMessage (msg, onOk, null, "coins_add");
 				}else if (t > 0) {
                     Sound.PlayAudioFX(AudioFX.COINS,VolumeFX);
 				}
@@ -712,7 +712,7 @@ namespace RenvaLia.ScreenControllers
 					GameGUI.ShowHitInMy (0.8f);
 					iamDead = true;
 					if (App.GameState.GameScene != MatchScena.DEADMATCH) {
-						((NativwApp)App.NativeApp).StartScreenController (typeof(StartGameSC));
+						App.NativeApp.StartScreenController (typeof(StartGameSC));
 					}
 				}
 				nowShowHitInMy = false;
@@ -954,7 +954,7 @@ namespace RenvaLia.ScreenControllers
 						if (this.alarm == null) {
 							viewAlarm.Animation (0, 500, 0, 0, 300, 0);
 						}
-						this.alarm = (GameAlarm)alarm.Clone();
+						this.alarm = alarm.Clone();
 					} else {
 						labelAlarmText.Text = "";
 						ivAlarmImage.OnTouchDown (new Action (DefaultAction));
@@ -990,7 +990,7 @@ namespace RenvaLia.ScreenControllers
 		public void ShowTargetSize(int x){
 			float scale = 0;
 			lock (imageViewTarget) {
-				scale = (float)x/10f;
+				scale = x/10f;
 				GameGUI.StartTaskOnMainThred (() => { 
 					if (x > 0) {
 						imageViewTarget.Image = imageAimRed;

@@ -95,7 +95,7 @@ namespace RenvaLia.ScreenControllers
             {
                 case ButtonID.TO_TRANING:
                     App.CreateTrainingGame();
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(StartGameSC), false);
+                    App.NativeApp.StartScreenController(typeof(StartGameSC), false);
                     break;
                 case ButtonID.TO_CREATE_GAME:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow() )
@@ -111,11 +111,11 @@ namespace RenvaLia.ScreenControllers
                             GUI.OpenURL("http://dalrimex.com/");
                         }
                         );
-                        ((NativwApp)App.NativeApp).ShowMessage(Strings.To_start_a_battle, act3, null, "sergant");
+                        App.NativeApp.ShowMessage(Strings.To_start_a_battle, act3, null, "sergant");
                         App.Sound.Play(SoundHandler.error, App.UserSettings.FxVolume);
                     }
                     else
-                        ((NativwApp)App.NativeApp).StartScreenController(typeof(CreateGameSC), false);
+                        App.NativeApp.StartScreenController(typeof(CreateGameSC), false);
                     break;
                 case ButtonID.TO_CONNECT_TO_GAME:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow())
@@ -131,14 +131,14 @@ namespace RenvaLia.ScreenControllers
                             GUI.OpenURL("http://dalrimex.com/");
                         }
                         );
-                        ((NativwApp)App.NativeApp).ShowMessage(Strings.To_start_a_battle, act3, null, "sergant");
+                        App.NativeApp.ShowMessage(Strings.To_start_a_battle, act3, null, "sergant");
                         App.Sound.Play(SoundHandler.error, App.UserSettings.FxVolume);
                     }
                     else
-                        ((NativwApp)App.NativeApp).StartScreenController(typeof(ConnectToGameSC), false);
+                        App.NativeApp.StartScreenController(typeof(ConnectToGameSC), false);
                     break;
                 case ButtonID.TO_SETTINGS:
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(ProfileSettingsSC), false);
+                    App.NativeApp.StartScreenController(typeof(ProfileSettingsSC), false);
                     break;
                 case ButtonID.TO_SHOP:
                     if (App.SocketManager == null || !App.SocketManager.IsAuthorizedNow())
@@ -147,7 +147,7 @@ namespace RenvaLia.ScreenControllers
                         App.SocketManager.Reconnect(App.UserSettings);
                         return;
                     }
-                    ((NativwApp)App.NativeApp).StartScreenController(typeof(ShopSC), false);
+                    App.NativeApp.StartScreenController(typeof(ShopSC), false);
                     break;
             }
             }
@@ -177,7 +177,7 @@ namespace RenvaLia.ScreenControllers
                         GUI.OpenURL(Strings.Update_Ver_link);
                     }
                     );
-                    ((NativwApp)App.NativeApp).ShowMessage("Please update version!", act3, null, "restart");
+                    App.NativeApp.ShowMessage("Please update version!", act3, null, "restart");
                 }
                 if (App.UserSettings.ShowHint && App.ShowPvP)
                 {

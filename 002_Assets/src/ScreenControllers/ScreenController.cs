@@ -256,7 +256,7 @@ namespace RenvaLia.ScreenControllers
 			}
 
 			App.Sound.Play(pack.Sound, App.UserSettings.FxVolume);
-			((RenvaLia.CrossGUI.NativwApp)App.NativeApp).ShowMessage(pack.Header+"\r\n"+pack.Text, onclick, null, pack.Img);
+			App.NativeApp.ShowMessage(pack.Header+"\r\n"+pack.Text, onclick, null, pack.Img);
         }
 		
     }
