@@ -447,12 +447,12 @@ namespace RenvaLia.ScreenControllers
 			SaveColors();
 		}
 
-		public void ClearColor(string color)
+		public void ClearColor(string login)
 		{
 			ColorP update = null;
 			foreach (ColorP pl in colors)
 			{
-				if (color.Equals(pl.Login))
+				if (login.Equals(pl.Login))
 				{
 					update = pl;
 				}
@@ -469,10 +469,10 @@ namespace RenvaLia.ScreenControllers
 		{
 			try
 			{
-				string empl = NativeApp.GetString("colors");
-				if (empl != null)
+				string colorsJson = NativeApp.GetString("colors");
+				if (colorsJson != null)
 				{
-					return JsonConvert.DeserializeObject<List<ColorP>>(empl);
+					return JsonConvert.DeserializeObject<List<ColorP>>(colorsJson);
 				}
 			}
 			catch

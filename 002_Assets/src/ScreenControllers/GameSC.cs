@@ -50,7 +50,7 @@ namespace RenvaLia.ScreenControllers
 		private CrossView viewToast;
 		private CrossImageView imageViewTarget;
 		private CrossImage imageAimRed;
-		private CrossImage imageIamBlack;
+		private CrossImage imageAimBlack;
 		private CrossImage imageArowRed;
 		private CrossImage imageArowYelow;
 		private bool deadAmate;
@@ -77,7 +77,7 @@ namespace RenvaLia.ScreenControllers
 				imageDead.SetImage ("dead_pl");
 				imageDead.Show (false);
 				imageAimRed = GameGUI.LoadImage("n_aim_red");
-				imageIamBlack = GameGUI.LoadImage("n_aim_black");
+				imageAimBlack = GameGUI.LoadImage("n_aim_black");
 				imageArowRed = GameGUI.LoadImage("n_arrow_red");
 				imageArowYelow = GameGUI.LoadImage("n_arrow_elow");
 				ClearAlarm ();
@@ -531,10 +531,10 @@ namespace RenvaLia.ScreenControllers
 			try{
 				base.RecieveFX(pack);
 				lastConnection = Timer.GetCurrTime ();
-				double sonV = GeoHelper.VolumeByDistance (pack.GetPosition(), App.Player.GetPosition (), pack.MaxDistance);
-				Sound.PlayAudioFX (pack.Type, (float)sonV);
+				double volume = GeoHelper.VolumeByDistance (pack.GetPosition(), App.Player.GetPosition (), pack.MaxDistance);
+				Sound.PlayAudioFX (pack.Type, (float)volume);
 				if (pack.Type == AudioFX.EXPLOSION_TYPE) {
-					PreviewImage.Vibration ((float)(10*sonV),60);
+					PreviewImage.Vibration ((float)(10*volume),60);
 				}
 				if (pack.Type == AudioFX.BOMBACTIVE) {
 					ActivateBomb ();
@@ -554,17 +554,17 @@ namespace RenvaLia.ScreenControllers
 		{
 			try{
 				lastConnection = Timer.GetCurrTime ();
-				int t =  pack.Money - App.ThisUser.Money;
-				int p = pack.Points - App.ThisUser.Points;
+				int coinsAdded =  pack.Money - App.ThisUser.Money;
+				int pointsAdded = pack.Points - App.ThisUser.Points;
 				App.ThisUser = pack;
 				App.SocketManager.GetGameUpdate (this);
-				if (t > 0 && p > 0 && App.Player.isAlive()) {
+				if (coinsAdded > 0 && pointsAdded > 0 && App.Player.isAlive()) {
 					Action onOk = () => {
                         Sound.Play (SoundHandler.coins, VolumeFX);
 					};
-					string msg = Strings.YouAddedCoins + t + " " + Strings.Coins +"!";
+					string msg = Strings.YouAddedCoins + coinsAdded + " " + Strings.Coins +"!";
 					App.NativeApp.ShowMessage (msg, onOk, null, "coins_add");
-				}else if (t > 0) {
+				}else if (coinsAdded > 0) {
                     Sound.PlayAudioFX(AudioFX.COINS,VolumeFX);
 				}
 			}catch (Exception e){
@@ -794,22 +794,22 @@ namespace RenvaLia.ScreenControllers
 		}
 		public void WinControllOfline(){
 			try{
-				int alive = 0;
-				int alive2 = 0;
+				int aliveCto = 0;
+				int aliveTerror = 0;
 				foreach(PlayerPack p in App.GameState.Players){
 					if (p.isAlive () && p.isCTOteam) {
-						alive++;
+						aliveCto++;
 					}
 					if (p.LifeLevel > 0 && !p.isCTOteam) {
-						alive2++;
+						aliveTerror++;
 					}
 				}
-				if (alive <= 0 && alive2 > 0) {
+				if (aliveCto <= 0 && aliveTerror > 0) {
 					App.GameState.TerrorWins ++;
 					App.GameState.TeamWinner = false;
 					App.GameState.IsStarted = false;
 				}
-				if (alive2 <= 0 && alive > 0) {
+				if (aliveTerror <= 0 && aliveCto > 0) {
 					App.GameState.CTOWins ++;
 					App.GameState.TeamWinner = true;
 					App.GameState.IsStarted = false;
@@ -995,7 +995,7 @@ namespace RenvaLia.ScreenControllers
 					if (x > 0) {
 						imageViewTarget.Image = imageAimRed;
 					}else{
-						imageViewTarget.Image = imageIamBlack;
+						imageViewTarget.Image = imageAimBlack;
 					}
 					imageViewTarget.Scale (1f + scale);
 					imageViewTarget.Show (true);

@@ -500,9 +500,9 @@ namespace RenvaLia.ScreenControllers
             int delay = 200;
             buttonWeapon.SetImage(weapon.CurrWeapon.IconB64);
             buttonWeapon.Animation(aTime, 0, 0, 0, delay, 0);
-            int currBall = weapon.CurrWeapon.BulletLeft;
-            int magazineCount = weapon.CurrWeapon.BulletLeftinMagazine;
-            textViewAmmo.SetText(currBall.ToString() + "/" + magazineCount.ToString());
+            int bulletsLeft = weapon.CurrWeapon.BulletLeft;
+            int bulletsInMagazine = weapon.CurrWeapon.BulletLeftinMagazine;
+            textViewAmmo.SetText(bulletsLeft.ToString() + "/" + bulletsInMagazine.ToString());
             textViewAmmo.Animation(aTime, 0,0,0,delay,0);
 
             Equipment eq = weapon.GetEqip(0);

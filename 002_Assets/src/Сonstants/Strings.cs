@@ -250,16 +250,16 @@ namespace RenvaLia.Сonstants
             }
         }
 
-        public static string GetTeamName(bool id)
+        public static string GetTeamName(bool isCTOteam)
         {
-                    if (id)
+                    if (isCTOteam)
                         return CTO_team;
                     return Terrorist_team;
         }
 
-        public static string GetTeamShortName(bool id)
+        public static string GetTeamShortName(bool isCTOteam)
         {
-            if (id)
+            if (isCTOteam)
                 return CTO_;
             return Terror_;
         }
