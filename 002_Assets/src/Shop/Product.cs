@@ -14,7 +14,7 @@ namespace RenvaLia.Shop
         public String Name;
         public String Description;
 
-        public  String ImageB64;
+        public  String ImageName;
 
 
         public int Price;
@@ -35,7 +35,7 @@ namespace RenvaLia.Shop
             IsAvaible = true;
             MaxQuant = 1;
 
-            ImageB64 = "coins_add";
+            ImageName = "coins_add";
         }
 
         public Product Copy()

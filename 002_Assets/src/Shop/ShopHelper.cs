@@ -278,7 +278,7 @@ namespace RenvaLia.Shop
             product.Id = Id;
             product.Name = name;
             product.Description = description;
-            product.ImageB64 = image;
+            product.ImageName = image;
             product.Price = price;
             product.Quantity = quant;
             product.MaxQuant = (short)maxQuant;

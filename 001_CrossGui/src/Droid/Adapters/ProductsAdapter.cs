@@ -56,7 +56,7 @@ namespace RenvaLia.Droid.Adapters
 
 
 
-            (view.FindViewById(Resource.Id.ivImage) as ImageView).SetImageDrawable(ImgConverter.GetDrawable(p.ImageB64));
+            (view.FindViewById(Resource.Id.ivImage) as ImageView).SetImageDrawable(ImgConverter.GetDrawable(p.ImageName));
 
             (view.FindViewById(Resource.Id.ibRank) as ImageView).SetImageBitmap(ImgConverter.GetBitmapByName(RankImages.GetImageName(p.MinRang)));
             (view.FindViewById(Resource.Id.tvProductName) as TextView).Text = p.Name;
