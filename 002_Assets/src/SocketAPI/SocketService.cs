@@ -94,54 +94,54 @@ namespace RenvaLia.SocketAPI
             {
                 switch (type)
                 {
-                    case 20:
+                    case SocketComands.TEXT_MSG_:
                         RecieveTextMsg();
                         break;
-                    case 10:
+                    case SocketComands.AUTHORIZATION_OK_:
                         RecieveUser(size);
                         break;
-                    case 7:
+                    case SocketComands.AUTHORIZATION_ERROR:
                         IsAuthorized = false;
                         CurrentState = Strings.Authorization_error;
                         socket.StopListening();
                         break;
-                    case 40:
+                    case SocketComands.CREATE_GAME_OK_:
                         RecieveGamePack(size);
                         break;
-                    case 60:
+                    case SocketComands.RESTART_GAME_OK:
                         RecieveGamePackRestart(size);
                         break;
-                    case 50:
+                    case SocketComands.GET_GAME_OK:
                         RecieveOldGamePack(size);
                         break;
-                    case 63:
+                    case SocketComands.UPDATE_GAME_OK:
                         RecieveGameUpdate(size);
                         break;
-                    case 66:
+                    case SocketComands.GET_GAMES_LIST_OK:
                         RecieveGamesList(size);
                         break;
-                    case 70:
+                    case SocketComands.CONNECT_TO_GAME_OK:
                         RecieveOldGamePack(size);
                         break;
-                    case 85:
+                    case SocketComands.FX_OK_:
                         RecieveFXPack(size);
                         break;
-                    case 30:
+                    case SocketComands.SOUND_MSG_:
                         RecieveSoundMsg(size);
                         break;
-                    case 90:
+                    case SocketComands.PING_TEST_OK_:
                         RecievePing(size);
                         break;
-                    case 115:
+                    case SocketComands.GET_PRICES_OK:
                         RecievePriceList(size);
                         break;
-                    case 130:
+                    case SocketComands.GET_AVATAR_OK:
                         RecieveAvatar(size);
                         break;
-                    case 2:
+                    case SocketComands.ERROR_:
                         RecieveErrorPack(size);
                         break;
-                    case 150:
+                    case SocketComands.TEXT_MESSAGE:
                         RecieveMessage(size);
                         break;
                     default:
@@ -368,28 +368,28 @@ namespace RenvaLia.SocketAPI
         ///////////////////////////Sending
         void Authorization()
         {
-            socket.SendGsonObject(new AuthorPack(Settings, AppController.Instance.NativeApp.GetGUIcontroller().GetLanguage()), 5);
+            socket.SendGsonObject(new AuthorPack(Settings, AppController.Instance.NativeApp.GetGUIcontroller().GetLanguage()), SocketComands.AUTHORIZATION_);
         }
 
         public void CreateNewGame(ISocketListener listener, CreateGamePack gamePack)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(gamePack, 37);
+            socket.SendGsonObject(gamePack, SocketComands.CREATE_GAME_);
         }
 
         public void RestartGame(ISocketListener listener)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendCommand(55);
+            socket.SendCommand(SocketComands.RESTART_GAME_);
         }
 
         public void GetGame(ISocketListener listener)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendCommand(47);
+            socket.SendCommand(SocketComands.GET_GAME_);
         }
 
 
@@ -397,7 +397,7 @@ namespace RenvaLia.SocketAPI
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendCommand(65);
+            socket.SendCommand(SocketComands.GET_GAMES_LIST);
         }
 
         public void ConnectToGame(ISocketListener listener, ConnectToGamePack pack)
@@ -405,21 +405,21 @@ namespace RenvaLia.SocketAPI
             if (!IsConnected()) return;
             this.listener = listener;
             socket.Controller = listener;
-            socket.SendGsonObject(pack, 67);
+            socket.SendGsonObject(pack, SocketComands.CONNECT_TO_GAME);
         }
 
         public void StopGame(ISocketListener listener)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendCommand(57);
+            socket.SendCommand(SocketComands.STOP_GAME_);
         }
 
         public void ExitFromGame(ISocketListener listener)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendCommand(72);
+            socket.SendCommand(SocketComands.EXIT_FROM_GAME);
         }
 
         public void UpdatePlayer(ISocketListener listener, PlayerPack player)
@@ -427,7 +427,7 @@ namespace RenvaLia.SocketAPI
             this.listener = listener;
             if (!IsConnected()) return;
             PlayerPack minPack = player.ShortCopy();
-            socket.SendGsonObject(minPack, 75);
+            socket.SendGsonObject(minPack, SocketComands.UPDATE_PLAYER);
         }
 
         public void SendPack(ISocketListener listener, Object obj, short comand)
@@ -442,28 +442,28 @@ namespace RenvaLia.SocketAPI
             if (!IsConnected()) return;
             this.listener = listener;
             PlayerPack minPack = player.ShortCopy();
-            socket.SendGsonObject(minPack, 78);
+            socket.SendGsonObject(minPack, SocketComands.UPDATE_PLAYER_POSITION);
         }
 
         public void UpdatePlayerPosition(PlayerPack player)
         {
             if (!IsConnected()) return;
             PlayerPack minPack = player.ShortCopy();
-            socket.SendGsonObject(minPack, 78);
+            socket.SendGsonObject(minPack, SocketComands.UPDATE_PLAYER_POSITION);
         }
 
         public void SetBomb(ISocketListener listener, BombPack bombPack)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(bombPack, 80);
+            socket.SendGsonObject(bombPack, SocketComands.SET_BOMB_);
         }
 
         public void HitInPlayer(ISocketListener listener, PlayerPack player)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(player.ShortCopy(), 77);
+            socket.SendGsonObject(player.ShortCopy(), SocketComands.HIT_IN_PLAYER_);
         }
 
      
@@ -472,13 +472,13 @@ namespace RenvaLia.SocketAPI
         {
             if (!IsConnected()) return;
             LastConnectTime = Timer.GetCurrTime();
-            socket.SendCommand(87);
+            socket.SendCommand(SocketComands.PING_TEST_);
         }
 
         public void SendSoundMsg(byte[] data)
         {
             if (!IsConnected()) return;
-            socket.SendData(data, 30);
+            socket.SendData(data, SocketComands.SOUND_MSG_);
         }
 
         public void GetGameUpdate(ISocketListener listener)
@@ -487,7 +487,7 @@ namespace RenvaLia.SocketAPI
             this.listener = listener;
             socket.Controller = listener;
             socket.Controller = listener;
-            socket.SendCommand(100);
+            socket.SendCommand(SocketComands.GET_GAME_UPDATE_);
         }
 
         public void GetPlayerAvatar(ISocketListener listener, AvatarPack avatar)
@@ -495,7 +495,7 @@ namespace RenvaLia.SocketAPI
             if (!IsConnected()) return;
             this.listener = listener;
             socket.Controller = listener;
-            socket.SendGsonObject(avatar, 127);
+            socket.SendGsonObject(avatar, SocketComands.GET_AVATAR);
         }
 
 
@@ -505,7 +505,7 @@ namespace RenvaLia.SocketAPI
             if (!IsConnected()) return;
             this.listener = listener;
             socket.Controller = listener;
-            socket.SendCommand(110);
+            socket.SendCommand(SocketComands.GET_PRICES_);
         }
 
         public void MakePurchase(ISocketListener listener, PurchasePack purchase)
@@ -519,7 +519,7 @@ namespace RenvaLia.SocketAPI
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(gift, 120);
+            socket.SendGsonObject(gift, SocketComands.ADD_GIFT);
         }
 
 
@@ -527,14 +527,14 @@ namespace RenvaLia.SocketAPI
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(gift, 125);
+            socket.SendGsonObject(gift, SocketComands.DELL_GIFT);
         }
 
         public void SendTextMessage(ISocketListener listener, MessagePack pack)
         {
             if (!IsConnected()) return;
             this.listener = listener;
-            socket.SendGsonObject(pack, 150);
+            socket.SendGsonObject(pack, SocketComands.TEXT_MESSAGE);
         }
 
         public bool CheckConnection(ISocketListener listener, Action OnPing)
@@ -550,7 +550,7 @@ namespace RenvaLia.SocketAPI
             {
                 isPingOk = false;
                 LastConnectTime = Timer.GetCurrTime();
-                socket.SendCommand(87);
+                socket.SendCommand(SocketComands.PING_TEST_);
                 (Task.Delay(2000)).Wait();
                 if (!isPingOk)
                 {
