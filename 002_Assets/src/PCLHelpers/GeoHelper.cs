@@ -76,27 +76,27 @@ namespace RenvaLia.PCLHelpers
               if (dist > item.DestrucDistance) continue;
               if (dist < min_dist)
               {
-                  if (item.Type == 0 && user.EngeneeringEuqip && dist < 10)
+                  if (item.Type == BombPack.MINE_PMN3 && user.EngeneeringEuqip && dist < 10)
                   {
                       min_dist = dist;
                       nearBomb = item;
                   }
-                  else if (item.Type == 0 && item.CreatorLogin.Equals(player.Login))
+                  else if (item.Type == BombPack.MINE_PMN3 && item.CreatorLogin.Equals(player.Login))
                   {
                       min_dist = dist;
                       nearBomb = item;
                   }
-                  else if (item.Type == 1)
+                  else if (item.Type == BombPack.GRANADE_F1)
                   {
                       min_dist = dist;
                       nearBomb = item;
                   }
-                  else if (item.Type == 3)
+                  else if (item.Type == BombPack.ARTILLERY)
                   {
                       min_dist = dist;
                       nearBomb = item;
                   }
-                  else if (item.Type == 2)
+                  else if (item.Type == BombPack.RADIO_CONTROL_LANDMINE)
                   {
                       min_dist = dist;
                       nearBomb = item;
@@ -153,16 +153,16 @@ namespace RenvaLia.PCLHelpers
         double azimut = AzimutBetween(posit, bomb.GetPosition());
         azimut = azimut - Azimuth;
         switch (bomb.Type) {
-            case 1: //Lethal
+            case BombPack.GRANADE_F1: //Lethal
                 galarm = new GameAlarm(true,	(float)azimut,	text,	"granate"  	);
                 break;
-            case 0:
+            case BombPack.MINE_PMN3:
                 galarm = new GameAlarm(true, (float)azimut, text, "mine_s");
                 break;
-            case 2: //Mine
+            case BombPack.RADIO_CONTROL_LANDMINE: //Mine
                 galarm = new GameAlarm(true, (float)azimut, text, "n_mine_bomb");
                 break;
-            case 3:
+            case BombPack.ARTILLERY:
                 galarm = new GameAlarm(true, (float)azimut, text, "artillery_shell");
                 break;
             default: //Mine
@@ -323,7 +323,7 @@ namespace RenvaLia.PCLHelpers
                 if (bomb.GetPosition().isEmty || !bomb.isActive) continue;
                 double dist = GeoHelper.Distance(myPosition, bomb.GetPosition());
                 if (dist > MaxDist) continue;
-                if(bomb.Type == 1 || bomb.Type == 3 || user.EngeneeringEuqip || user.Login.Equals(bomb.CreatorLogin)) { 
+                if(bomb.Type == BombPack.GRANADE_F1 || bomb.Type == BombPack.ARTILLERY || user.EngeneeringEuqip || user.Login.Equals(bomb.CreatorLogin)) { 
                     double angle = GeoHelper.AzimutBetween(myPosition, bomb.GetPosition()) * Math.PI / 180; ;
                     double x = Widht / 2 + (dist / Scale) * Math.Sin(angle);
                     double y = Height/2 - (dist / Scale) * Math.Cos(angle);

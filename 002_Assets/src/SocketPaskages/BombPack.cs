@@ -20,7 +20,7 @@ namespace RenvaLia.SocketPaskages
 
         public BombPack()
         {
-            init(0,0, 1);
+            init(0,0, GRANADE_F1);
         }
 
         public BombPack(LatLong posit, int type)

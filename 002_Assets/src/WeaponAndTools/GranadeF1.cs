@@ -66,7 +66,7 @@ namespace RenvaLia.WeaponAndTools
             base.Action();
             var bombPos=GeoHelper.DefineFuturePosition(controller.CurrPosition,distanceDropBomb,controller.CurrGravity.Azimuth);
             Task.Delay(100).Wait();
-            controller.ShotBomb(new BombPack(bombPos,1));
+            controller.ShotBomb(new BombPack(bombPos,BombPack.GRANADE_F1));
             controller.ClearAlarm();
         }
     }

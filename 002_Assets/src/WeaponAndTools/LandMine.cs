@@ -16,7 +16,7 @@ namespace RenvaLia.WeaponAndTools
         {
             name = Strings.Land_mine;
             AlarmImage = BtnImage = "n_mine_bomb";
-            Type = 2;
+            Type = EquipmentType.LandMine;
             PrepareSoundID = SoundHandler.get_equip;
             UseSoundID = SoundHandler.zoom;
         }
@@ -38,7 +38,7 @@ namespace RenvaLia.WeaponAndTools
         protected sealed override void Action()
         {
             base.Action();
-            bomb = new BombPack(controller.GetMyPosition(), 2);
+            bomb = new BombPack(controller.GetMyPosition(), BombPack.RADIO_CONTROL_LANDMINE);
             OnUpdate();
         }
 

@@ -21,7 +21,7 @@ namespace RenvaLia.WeaponAndTools
         protected override void Action()
         {
             base.Action();
-            controller.ShotBomb(new BombPack(controller.GetMyPosition(),0));
+            controller.ShotBomb(new BombPack(controller.GetMyPosition(),BombPack.MINE_PMN3));
             controller.GetApp.ShowMessage(Strings.The_mine_will_be_activated);
         }
 
