@@ -159,14 +159,14 @@ namespace RenvaLia.Bean
         {
             switch (id)
             {
-                case 1: return "black";
-                case 2: return "grey";
-                case 3: return "red";
-                case 4: return "yelow";
-                case 5: return "green";
-                case 6: return "light blue";
-                case 7: return "blue";
-                case 8: return "pink";
+                case BlackColor: return "black";
+                case GreyColor: return "grey";
+                case RedColor: return "red";
+                case YelowColor: return "yelow";
+                case GreenColor: return "green";
+                case BlueColor: return "light blue";
+                case Blue2Color: return "blue";
+                case PinkColor: return "pink";
                 default:return "";
             }
         }

@@ -18,7 +18,7 @@ namespace RenvaLia.PCLHelpers
             App = app;
             cont = controller;
 
-            if (game.GameScene == 0 && game.GetTeamAllPlayers(true).Count == 0)
+            if (game.GameScene == MatchScena.TEAMS && game.GetTeamAllPlayers(true).Count == 0)
             {
                 if (app.Offline)
                 {
@@ -32,7 +32,7 @@ namespace RenvaLia.PCLHelpers
                 return false;
             }
 
-            if (game.GameScene == 0 && game.GetTeamAllPlayers(false).Count == 0)
+            if (game.GameScene == MatchScena.TEAMS && game.GetTeamAllPlayers(false).Count == 0)
             {
                 if (app.Offline)
                 {
@@ -69,7 +69,7 @@ namespace RenvaLia.PCLHelpers
             {
                 if (p.BarCode == 1000 && !player.Login.Equals(p.Login))
                 {
-                    if (game.GameScene != 0 || p.isCTOteam != player.isCTOteam)
+                    if (game.GameScene != MatchScena.TEAMS || p.isCTOteam != player.isCTOteam)
                     {
                         if (!App.Offline && App.FindColor(p.Login)==null)
                         {

@@ -1,4 +1,6 @@
 using RenvaLia.Bean;
+using RenvaLia.WeaponAndEquip;
+using RenvaLia.Сonstants;
 using System;
 
 namespace RenvaLia.SocketPaskages
@@ -43,15 +45,15 @@ namespace RenvaLia.SocketPaskages
             {
                 switch (Type)
                 {
-                    case 15: return "pm_shop";
-                    case 1: return "ak_shop";
-                    case 10: return "pk_shop";
-                    case 5: return "svd";
-                    case 3: return "aksu_shop";
-                    case 20: return "utes";
-                    case 25: return "barret_shop";
-                    case 27: return "remington";
-                    case 26: return "val";
+                    case WeaponType.PM: return "pm_shop";
+                    case WeaponType.AK74: return "ak_shop";
+                    case WeaponType.PK: return "pk_shop";
+                    case WeaponType.SVD: return "svd";
+                    case WeaponType.AKS74U: return "aksu_shop";
+                    case WeaponType.NSVT: return "utes";
+                    case WeaponType.BARRETT99: return "barret_shop";
+                    case WeaponType.REMINGTON: return "remington";
+                    case WeaponType.VAL: return "val";
 
                     case 1090:
                         return "coins_50";
@@ -64,10 +66,10 @@ namespace RenvaLia.SocketPaskages
             {
                 switch (Type)
                 {
-                    case 1: return "granade";
-                    case 0: return "mine";
-                    case 2: return "land_mine";
-                    case 3: return "medicine_shop";
+                    case EquipmentType.GrenadeF1: return "granade";
+                    case EquipmentType.MinePMN3: return "mine";
+                    case EquipmentType.LandMine: return "land_mine";
+                    case EquipmentType.Medicine: return "medicine_shop";
                     default: return "medicine_shop";
                 }
             }

@@ -210,7 +210,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    ShotType = 30;
+                    ShotType = WeaponType.MUFFLER;
                     IconB64 = WeaponIconsB64.VAL;
                     SightImageName = WeaponIconsB64.Opticall;
                     isAutoGun = true;

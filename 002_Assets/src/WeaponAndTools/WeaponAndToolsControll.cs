@@ -99,7 +99,7 @@ namespace RenvaLia.WeaponAndTools
             }
             switch (Role)
             {
-                case 0:
+                case Roles.Stormtrooper:
                     if (User.AddMagazinesRem870 > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.REMINGTON, 2 + User.AddMagazinesAK));
@@ -118,7 +118,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 1:
+                case Roles.Machine_gunner:
                     if (User.AddMagazinesNSVT > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.NSVT, 1 + User.AddMagazinesPK));
@@ -137,7 +137,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 2:
+                case Roles.Sniper:
                     if (User.AddMagazinesBarret > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.BARRETT99, 3 + User.AddMagazinesSVD));
@@ -154,7 +154,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 3:
+                case Roles.Saboteur:
                     if (User.AddMagazinesVAL > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.VAL, 3 + User.AddMagazinesAK));
