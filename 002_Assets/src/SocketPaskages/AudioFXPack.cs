@@ -46,7 +46,7 @@ namespace RenvaLia.SocketPaskages
         public const int GRENADE_FELL_TYPE = 4;
         public const int MINE_WHIST_TYPE = 5;
         public const int DRONE_NOISE_TYPE = 6;
-        public const int ROCKET_WHIST_TYPE = 7;
+        public const int FIRST_AID_TYPE = 7;
 
         public LatLong GetPosition()
         {

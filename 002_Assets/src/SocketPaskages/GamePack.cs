@@ -204,7 +204,7 @@ namespace RenvaLia.SocketPaskages
                         {
                             if ((login.Equals(gplayer.Login)) && (gameSC != null))
                             {
-                                gameSC.Sound.PlayAudioFX(AudioFXPack.ROCKET_WHIST_TYPE, 1);
+                                gameSC.Sound.PlayAudioFX(AudioFXPack.FIRST_AID_TYPE, 1);
                             }
                         }
                         updatePlayers.Add(gplayer);
@@ -257,7 +257,7 @@ namespace RenvaLia.SocketPaskages
                         {
                             if ((login.Equals(gplayer.Login)) && (gameSC != null))
                             {
-                                gameSC.Sound.PlayAudioFX(AudioFXPack.ROCKET_WHIST_TYPE, 1);
+                                gameSC.Sound.PlayAudioFX(AudioFXPack.FIRST_AID_TYPE, 1);
                             }
                         }
                         updatePlayers.Add(gplayer);
