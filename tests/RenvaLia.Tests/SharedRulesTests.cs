@@ -386,8 +386,8 @@ public class SharedRulesTests
         Assert.Null(GeoHelper.FindNearGift(gifts, me, null));
         var alarm = GeoHelper.GetBombAlarm(gr14, p, 30);
         Assert.True(alarm.IsDanger);
-        Assert.Equal("granate", alarm.ImageB64);
+        Assert.Equal("granate", alarm.ImageName);
         Assert.Equal(60f, alarm.Rotate, 2);
-        Assert.Equal("mine_s", GeoHelper.GetBombAlarm(own, p, 0).ImageB64);
+        Assert.Equal("mine_s", GeoHelper.GetBombAlarm(own, p, 0).ImageName);
     }
 }

@@ -9,33 +9,33 @@ namespace RenvaLia.Bean
         public bool IsDanger;
         public float Rotate;
         public string Text;
-        public string ImageB64;
+        public string ImageName;
         public Action OnClick; 
 
         public GameAlarm()
         {
         }
-        public GameAlarm(bool isDanger,float rotate, string text, string imageB64)
+        public GameAlarm(bool isDanger,float rotate, string text, string imageName)
         {
             IsDanger = isDanger;
             Rotate = rotate;
             Text = text;
-            ImageB64 = imageB64;
+            ImageName = imageName;
         }
 
-        public GameAlarm(bool isDanger, float rotate, string text, string imageB64,Action action)
+        public GameAlarm(bool isDanger, float rotate, string text, string imageName,Action action)
         {
             IsDanger = isDanger;
             Rotate = rotate;
             Text = text;
-            ImageB64 = imageB64;
+            ImageName = imageName;
             OnClick = action;
         }
 
         public bool Equals(GameAlarm obj)
         {
             if (obj == null) { return false; }
-            if (IsDanger == obj.IsDanger && ImageB64.Equals(obj.ImageB64) && Rotate == obj.Rotate && Text.Equals(obj.Text))
+            if (IsDanger == obj.IsDanger && ImageName.Equals(obj.ImageName) && Rotate == obj.Rotate && Text.Equals(obj.Text))
             {
                 return true;
             }
@@ -45,7 +45,7 @@ namespace RenvaLia.Bean
 
         public GameAlarm Clone()
         {
-            return new GameAlarm(IsDanger,Rotate,Text,ImageB64,OnClick) { AlarmId = AlarmId };
+            return new GameAlarm(IsDanger,Rotate,Text,ImageName,OnClick) { AlarmId = AlarmId };
         }
     }
 }

@@ -138,7 +138,7 @@ namespace RenvaLia.PCLHelpers
             });
         }
 
-        return new GameAlarm(false, (float)rotate, text, gift.GetImgB64(),OnClick);
+        return new GameAlarm(false, (float)rotate, text, gift.GetImageName(),OnClick);
     }
 
     private static GameAlarm GetBombAlarm(BombPack bomb, PlayerPack player, GameSC game)

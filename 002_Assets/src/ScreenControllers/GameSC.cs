@@ -948,7 +948,7 @@ namespace RenvaLia.ScreenControllers
 							viewAlarmArrow.Image = imageArowYelow;
 						}
 						viewAlarmArrow.Rotate (alarm.Rotate);
-						ivAlarmImage.SetImage (alarm.ImageB64);
+						ivAlarmImage.SetImage (alarm.ImageName);
 						ivAlarmImage.OnTouchDown (alarm.OnClick);
 						labelAlarmText.Text = alarm.Text;
 						if (this.alarm == null) {

@@ -506,7 +506,7 @@ namespace RenvaLia.ScreenControllers
             textViewAmmo.Animation(aTime, 0,0,0,delay,0);
 
             Equipment eq = weapon.GetEqip(0);
-            buttonWeapon2.SetImage(eq.BtnImageB64);
+            buttonWeapon2.SetImage(eq.BtnImageName);
             textViewAmmo2.SetText(eq.Count.ToString());
             buttonWeapon2.Animation(aTime, 0, 0, 0, delay, 0);
             textViewAmmo2.Animation(aTime, 0, 0, 0, delay, 0);
@@ -514,7 +514,7 @@ namespace RenvaLia.ScreenControllers
             eq = weapon.GetEqip(1);
             if (eq != null)
             {
-                buttonWeapon3.SetImage(eq.BtnImageB64);
+                buttonWeapon3.SetImage(eq.BtnImageName);
                 textViewAmmo3.SetText(eq.Count.ToString());
                 buttonWeapon3.Animation(aTime, 0, 0, 0, delay, 0);
                 textViewAmmo3.Animation(aTime, 0, 0, 0, delay, 0);
@@ -528,7 +528,7 @@ namespace RenvaLia.ScreenControllers
             eq = weapon.GetEqip(2);
             if (eq != null)
             {
-                buttonWeapon4.SetImage(eq.BtnImageB64);
+                buttonWeapon4.SetImage(eq.BtnImageName);
                 textViewAmmo4.SetText(eq.Count.ToString());
                 buttonWeapon4.Animation(aTime, 0, 0, 0, delay, 0);
                 textViewAmmo4.Animation(aTime, 0, 0, 0, delay, 0);

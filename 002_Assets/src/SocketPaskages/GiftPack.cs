@@ -39,7 +39,7 @@ namespace RenvaLia.SocketPaskages
             return new LatLong(LatPosition, LongPosition);
         }
 
-        public string GetImgB64()
+        public string GetImageName()
         {
             if (isWeapon)
             {

@@ -9,9 +9,9 @@ namespace RenvaLia.WeaponAndTools
 {
     public abstract class Equipment
     {
-        public string BtnImageB64 => BtnImage;
+        public string BtnImageName => BtnImage;
         protected string BtnImage;
-        public string AlarmImageB64=>AlarmImage;
+        public string AlarmImageName=>AlarmImage;
         protected string AlarmImage;
         protected string name;
         public string Name =>name;
@@ -81,7 +81,7 @@ namespace RenvaLia.WeaponAndTools
 
                 
                 OnDownTime = Timer.GetCurrTime();
-                alarm.ImageB64 = "";
+                alarm.ImageName = "";
                 for (var i = 0; i <= 360; i += 9)
                 {
                     if (isCancel) { break; }
@@ -97,7 +97,7 @@ namespace RenvaLia.WeaponAndTools
                 }
 
                 alarm.Rotate = 0;
-                alarm.ImageB64 = AlarmImageB64;
+                alarm.ImageName = AlarmImageName;
                 controller.ShowAlarm(alarm);
 
                 PrepareAction();

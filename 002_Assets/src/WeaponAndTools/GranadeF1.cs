@@ -55,7 +55,7 @@ namespace RenvaLia.WeaponAndTools
                     distanceDropBomb = (int)(distanceFrom + distFromFirstRange);
                 }
 
-                var newAlarm = new GameAlarm(false, 0, distanceDropBomb + "m", AlarmImageB64, OnACTIVATE);
+                var newAlarm = new GameAlarm(false, 0, distanceDropBomb + "m", AlarmImageName, OnACTIVATE);
                 controller.ShowAlarm(newAlarm);
                 Task.Delay(50).Wait();
             }

@@ -402,7 +402,7 @@ namespace RenvaLia.Droid.AllActivity
                         if (lastEqip != weapons.CurrEquip)
                         {
                             lastEqip = weapons.CurrEquip;
-                            buttonNextEquip.SetImageDrawable(ImgConverter.GetDrawable(weapons.CurrEquip.BtnImageB64));
+                            buttonNextEquip.SetImageDrawable(ImgConverter.GetDrawable(weapons.CurrEquip.BtnImageName));
                         }
 
                         tvToolsCount.Post(new Action(() =>
