@@ -9,12 +9,12 @@ namespace RenvaLia.PCLHelpers
 {
     public static class AudioHelper
     {
-        public static byte[] Compress5(byte[] data)
+        public static byte[] CompressGZip(byte[] data)
         {
             var outputStream = new MemoryStream();
-            using (var deflateStream = new GZipStream(outputStream, CompressionLevel.Optimal))
+            using (var gzipStream = new GZipStream(outputStream, CompressionLevel.Optimal))
             {
-                deflateStream.Write(data, 0, data.Length);
+                gzipStream.Write(data, 0, data.Length);
             }
             return outputStream.ToArray();
         }
@@ -29,7 +29,7 @@ namespace RenvaLia.PCLHelpers
             return data;
         }
 
-        public static byte[] Decompress2(byte[] data)
+        public static byte[] DecompressDeflate(byte[] data)
         {
             MemoryStream instream = new MemoryStream(data);
             MemoryStream outstream = new MemoryStream();
@@ -44,14 +44,14 @@ namespace RenvaLia.PCLHelpers
         public static byte[] MonoToStereo(byte[] data)
         {
             byte[] decodedData = new byte[data.Length * 2];
-            int decrementor = 0;
+            int outIndex = 0;
             for (int i = 0; i < data.Length - 1; i += 2)
             {
-                decodedData[decrementor + 0] = data[i + 0];
-                decodedData[decrementor + 1] = data[i + 1];
-                decodedData[decrementor + 2] = data[i + 0];
-                decodedData[decrementor + 3] = data[i + 1];
-                decrementor = decrementor + 4;
+                decodedData[outIndex + 0] = data[i + 0];
+                decodedData[outIndex + 1] = data[i + 1];
+                decodedData[outIndex + 2] = data[i + 0];
+                decodedData[outIndex + 3] = data[i + 1];
+                outIndex = outIndex + 4;
             }
             return decodedData;
         }
@@ -74,9 +74,9 @@ namespace RenvaLia.PCLHelpers
             byte[] decompData = new byte[data.Length * 2];
             for (int i = 0; i < data.Length; i++)
             {
-                byte[] ii = BitConverter.GetBytes(DecompressBytes(data[i]));
-                decompData[i*2] = ii[0];
-                decompData[i*2 + 1] = ii[1];
+                byte[] sampleBytes = BitConverter.GetBytes(DecompressBytes(data[i]));
+                decompData[i*2] = sampleBytes[0];
+                decompData[i*2 + 1] = sampleBytes[1];
             }
             return decompData;
         }
