@@ -15,9 +15,9 @@ namespace RenvaLia.PCLHelpers
   {
     public static LatLong DefineFuturePosition(LatLong startPosition, double distanceMeters, double Azimuth)
     {
-      float azimuthRad = (float) Azimuth;
-      double lat = startPosition.Latitude + distanceMeters * Math.Cos(azimuthRad*Math.PI/180)/111194.92664455873;
-      double lon = startPosition.Longitude + distanceMeters * Math.Sin(azimuthRad * Math.PI / 180) / Math.Cos(startPosition.Latitude * Math.PI / 180) / 111194.92664455873;
+      float azimuthDeg = (float) Azimuth;
+      double lat = startPosition.Latitude + distanceMeters * Math.Cos(azimuthDeg*Math.PI/180)/111194.92664455873;
+      double lon = startPosition.Longitude + distanceMeters * Math.Sin(azimuthDeg * Math.PI / 180) / Math.Cos(startPosition.Latitude * Math.PI / 180) / 111194.92664455873;
       return new LatLong(lat, lon);
     }
 

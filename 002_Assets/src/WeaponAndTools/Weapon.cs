@@ -348,11 +348,11 @@ namespace RenvaLia.WeaponAndTools
                 }
                 gameSC.Sound.Play(ReloadSoundID, gameSC.VolumeFX);
                 ReloadAnimation(ReloadSpeed);
-                var nd = BulletInMagazine - BulletLeftinMagazine;
-                if (BulletLeft >= nd)
+                var needed = BulletInMagazine - BulletLeftinMagazine;
+                if (BulletLeft >= needed)
                 {
-                    BulletLeftinMagazine += nd;
-                    BulletLeft -= nd;
+                    BulletLeftinMagazine += needed;
+                    BulletLeft -= needed;
                 }
                 else
                 {

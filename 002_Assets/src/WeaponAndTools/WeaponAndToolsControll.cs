@@ -78,10 +78,10 @@ namespace RenvaLia.WeaponAndTools
         public void InitWeapon(GameSC game, int Role, UserPack User)
         {
             Weapon.Game = game;
-            Weapon PmWeapon=null;
+            Weapon extraWeapon=null;
             if (Weapons.Count > 2)
             {
-                PmWeapon = Weapons[2];
+                extraWeapon = Weapons[2];
             }
             foreach (var weapon in Weapons)
             {
@@ -181,9 +181,9 @@ namespace RenvaLia.WeaponAndTools
             if (User.FirstAidKit > 0)
                 Equipment.Add(EquipmentType.Get(game, EquipmentType.Medicine, User.FirstAidKit));
             Weapons.Add(new Weapon(game, WeaponType.PM, 2 + User.AddMagazinesPM));
-            if (PmWeapon != null)
+            if (extraWeapon != null)
             {
-                Weapons.Add(PmWeapon);
+                Weapons.Add(extraWeapon);
             }
             if(game!=null)
                 game.Sound.Play(SoundHandler.reload,game.VolumeFX);
