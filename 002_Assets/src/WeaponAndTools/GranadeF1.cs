@@ -55,7 +55,7 @@ namespace RenvaLia.WeaponAndTools
                     distanceDropBomb = (int)(distanceFrom + distFromFirstRange);
                 }
 
-                var newAlarm = new GameAlarm(false, 0, distanceDropBomb + "m", AlarmImageB64, OnACTIVATE);
+                var newAlarm = new GameAlarm(false, 0, distanceDropBomb + "m", AlarmImageName, OnACTIVATE);
                 controller.ShowAlarm(newAlarm);
                 Task.Delay(50).Wait();
             }
@@ -66,7 +66,7 @@ namespace RenvaLia.WeaponAndTools
             base.Action();
             var bombPos=GeoHelper.DefineFuturePosition(controller.CurrPosition,distanceDropBomb,controller.CurrGravity.Azimuth);
             Task.Delay(100).Wait();
-            controller.ShotBomb(new BombPack(bombPos,1));
+            controller.ShotBomb(new BombPack(bombPos,BombPack.GRANADE_F1));
             controller.ClearAlarm();
         }
     }

@@ -210,7 +210,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    ShotType = 30;
+                    ShotType = WeaponType.MUFFLER;
                     IconB64 = WeaponIcons.VAL;
                     SightImageName = WeaponIcons.Opticall;
                     isAutoGun = true;
@@ -348,11 +348,11 @@ namespace RenvaLia.WeaponAndTools
                 }
                 gameSC.Sound.Play(ReloadSoundID, gameSC.VolumeFX);
                 ReloadAnimation(ReloadSpeed);
-                var nd = BulletInMagazine - BulletLeftinMagazine;
-                if (BulletLeft >= nd)
+                var needed = BulletInMagazine - BulletLeftinMagazine;
+                if (BulletLeft >= needed)
                 {
-                    BulletLeftinMagazine += nd;
-                    BulletLeft -= nd;
+                    BulletLeftinMagazine += needed;
+                    BulletLeft -= needed;
                 }
                 else
                 {

@@ -78,10 +78,10 @@ namespace RenvaLia.WeaponAndTools
         public void InitWeapon(GameSC game, int Role, UserPack User)
         {
             Weapon.Game = game;
-            Weapon PmWeapon=null;
+            Weapon extraWeapon=null;
             if (Weapons.Count > 2)
             {
-                PmWeapon = Weapons[2];
+                extraWeapon = Weapons[2];
             }
             foreach (var weapon in Weapons)
             {
@@ -99,7 +99,7 @@ namespace RenvaLia.WeaponAndTools
             }
             switch (Role)
             {
-                case 0:
+                case Roles.Stormtrooper:
                     if (User.AddMagazinesRem870 > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.REMINGTON, 2 + User.AddMagazinesAK));
@@ -118,7 +118,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 1:
+                case Roles.Machine_gunner:
                     if (User.AddMagazinesNSVT > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.NSVT, 1 + User.AddMagazinesPK));
@@ -137,7 +137,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 2:
+                case Roles.Sniper:
                     if (User.AddMagazinesBarret > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.BARRETT99, 3 + User.AddMagazinesSVD));
@@ -154,7 +154,7 @@ namespace RenvaLia.WeaponAndTools
                         Equipment.Add(EquipmentType.Get(game, EquipmentType.LandMine, User.AddLandMine));
                     }
                     break;
-                case 3:
+                case Roles.Saboteur:
                     if (User.AddMagazinesVAL > 0)
                     {
                         Weapons.Add(new Weapon(game, WeaponType.VAL, 3 + User.AddMagazinesAK));
@@ -181,9 +181,9 @@ namespace RenvaLia.WeaponAndTools
             if (User.FirstAidKit > 0)
                 Equipment.Add(EquipmentType.Get(game, EquipmentType.Medicine, User.FirstAidKit));
             Weapons.Add(new Weapon(game, WeaponType.PM, 2 + User.AddMagazinesPM));
-            if (PmWeapon != null)
+            if (extraWeapon != null)
             {
-                Weapons.Add(PmWeapon);
+                Weapons.Add(extraWeapon);
             }
             if(game!=null)
                 game.Sound.Play(SoundHandler.reload,game.VolumeFX);
