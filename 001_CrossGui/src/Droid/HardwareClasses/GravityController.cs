@@ -49,7 +49,7 @@ namespace RenvaLia.Droid.HardwareClasses
             Display display = activity.WindowManager.DefaultDisplay;
             int rotationIndex = (int)display.Rotation;
 
-            sensorManager = (SensorManager)((Context)activity).GetSystemService("sensor");
+            sensorManager = (SensorManager)((Context)activity).GetSystemService(Context.SensorService);
             sensorPosition = sensorManager.GetDefaultSensor(SensorType.RotationVector);
             sensorGravity = sensorManager.GetDefaultSensor(SensorType.Gravity);
             if (sensorPosition != null)

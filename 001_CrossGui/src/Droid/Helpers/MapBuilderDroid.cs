@@ -45,19 +45,19 @@ namespace RenvaLia.Droid.Helpers
             Bitmap item = null;
             switch (type)
             {
-                case 1:
+                case CTO_soldier:
                     item = cto;
                     break;
-                case 2:
+                case Terror_soldier:
                     item = terror;
                     break;
-                case 4:
+                case Bomb:
                     item = bomb;
                     break;
-                case 3:
+                case Gift:
                     item = gift;
                     break;
-                case 5:
+                case XPoint:
                     item = xpoint;
                     break;
                 default:

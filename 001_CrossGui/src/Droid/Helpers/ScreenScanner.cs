@@ -241,7 +241,7 @@ namespace RenvaLia.Droid.Helpers
                 { 
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 1;
+                        CurrentDirect = ShotResult.GORISONT;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -253,7 +253,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 2;
+                        CurrentDirect = ShotResult.GORISONT_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -271,7 +271,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 5;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -283,7 +283,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 6;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -300,7 +300,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 7;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -312,7 +312,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 8;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -333,7 +333,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 5;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -345,7 +345,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 6;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -362,7 +362,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 7;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -374,7 +374,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 8;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -392,7 +392,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 3;
+                        CurrentDirect = ShotResult.VERTICAL;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -404,7 +404,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 4;
+                        CurrentDirect = ShotResult.VERTICAL_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;

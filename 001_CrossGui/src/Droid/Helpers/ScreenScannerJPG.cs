@@ -196,7 +196,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 1;
+                        CurrentDirect = ShotResult.GORISONT;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -208,7 +208,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 2;
+                        CurrentDirect = ShotResult.GORISONT_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -226,7 +226,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 5;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -238,7 +238,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 6;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -255,7 +255,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 7;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -267,7 +267,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 8;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -288,7 +288,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 5;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -300,7 +300,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 6;
+                        CurrentDirect = ShotResult.DIOGONAL_TOP_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -317,7 +317,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 7;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -329,7 +329,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 8;
+                        CurrentDirect = ShotResult.DIOGONAL_DOWN_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
@@ -347,7 +347,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnum == prebarnum)
                     {
-                        CurrentDirect = 3;
+                        CurrentDirect = ShotResult.VERTICAL;
                         return barnum;
                     }
                     else prebarnum = barnum;
@@ -359,7 +359,7 @@ namespace RenvaLia.Droid.Helpers
                 {
                     if (barnuminv == barnuminvprev)
                     {
-                        CurrentDirect = 4;
+                        CurrentDirect = ShotResult.VERTICAL_RETURN;
                         return barnuminv;
                     }
                     else barnuminvprev = barnuminv;
