@@ -49,7 +49,7 @@ namespace RenvaLia.Droid.HardwareClasses
             Display display = activity.WindowManager.DefaultDisplay;
             int rotationIndex = (int)display.Rotation;
 
-            sensorManager = (SensorManager)((Context)activity).GetSystemService(Context.SensorService);
+            sensorManager = (SensorManager)activity.GetSystemService(Context.SensorService);
             sensorPosition = sensorManager.GetDefaultSensor(SensorType.RotationVector);
             sensorGravity = sensorManager.GetDefaultSensor(SensorType.Gravity);
             if (sensorPosition != null)
@@ -81,9 +81,9 @@ namespace RenvaLia.Droid.HardwareClasses
             switch (e.Sensor.Type)
             {
                 case SensorType.Gravity:
-                    x_angle = (float)e.Values[0];
-                    y_angle = (float)e.Values[1];
-                    z_angle = (float)e.Values[2];
+                    x_angle = e.Values[0];
+                    y_angle = e.Values[1];
+                    z_angle = e.Values[2];
                     break;
 
                 case SensorType.RotationVector:

@@ -393,7 +393,7 @@ namespace RenvaLia.Droid.Helpers
             VerticalCenter = y;
             CenterX = INPUT_SIZE / 2;
             CenterY = INPUT_SIZE / 2;
-            int size = HEIGHT / (int)INPUT_SIZE;
+            int size = HEIGHT / INPUT_SIZE;
             if (accuracyPers == 0)
             { }
             else
