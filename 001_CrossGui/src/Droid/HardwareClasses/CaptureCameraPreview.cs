@@ -60,8 +60,7 @@ namespace RenvaLia.Droid.HardwareClasses
         public CaptureCameraPreview(Activity context, TrackingHelper tracking = null) : base(context)
         {
             mActivity = context;
-            ISurfaceHolder mHolder = Holder;
-            mHolder.AddCallback(this);
+            Holder.AddCallback(this);
 
             frame = new byte[1];
 
@@ -498,10 +497,9 @@ namespace RenvaLia.Droid.HardwareClasses
             int pos1 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2]) - 128;
             int pos2 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2 + 1]) - 128;
 
-            int jpg = (int)(4278190080 | (Math.Max(Math.Min(pos0 + pos1 + (pos1 >> 2) + (pos1 >> 3) + (pos1 >> 5), 255), 0) << 16) |
+            return (int)(4278190080 | (Math.Max(Math.Min(pos0 + pos1 + (pos1 >> 2) + (pos1 >> 3) + (pos1 >> 5), 255), 0) << 16) |
                                          (Math.Max(Math.Min(pos0 - (pos2 >> 2) - (pos2 >> 4) - (pos2 >> 5) - (pos1 >> 1) - (pos1 >> 3) - (pos1 >> 4) - (pos1 >> 5), 255), 0) << 8) |
                                           Math.Max(Math.Min(pos0 + pos2 + (pos2 >> 1) + (pos2 >> 2) + (pos2 >> 6), 255), 0));
-            return jpg;
         }
 
         #endregion

@@ -68,9 +68,7 @@ namespace RenvaLia.Droid.HardwareClasses
 
         void start()
         {
-            var state = audioRecord.State;
-
-            if (state == State.Initialized)
+            if (audioRecord.State == State.Initialized)
             {
                 controller.Sound.Play(HardwareInterfaces.SoundHandler.radio_on, controller.VolumeFX);
                 record = true;
@@ -111,7 +109,6 @@ namespace RenvaLia.Droid.HardwareClasses
                     lock (audioRecord)
                     {
                         if (!record) break;
-                        var c = audioRecord.RecordingState;
                         readSize += audioRecord.Read(myBuffer, 0, myBuffer.Length);
 
                         controller.GetSocket().SendSoundMsg(AudioHelper.Compress(myBuffer));

@@ -65,8 +65,7 @@ namespace RenvaLia.Droid.Helpers
                 if (activity == null || name == null || name.Equals(""))
                     return null;
                 int resourceId = activity.Resources.GetIdentifier(name, "drawable", activity.ApplicationContext.PackageName);
-                var drawable = activity.Resources.GetDrawable(resourceId);
-                return drawable;
+                return activity.Resources.GetDrawable(resourceId);
             }
             catch (Exception e)
             {
@@ -92,8 +91,7 @@ namespace RenvaLia.Droid.Helpers
         {
             try
             {
-                var bmMap = BitmapFactory.DecodeFile(url);
-                return bmMap;
+                return BitmapFactory.DecodeFile(url);
             }
             catch
             {

@@ -229,8 +229,7 @@ namespace RenvaLia.Droid.Helpers
             }
             for (int a = 0; a < particles.Length; a++)
             {
-                var p = particles[a];
-                p.Recycle();
+                particles[a].Recycle();
                 particles[a] = null;
             }
             particles = null;
@@ -257,9 +256,8 @@ namespace RenvaLia.Droid.Helpers
             Y = 0;
             lock (random)
             {
-                var r = random;
-                stepX = (float)r.NextDouble() * deviation * 2 - deviation;
-                stepY = (float)r.NextDouble() * deviation * 2 - deviation;
+                stepX = (float)random.NextDouble() * deviation * 2 - deviation;
+                stepY = (float)random.NextDouble() * deviation * 2 - deviation;
             }
             if (stepX > 0)
                 stepX += size;

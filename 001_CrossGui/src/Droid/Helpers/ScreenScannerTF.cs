@@ -304,7 +304,7 @@ namespace RenvaLia.Droid.Helpers
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -318,16 +318,14 @@ namespace RenvaLia.Droid.Helpers
             int g = pixColor - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
             int b = pixColor + u + (u >> 2) + (u >> 3) + (u >> 5);
 
-            int value = unchecked((int)0xFF000000) | (Math.Max(Math.Min(r, 255), 0) << 16) | (Math.Max(Math.Min(g, 255), 0) << 8) | Math.Max(Math.Min(b, 255), 0);
-
-            return value;
+            return unchecked((int)0xFF000000) | (Math.Max(Math.Min(r, 255), 0) << 16) | (Math.Max(Math.Min(g, 255), 0) << 8) | Math.Max(Math.Min(b, 255), 0);
         }
 
         public byte[] decodeNV21PixelToBytes(int x, int y)
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -345,16 +343,14 @@ namespace RenvaLia.Droid.Helpers
             int G = (Math.Max(Math.Min(g, 255), 0) << 8) / 0x100;
             int B = Math.Max(Math.Min(b, 255), 0);
 
-            byte[] result = new byte[] { (byte)R, (byte)G, (byte)B };
-
-            return result;
+            return new byte[] { (byte)R, (byte)G, (byte)B };
         }
 
         public void decodeNV21PixelToBytes(int x, int y, byte[] outBytes, int start = 0)
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -363,11 +359,10 @@ namespace RenvaLia.Droid.Helpers
             int positionUV = (Constant) + (y / 2 * framePixels) + (x / 2 * gearUV);
             v = ((NV21Bytes[positionUV]) & 0xff) - 128;
             u = ((NV21Bytes[positionUV + 1]) & 0xff) - 128;
-            int yy = pixColorY;
 
-            int r = yy + v + (v >> 1) + (v >> 2) + (v >> 6);
-            int g = yy - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
-            int b = yy + u + (u >> 2) + (u >> 3) + (u >> 5);
+            int r = pixColorY + v + (v >> 1) + (v >> 2) + (v >> 6);
+            int g = pixColorY - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
+            int b = pixColorY + u + (u >> 2) + (u >> 3) + (u >> 5);
 
             outBytes[start] = (byte)(Math.Max(Math.Min(r, 255), 0));
             outBytes[start + 1] = (byte)(Math.Max(Math.Min(g, 255), 0));
