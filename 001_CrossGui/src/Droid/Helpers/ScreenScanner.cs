@@ -195,10 +195,10 @@ namespace RenvaLia.Droid.Helpers
             if (accuracyPers == 0) { return; }// центральная точка
             Random random = new Random();
             int Deviation = y / 100 * accuracyPers;
-            int Different = (int)(random.NextDouble()* Deviation*2)- Deviation;// набрасываем случайное число в заданном диапазоне
-            int Vertical = (int)(random.NextDouble() * Deviation * 2) - Deviation;
-            GorizontalCenter += Different;// сдвиг по осям
-            VerticalCenter += Vertical;
+            int horizontalShift = (int)(random.NextDouble()* Deviation*2)- Deviation;// набрасываем случайное число в заданном диапазоне
+            int verticalShift = (int)(random.NextDouble() * Deviation * 2) - Deviation;
+            GorizontalCenter += horizontalShift;// сдвиг по осям
+            VerticalCenter += verticalShift;
         }
         /// <summary>
         /// функция вывода яркости точки в координатах экрана, WIDTH-длина строки кадра
@@ -248,7 +248,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if(barnum!=0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -278,7 +278,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -307,7 +307,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -340,7 +340,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -369,7 +369,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -399,7 +399,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -427,9 +427,9 @@ namespace RenvaLia.Droid.Helpers
             int F = (b) * COEF;
             int G; // тек Y
             int J; // тен X
-            bool max;
-            bool min = isBlackPixel(0, b);
-            firstIsBlack = min;
+            bool isBlack;
+            bool wasBlack = isBlackPixel(0, b);
+            firstIsBlack = wasBlack;
             BuferCodeLine[n] = 1;
             int i;
             for (i = 1; i < WIDTH-1; i++)
@@ -439,14 +439,14 @@ namespace RenvaLia.Droid.Helpers
                 J = i + x;
                 if ((J < 0) || (J > WIDTH - 1)) continue;
                 if ((G < 0) || (G > HEIGHT - 1)) continue;
-                    max = isBlackPixel(J, G);// если черный
-                    if (max == min) BuferCodeLine[n]++; // если такого же цвета, то инкремент
+                    isBlack = isBlackPixel(J, G);// если черный
+                    if (isBlack == wasBlack) BuferCodeLine[n]++; // если такого же цвета, то инкремент
                     else
                     {
                     n++;
                         BuferCodeLine[n]=1;// если после белого черный или наоборот, то заносим следующую ячейку массива
                 }
-                min = max;
+                wasBlack = isBlack;
             }
             BuferLineSize = n + 1;
             return BuferCodeLine;
@@ -458,14 +458,14 @@ namespace RenvaLia.Droid.Helpers
         private short[] getVerticalCodeLine(int X)
         {
             int n = 0;
-            bool max;
-            bool min = isBlackPixel(X, 0);
-            firstIsBlack = min;
+            bool isBlack;
+            bool wasBlack = isBlackPixel(X, 0);
+            firstIsBlack = wasBlack;
             BuferCodeLine[n] = 1;
             for(int i = 1; i < HEIGHT; i++)
             {
-                max = isBlackPixel(X, i);
-                if (max == min)
+                isBlack = isBlackPixel(X, i);
+                if (isBlack == wasBlack)
                 {
                     BuferCodeLine[n]++;
                 }
@@ -474,7 +474,7 @@ namespace RenvaLia.Droid.Helpers
                     n++;
                     BuferCodeLine[n]=1;
                 }
-                min = max;
+                wasBlack = isBlack;
             }
             BuferLineSize = n + 1;
             return BuferCodeLine;
@@ -633,7 +633,7 @@ namespace RenvaLia.Droid.Helpers
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        private short[] ReturnArray(short[] line)
+        private short[] ReverseCodeLine(short[] line)
         {
             int temp = BuferLineSize - 1;
             for(int i = 0; i < BuferLineSize; i++)

@@ -154,10 +154,10 @@ namespace RenvaLia.Droid.Helpers
             if (accuracyPers == 0) { return; }// центральная точка
             Random random = new Random();
             int Deviation = x / 100 * accuracyPers;
-            int Different = (int)(random.NextDouble() * Deviation * 2) - Deviation;// набрасываем случайное число в заданном диапазоне
-            int Vertical = (int)(random.NextDouble() * Deviation * 2) - Deviation;
-            GorizontalCenter += Different;// сдвиг по осям
-            VerticalCenter += Vertical;
+            int horizontalShift = (int)(random.NextDouble() * Deviation * 2) - Deviation;// набрасываем случайное число в заданном диапазоне
+            int verticalShift = (int)(random.NextDouble() * Deviation * 2) - Deviation;
+            GorizontalCenter += horizontalShift;// сдвиг по осям
+            VerticalCenter += verticalShift;
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -233,7 +233,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -262,7 +262,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), GorizontalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), GorizontalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -295,7 +295,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -324,7 +324,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -354,7 +354,7 @@ namespace RenvaLia.Droid.Helpers
                 }
                 else if (barnum != 0)
                     prebarnum = barnum;
-                barnuminv = FindCode(ReturnArray(lineArray), VerticalCenter);
+                barnuminv = FindCode(ReverseCodeLine(lineArray), VerticalCenter);
                 if (barnuminvprev != 0 && barnuminv != 0)
                 {
                     if (barnuminv == barnuminvprev)
@@ -383,9 +383,9 @@ namespace RenvaLia.Droid.Helpers
             int F = (b) * COEF;
             int G; // тек Y
             int J; // тен X
-            bool max;
-            bool min = isBlackPixel(0, b);
-            firstIsBlack = min;
+            bool isBlack;
+            bool wasBlack = isBlackPixel(0, b);
+            firstIsBlack = wasBlack;
             BuferCodeLine[n] = 1;
             int i;
             for (i = 1; i < WIDTH - 1; i++)
@@ -395,15 +395,15 @@ namespace RenvaLia.Droid.Helpers
                 J = i + x;
                 if ((J < 0) || (J > WIDTH - 1)) continue;
                 if ((G < 0) || (G > HEIGHT - 1)) continue;
-                max = isBlackPixel(J, G);// если черный
-                if (max == min) BuferCodeLine[n]++; // если такого же цвета, то инкремент
+                isBlack = isBlackPixel(J, G);// если черный
+                if (isBlack == wasBlack) BuferCodeLine[n]++; // если такого же цвета, то инкремент
                 else
                 {
 
                     n++;
                     BuferCodeLine[n] = 1;// если после белого черный или наоборот, то заносим следующую ячейку массива
                 }
-                min = max;
+                wasBlack = isBlack;
             }
             BuferLineSize = n + 1;
             return BuferCodeLine;
@@ -416,14 +416,14 @@ namespace RenvaLia.Droid.Helpers
         private short[] getVerticalCodeLine(int X)
         {
             int n = 0;
-            bool max;
-            bool min = isBlackPixel(X, 0);
-            firstIsBlack = min;
+            bool isBlack;
+            bool wasBlack = isBlackPixel(X, 0);
+            firstIsBlack = wasBlack;
             BuferCodeLine[n] = 1;
             for (int i = 1; i < HEIGHT; i++)
             {
-                max = isBlackPixel(X, i);
-                if (max == min)
+                isBlack = isBlackPixel(X, i);
+                if (isBlack == wasBlack)
                 {
                     BuferCodeLine[n]++;
                 }
@@ -432,7 +432,7 @@ namespace RenvaLia.Droid.Helpers
                     n++;
                     BuferCodeLine[n] = 1;
                 }
-                min = max;
+                wasBlack = isBlack;
             }
             BuferLineSize = n + 1;
             return BuferCodeLine;
@@ -603,7 +603,7 @@ namespace RenvaLia.Droid.Helpers
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        private short[] ReturnArray(short[] line)
+        private short[] ReverseCodeLine(short[] line)
         {
             int temp = BuferLineSize - 1;
             for (int i = 0; i < BuferLineSize; i++)
