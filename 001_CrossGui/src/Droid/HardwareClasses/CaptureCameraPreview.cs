@@ -493,13 +493,13 @@ namespace RenvaLia.Droid.HardwareClasses
             int frameSize = WIDTH * HEIGHT;
             int uvpsize = WIDTH;
 
-            int pos0 = (0xff & frame[y * uvpsize + x]);
-            int pos1 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2]) - 128;
-            int pos2 = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2 + 1]) - 128;
+            int luma = (0xff & frame[y * uvpsize + x]);
+            int v = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2]) - 128;
+            int u = (0xff & frame[frameSize + (y / 2) * uvpsize + (x / 2) * 2 + 1]) - 128;
 
-            return (int)(4278190080 | (Math.Max(Math.Min(pos0 + pos1 + (pos1 >> 2) + (pos1 >> 3) + (pos1 >> 5), 255), 0) << 16) |
-                                         (Math.Max(Math.Min(pos0 - (pos2 >> 2) - (pos2 >> 4) - (pos2 >> 5) - (pos1 >> 1) - (pos1 >> 3) - (pos1 >> 4) - (pos1 >> 5), 255), 0) << 8) |
-                                          Math.Max(Math.Min(pos0 + pos2 + (pos2 >> 1) + (pos2 >> 2) + (pos2 >> 6), 255), 0));
+            return (int)(4278190080 | (Math.Max(Math.Min(luma + v + (v >> 2) + (v >> 3) + (v >> 5), 255), 0) << 16) |
+                                         (Math.Max(Math.Min(luma - (u >> 2) - (u >> 4) - (u >> 5) - (v >> 1) - (v >> 3) - (v >> 4) - (v >> 5), 255), 0) << 8) |
+                                          Math.Max(Math.Min(luma + u + (u >> 1) + (u >> 2) + (u >> 6), 255), 0));
         }
 
         #endregion

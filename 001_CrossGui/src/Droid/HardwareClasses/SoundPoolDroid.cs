@@ -18,8 +18,8 @@ namespace RenvaLia.Droid.HardwareClasses
         public int Load(string name)
         {
 			var ctx = CrossCurrentActivity.Current.Activity;
-			int _soundID = ctx.Resources.GetIdentifier(name, "raw", ctx.ApplicationContext.PackageName);
-			return sp.Load(ctx, _soundID, 1);
+			int resId = ctx.Resources.GetIdentifier(name, "raw", ctx.ApplicationContext.PackageName);
+			return sp.Load(ctx, resId, 1);
         }
 
         public void Play(int id, float volume)

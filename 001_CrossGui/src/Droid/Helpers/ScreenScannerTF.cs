@@ -120,7 +120,7 @@ namespace RenvaLia.Droid.Helpers
                     NV21Bytes = null;
                     results = Detector.recognizeImage();
                 }
-                var sorted = SortResutts(results, accuracy == 0);
+                var sorted = FilterResults(results, accuracy == 0);
                 var hit = FindHit(sorted);
                 if (hit == null && accuracy > 0)
                 {
@@ -153,7 +153,7 @@ namespace RenvaLia.Droid.Helpers
             return ShotResult.Last;
         }
 
-        List<Recognition> SortResutts(List<Recognition> recognitions, bool isScan)
+        List<Recognition> FilterResults(List<Recognition> recognitions, bool isScan)
         {
             List<Recognition> res = new List<Recognition>();
             int max = 5;
@@ -176,19 +176,19 @@ namespace RenvaLia.Droid.Helpers
 
         Recognition FindHit(List<Recognition> recognitions)
         {
-            Recognition Throw = null;
+            Recognition hit = null;
             foreach (var item in recognitions)
             {
                 if (item.location.IsHit(CenterX, CenterY) && item.confidence > 0.45)
                 {
                     item.title += " ";
-                    if (Throw == null)
-                        Throw = item;
+                    if (hit == null)
+                        hit = item;
                     else
-                    if (Throw.location.Width > item.location.Width) Throw = item;
+                    if (hit.location.Width > item.location.Width) hit = item;
                 }
             }
-            return Throw;
+            return hit;
         }
 
         public static void SetPlayersList(List<PlayerPack> players)
