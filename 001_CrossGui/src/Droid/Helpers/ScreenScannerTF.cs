@@ -64,7 +64,7 @@ namespace RenvaLia.Droid.Helpers
             scanner = new ScreenScannerTF();
         }
 
-        public static ShotResult StaticScan(byte[] frame, int width, int height, int accuracy, TrackingHelper tacking = null)
+        public static ShotResult StaticScan(byte[] frame, int width, int height, int accuracy, TrackingHelper tracking = null)
         {
             if (frame == null)
                 return new ShotResult(0, 0, 1, null, null);
@@ -77,7 +77,7 @@ namespace RenvaLia.Droid.Helpers
             ShotResult r;
             lock (scanner)
             {
-                r = scanner.Scan(frame, width, height, accuracy, tacking);
+                r = scanner.Scan(frame, width, height, accuracy, tracking);
             }
             return r;
         }
@@ -88,7 +88,7 @@ namespace RenvaLia.Droid.Helpers
         {
         }
 
-        public ShotResult Scan(byte[] bytes, int Width, int Height, int accuracy, TrackingHelper tacking = null)
+        public ShotResult Scan(byte[] bytes, int Width, int Height, int accuracy, TrackingHelper tracking = null)
         {
             if (bytes == null || bytes == null || bytes.Length == 0 || isBusy)
                 return new ShotResult(0, 0, 1, null, null);
@@ -127,8 +127,8 @@ namespace RenvaLia.Droid.Helpers
                     hit = FindHit(results);
                 }
 
-                if (tacking != null)
-                    tacking.DrawResult(sorted);
+                if (tracking != null)
+                    tracking.DrawResult(sorted);
 
                 isBusy = false;
                 if (hit != null)
