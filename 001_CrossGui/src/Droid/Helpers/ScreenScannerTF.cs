@@ -64,7 +64,7 @@ namespace RenvaLia.Droid.Helpers
             scanner = new ScreenScannerTF();
         }
 
-        public static ShotResult StaticScan(byte[] frame, int width, int height, int accuracy, TrackingHelper tacking = null)
+        public static ShotResult StaticScan(byte[] frame, int width, int height, int accuracy, TrackingHelper tracking = null)
         {
             if (frame == null)
                 return new ShotResult(0, 0, 1, null, null);
@@ -77,7 +77,7 @@ namespace RenvaLia.Droid.Helpers
             ShotResult r;
             lock (scanner)
             {
-                r = scanner.Scan(frame, width, height, accuracy, tacking);
+                r = scanner.Scan(frame, width, height, accuracy, tracking);
             }
             return r;
         }
@@ -88,7 +88,7 @@ namespace RenvaLia.Droid.Helpers
         {
         }
 
-        public ShotResult Scan(byte[] bytes, int Width, int Height, int accuracy, TrackingHelper tacking = null)
+        public ShotResult Scan(byte[] bytes, int Width, int Height, int accuracy, TrackingHelper tracking = null)
         {
             if (bytes == null || bytes == null || bytes.Length == 0 || isBusy)
                 return new ShotResult(0, 0, 1, null, null);
@@ -120,15 +120,15 @@ namespace RenvaLia.Droid.Helpers
                     NV21Bytes = null;
                     results = Detector.recognizeImage();
                 }
-                var sorted = SortResutts(results, accuracy == 0);
+                var sorted = FilterResults(results, accuracy == 0);
                 var hit = FindHit(sorted);
                 if (hit == null && accuracy > 0)
                 {
                     hit = FindHit(results);
                 }
 
-                if (tacking != null)
-                    tacking.DrawResult(sorted);
+                if (tracking != null)
+                    tracking.DrawResult(sorted);
 
                 isBusy = false;
                 if (hit != null)
@@ -153,7 +153,7 @@ namespace RenvaLia.Droid.Helpers
             return ShotResult.Last;
         }
 
-        List<Recognition> SortResutts(List<Recognition> recognitions, bool isScan)
+        List<Recognition> FilterResults(List<Recognition> recognitions, bool isScan)
         {
             List<Recognition> res = new List<Recognition>();
             int max = 5;
@@ -176,19 +176,19 @@ namespace RenvaLia.Droid.Helpers
 
         Recognition FindHit(List<Recognition> recognitions)
         {
-            Recognition Throw = null;
+            Recognition hit = null;
             foreach (var item in recognitions)
             {
                 if (item.location.IsHit(CenterX, CenterY) && item.confidence > 0.45)
                 {
                     item.title += " ";
-                    if (Throw == null)
-                        Throw = item;
+                    if (hit == null)
+                        hit = item;
                     else
-                    if (Throw.location.Width > item.location.Width) Throw = item;
+                    if (hit.location.Width > item.location.Width) hit = item;
                 }
             }
-            return Throw;
+            return hit;
         }
 
         public static void SetPlayersList(List<PlayerPack> players)
@@ -304,7 +304,7 @@ namespace RenvaLia.Droid.Helpers
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -318,16 +318,14 @@ namespace RenvaLia.Droid.Helpers
             int g = pixColor - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
             int b = pixColor + u + (u >> 2) + (u >> 3) + (u >> 5);
 
-            int value = unchecked((int)0xFF000000) | (Math.Max(Math.Min(r, 255), 0) << 16) | (Math.Max(Math.Min(g, 255), 0) << 8) | Math.Max(Math.Min(b, 255), 0);
-
-            return value;
+            return unchecked((int)0xFF000000) | (Math.Max(Math.Min(r, 255), 0) << 16) | (Math.Max(Math.Min(g, 255), 0) << 8) | Math.Max(Math.Min(b, 255), 0);
         }
 
         public byte[] decodeNV21PixelToBytes(int x, int y)
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -345,16 +343,14 @@ namespace RenvaLia.Droid.Helpers
             int G = (Math.Max(Math.Min(g, 255), 0) << 8) / 0x100;
             int B = Math.Max(Math.Min(b, 255), 0);
 
-            byte[] result = new byte[] { (byte)R, (byte)G, (byte)B };
-
-            return result;
+            return new byte[] { (byte)R, (byte)G, (byte)B };
         }
 
         public void decodeNV21PixelToBytes(int x, int y, byte[] outBytes, int start = 0)
         {
             int frameWidth = WIDTH;
             int framePixels = WIDTH;
-            int uvp = 0, u = 0, v = 0;
+            int u = 0, v = 0;
             int Constant = HEIGHT * WIDTH;
             int gearY = 1;
             int gearUV = 2;
@@ -363,11 +359,10 @@ namespace RenvaLia.Droid.Helpers
             int positionUV = (Constant) + (y / 2 * framePixels) + (x / 2 * gearUV);
             v = ((NV21Bytes[positionUV]) & 0xff) - 128;
             u = ((NV21Bytes[positionUV + 1]) & 0xff) - 128;
-            int yy = pixColorY;
 
-            int r = yy + v + (v >> 1) + (v >> 2) + (v >> 6);
-            int g = yy - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
-            int b = yy + u + (u >> 2) + (u >> 3) + (u >> 5);
+            int r = pixColorY + v + (v >> 1) + (v >> 2) + (v >> 6);
+            int g = pixColorY - (v >> 2) + (v >> 4) + (v >> 5) - (u >> 1) + (u >> 3) + (u >> 4) + (u >> 5);
+            int b = pixColorY + u + (u >> 2) + (u >> 3) + (u >> 5);
 
             outBytes[start] = (byte)(Math.Max(Math.Min(r, 255), 0));
             outBytes[start + 1] = (byte)(Math.Max(Math.Min(g, 255), 0));
@@ -393,7 +388,7 @@ namespace RenvaLia.Droid.Helpers
             VerticalCenter = y;
             CenterX = INPUT_SIZE / 2;
             CenterY = INPUT_SIZE / 2;
-            int size = HEIGHT / (int)INPUT_SIZE;
+            int size = HEIGHT / INPUT_SIZE;
             if (accuracyPers == 0)
             { }
             else
