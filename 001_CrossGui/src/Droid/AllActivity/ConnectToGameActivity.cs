@@ -54,7 +54,7 @@ namespace RenvaLia.Droid.AllActivity
 
             buttonBack.Click += (object a, EventArgs b) =>
             {
-                this.controller.ButtonDown(30);
+                this.controller.ButtonDown(Сonstants.ButtonID.TO_BACK);
             };
             FindViewById<TextView>(Resource.Id.textTitle).Text = Сonstants.Strings.ConectToGameBtn.ToUpper();
         }

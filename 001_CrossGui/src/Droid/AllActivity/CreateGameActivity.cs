@@ -45,23 +45,23 @@ namespace RenvaLia.Droid.AllActivity
             //---------------------------------------------------------------------------
             buttonBack.Click += (object a, EventArgs b) =>
             {
-                this.controller.ButtonDown(30);
+                this.controller.ButtonDown(ButtonID.TO_BACK);
             };
             buttonPlay.Click += (object a, EventArgs b) => 
             {
-                this.controller.ButtonDown(45);
+                this.controller.ButtonDown(ButtonID.TO_PLAY);
             };
             buttonStart.Click += (object a, EventArgs b) => 
             {
-                this.controller.ButtonDown(35);
+                this.controller.ButtonDown(ButtonID.START_GAME);
             };
             buttonStop.Click += (object a, EventArgs b) => 
             {
-                this.controller.ButtonDown(40);
+                this.controller.ButtonDown(ButtonID.STOP_GAME);
             };
             buttonScena.Click += (object a, EventArgs b) =>
             {
-                this.controller.ButtonDown(130);
+                this.controller.ButtonDown(ButtonID.CHANGE_SCENE);
             };
             EditTextGameName.TextChanged += (object sender, Android.Text.TextChangedEventArgs e) =>
                 {

@@ -75,7 +75,7 @@ namespace RenvaLia.Droid.AllActivity
             bAvatar = FindViewById<ImageButton>(Resource.Id.bAvatar);
 
 
-            BtnBack.Click += delegate { controller.ButtonDown(30); };
+            BtnBack.Click += delegate { controller.ButtonDown(ButtonID.TO_BACK); };
 
 
             TvShotBtn.Click += delegate

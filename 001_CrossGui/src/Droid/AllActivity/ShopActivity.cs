@@ -75,7 +75,7 @@ namespace RenvaLia.Droid.AllActivity
             tvPoints = FindViewById<TextView>(Resource.Id.tvPoints);
 
             buttonBack = FindViewById<ImageButton>(Resource.Id.BtnBack);
-            buttonBack.Click += delegate { controller.ButtonDown(30); };
+            buttonBack.Click += delegate { controller.ButtonDown(ButtonID.TO_BACK); };
            
             buttonAddCoins = FindViewById<ImageButton>(Resource.Id.ibAddCoins);
             buttonAddCoins.Click += delegate 

@@ -57,7 +57,7 @@ namespace RenvaLia.Droid.AllActivity
             base.OnActivityResult(requestCode, resultCode, data);
 
 
-            if ((int)resultCode == -1)
+            if (resultCode == Result.Ok)
             {
                 int id = data.GetIntExtra("result", 0);
                 controller.OnScanResult?.Invoke(ScanerActivity.ScanResult);
