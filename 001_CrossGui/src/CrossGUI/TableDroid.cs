@@ -46,7 +46,7 @@ namespace RenvaLia.CrossGUI
 
         public override Java.Lang.Object GetItem(int position)
         {
-            return (Java.Lang.Object)controller.GetItem(position);
+            return controller.GetItem(position);
         }
 
         public void Update()

@@ -141,15 +141,15 @@ namespace RenvaLia.Droid.AllActivity
             else 
                     particle = new ParticleEffectDroid(this, ivDetector);
             buttonRadio.Touch += ButtonRadio_Touch;
-            buttonBack.Click += (a, b) => { controller.ButtonDown((int)ButtonID.TO_BACK); };
+            buttonBack.Click += (a, b) => { controller.ButtonDown(ButtonID.TO_BACK); };
             ivShot.Touch += IvShot_Touch;
             ivUseEquip.Touch += IvUseEquip_Touch;
-            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_WEAPON); };
-            tvWeaponName.Click += (a, b) => { controller.ButtonDown((int)ButtonID.PREV_WEAPON); };
-            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown((int)ButtonID.RELOAD); };
-            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown((int)ButtonID.ZOOM); };
-            buttonNextEquip.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_EQUIP); };
-            buttonGPS.Click += (a, b) => { controller.ButtonDown((int)ButtonID.MAP_OPEN); };
+            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown(ButtonID.NEXT_WEAPON); };
+            tvWeaponName.Click += (a, b) => { controller.ButtonDown(ButtonID.PREV_WEAPON); };
+            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown(ButtonID.RELOAD); };
+            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown(ButtonID.ZOOM); };
+            buttonNextEquip.Click += (a, b) => { controller.ButtonDown(ButtonID.NEXT_EQUIP); };
+            buttonGPS.Click += (a, b) => { controller.ButtonDown(ButtonID.MAP_OPEN); };
             myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
             if (AppDroid.controller.UserSettings.ShowWeapon)
                 myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
@@ -173,10 +173,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.USE_EQUIP_DOWN);
+                    controller.ButtonDown(ButtonID.USE_EQUIP_DOWN);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.USE_EQUIP_UP);
+                    controller.ButtonDown(ButtonID.USE_EQUIP_UP);
                     break;
             }
         }
@@ -186,10 +186,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.RADIO_SET_DOWD);
+                    controller.ButtonDown(ButtonID.RADIO_SET_DOWD);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.RADIO_SET_UP);
+                    controller.ButtonDown(ButtonID.RADIO_SET_UP);
                     break;
             }
         }
@@ -199,14 +199,14 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.SHOT_DOWN);
+                    controller.ButtonDown(ButtonID.SHOT_DOWN);
                     break;
 
                 case MotionEventActions.Move:
                     break;
 
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.SHOT_UP);
+                    controller.ButtonDown(ButtonID.SHOT_UP);
                     break;
             }
         }
@@ -460,7 +460,7 @@ namespace RenvaLia.Droid.AllActivity
 
         public void ShowHit(int size)
         {
-            if (((ScreenController)this.contr).GetApp.UserSettings.ShowWeapon && particle != null)
+            if (this.contr.GetApp.UserSettings.ShowWeapon && particle != null)
             {
                 if (size < 40)
                     size = 40;
@@ -525,7 +525,7 @@ namespace RenvaLia.Droid.AllActivity
                         llEfects.Post(new Action(() =>
                         {
                             llEfects.Background = myBlow;
-                            llEfects.Alpha = (float)alpha;
+                            llEfects.Alpha = alpha;
                             llEfects.Visibility = ViewStates.Visible;
                         }
                         ));
