@@ -92,15 +92,13 @@ namespace RenvaLia.CrossGUI
         {
             int id = Resources.GetIdentifier(name, "layout", BaseContext.PackageName);
             LayoutInflater linflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
-            View iv = linflater.Inflate(id, parent, false);
-            return iv;
+            return linflater.Inflate(id, parent, false);
         }
 
         public View FindNativeView(int id, ViewGroup parent)
         {
             LayoutInflater linflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
-            View iv = linflater.Inflate(id, parent, false);
-            return iv;
+            return linflater.Inflate(id, parent, false);
         }
 
         public CrossButton FindButton(string name)
@@ -135,8 +133,7 @@ namespace RenvaLia.CrossGUI
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
             ListView tab = FindViewById<ListView>(id);
-            var table = new TableDroid(this, name, tab);
-            return table;
+            return new TableDroid(this, name, tab);
         }
 
         public CrossTextLabel FindTextLabel(string name)
@@ -222,9 +219,8 @@ namespace RenvaLia.CrossGUI
             ActivityManager am = GetSystemService(Context.ActivityService) as ActivityManager;
             ActivityManager.MemoryInfo outInfo = new ActivityManager.MemoryInfo();
             am.GetMemoryInfo(outInfo);
-            long availableMegs = outInfo.TotalMem;
 
-            return availableMegs;
+            return outInfo.TotalMem;
         }
 
         public bool IsLowMemory()

@@ -31,8 +31,7 @@ namespace RenvaLia.CrossGUI
         {
             if (image != null && image.Equals(name)) return;
             image = name;
-            Drawable dr = Droid.Helpers.ImgConverter.GetDrawable(name);
-            Iview.SetImageDrawable(dr);
+            Iview.SetImageDrawable(Droid.Helpers.ImgConverter.GetDrawable(name));
         }
 
         public void SetAnimation(string[] names, int frameDuration = 40)

@@ -65,8 +65,7 @@ namespace RenvaLia.CrossGUI
 
         int FindLayoutId(string name)
         {
-            int id = activity.Resources.GetIdentifier(name, "layout", activity.BaseContext.PackageName);
-            return id;
+            return activity.Resources.GetIdentifier(name, "layout", activity.BaseContext.PackageName);
         }
     }
 

@@ -328,8 +328,7 @@ namespace RenvaLia.Droid.AllActivity
                             if (currEnemy.AvatarB64 != null && !currEnemy.AvatarB64.Equals(enemyAvatar))
                             {
                                 enemyAvatar = currEnemy.AvatarB64;
-                                Drawable d = ImgConverter.GetDrawableB64(enemyAvatar);
-                                ibEnemy.SetImageDrawable(d);
+                                ibEnemy.SetImageDrawable(ImgConverter.GetDrawableB64(enemyAvatar));
                             }
                             else if (currEnemy.AvatarB64 == null)
                             {
@@ -350,8 +349,7 @@ namespace RenvaLia.Droid.AllActivity
                         if (myPlayer.AvatarB64 != null && !myPlayer.AvatarB64.Equals(myAvatar))
                         {
                             myAvatar = myPlayer.AvatarB64;
-                            Drawable d = ImgConverter.GetDrawableB64(myAvatar);
-                            ibFrends.SetImageDrawable(d);
+                            ibFrends.SetImageDrawable(ImgConverter.GetDrawableB64(myAvatar));
                         }
                         else if (myPlayer.AvatarB64 == null)
                         {
@@ -519,7 +517,6 @@ namespace RenvaLia.Droid.AllActivity
 
                     }
 
-                    Drawable d = null;
                     try
                     {
                         llEfects.Post(new Action(() =>
@@ -591,8 +588,7 @@ namespace RenvaLia.Droid.AllActivity
             base.OnLowMemory();
             System.GC.Collect();
             Java.Lang.JavaSystem.Gc();
-                NativwApp nat = (NativwApp)contr.GetApp.NativeApp;
-            nat.ShowMessage("Low memory!");
+            ((NativwApp)contr.GetApp.NativeApp).ShowMessage("Low memory!");
             CrossAct.LowMemory = true;
             ivBloow.SetBackgroundResource(Resource.Drawable.animation_blow);
             animationBloow = (Android.Graphics.Drawables.AnimationDrawable)ivBloow.Background;

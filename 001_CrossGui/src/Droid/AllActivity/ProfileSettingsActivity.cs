@@ -239,8 +239,7 @@ namespace RenvaLia.Droid.AllActivity
 
                 CbShowWeapon.Checked = settings.ShowWeapon;
                 CbAutofocus.Checked = settings.AutoFocus;
-                int fxvol = (int)(settings.FxVolume * 100.0f);
-                SbVolume.Progress = fxvol;
+                SbVolume.Progress = (int)(settings.FxVolume * 100.0f);
 
                 TvShotBtn.Text = convertKeyToString(settings.ShotButtonCode);
                 TvChangeBtn.Text = convertKeyToString(settings.ChangeWeaponsButtonCode);

@@ -59,8 +59,7 @@ namespace RenvaLia.Droid.Core
             try
             {
                 ISharedPreferences reader = PreferenceManager.GetDefaultSharedPreferences(this);
-                String st = reader.GetString("AppSettings3", defaultSettings);
-                return st;
+                return reader.GetString("AppSettings3", defaultSettings);
             }
             catch (Exception)
             { return defaultSettings; }
