@@ -37,7 +37,7 @@ namespace RenvaLia.CrossGUI
             if (controller == null || cellName == null) return view;
             if (view == null)
             {
-                view = view = lInflater.Inflate(layautId, parent, false);
+                view = lInflater.Inflate(layautId, parent, false);
             }
 
             controller.UpdateCell(new CellDroid(activity, view), posit);
