@@ -111,8 +111,8 @@ namespace RenvaLia.CrossGUI
         public CrossCheckBox FindCheckBox(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            CheckBox but = FindViewById<CheckBox>(id);
-            return new CheckBoxDroid(this, but, name);
+            CheckBox checkBox = FindViewById<CheckBox>(id);
+            return new CheckBoxDroid(this, checkBox, name);
         }
 
         public CrossImageButton FindImageButton(string name)
@@ -139,22 +139,22 @@ namespace RenvaLia.CrossGUI
         public CrossTextLabel FindTextLabel(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            TextView but = FindViewById<TextView>(id);
-            return new TextLabelDroid(this, but, name);
+            TextView textView = FindViewById<TextView>(id);
+            return new TextLabelDroid(this, textView, name);
         }
 
         public CrossTextField FindTextField(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            EditText but = FindViewById<EditText>(id);
-            return new TextFieldDroid(this, but, name);
+            EditText editText = FindViewById<EditText>(id);
+            return new TextFieldDroid(this, editText, name);
         }
 
         public CrossView FindView(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            View but = FindViewById(id);
-            return new ViewDroid(this, but, name);
+            View view = FindViewById(id);
+            return new ViewDroid(this, view, name);
         }
 
         public byte[] GetImageData(string url)
@@ -171,9 +171,9 @@ namespace RenvaLia.CrossGUI
 
         public void StartTaskOnMainThred(Action action) => RunOnUiThread(action);
 
-        public void OpenURL(string name)
+        public void OpenURL(string url)
         {
-            Android.Net.Uri webpage = Android.Net.Uri.Parse(name);
+            Android.Net.Uri webpage = Android.Net.Uri.Parse(url);
             Intent intent = new Intent(Intent.ActionView, webpage);
             StartActivity(intent);
         }

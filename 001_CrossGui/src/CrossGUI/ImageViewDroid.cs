@@ -39,11 +39,11 @@ namespace RenvaLia.CrossGUI
             if (names == null) { animation = null; return; }
             duration = frameDuration;
             animation = new Drawable[names.Length];
-            string newP = "@#$%";
+            string previousName = "@#$%";
             int n = 0;
             foreach (string str in names)
             {
-                if (newP.Equals(str)) animation[n] = animation[n - 1];
+                if (previousName.Equals(str)) animation[n] = animation[n - 1];
                 else
                 {
                     Drawable drawable = Droid.Helpers.ImgConverter.GetDrawable(str);
@@ -51,7 +51,7 @@ namespace RenvaLia.CrossGUI
                     else
                     {
                         animation[n] = drawable;
-                        newP = str;
+                        previousName = str;
                     }
                 }
                 n++;

@@ -87,8 +87,8 @@ namespace RenvaLia.CrossGUI
         public CrossCheckBox FindCheckBox(string name)
         {
             int id = activity.Resources.GetIdentifier(name, "id", activity.BaseContext.PackageName);
-            CheckBox but = view.FindViewById<CheckBox>(id);
-            return new CheckBoxDroid(activity, but, name);
+            CheckBox checkBox = view.FindViewById<CheckBox>(id);
+            return new CheckBoxDroid(activity, checkBox, name);
         }
 
         public CrossImageButton FindImageButton(string name)
@@ -108,22 +108,22 @@ namespace RenvaLia.CrossGUI
         public CrossTextField FindTextField(string name)
         {
             int id = activity.Resources.GetIdentifier(name, "id", activity.BaseContext.PackageName);
-            EditText but = view.FindViewById<EditText>(id);
-            return new TextFieldDroid(activity, but, name);
+            EditText editText = view.FindViewById<EditText>(id);
+            return new TextFieldDroid(activity, editText, name);
         }
 
         public CrossTextLabel FindTextLabel(string name)
         {
             int id = activity.Resources.GetIdentifier(name, "id", activity.BaseContext.PackageName);
-            TextView but = view.FindViewById<TextView>(id);
-            return new TextLabelDroid(activity, but, name);
+            TextView textView = view.FindViewById<TextView>(id);
+            return new TextLabelDroid(activity, textView, name);
         }
 
         public CrossView FindView(string name)
         {
             int id = activity.Resources.GetIdentifier(name, "id", activity.BaseContext.PackageName);
-            View img = view.FindViewById(id);
-            return new ViewDroid(activity, img, name);
+            View childView = view.FindViewById(id);
+            return new ViewDroid(activity, childView, name);
         }
     }
 }
