@@ -58,8 +58,8 @@ namespace RenvaLia.Droid.Core
         {
             try
             {
-                ISharedPreferences reader = PreferenceManager.GetDefaultSharedPreferences(this);
-                return reader.GetString("AppSettings3", defaultSettings);
+                ISharedPreferences preferences = PreferenceManager.GetDefaultSharedPreferences(this);
+                return preferences.GetString("AppSettings3", defaultSettings);
             }
             catch (Exception)
             { return defaultSettings; }
@@ -70,11 +70,11 @@ namespace RenvaLia.Droid.Core
         public void LoadAndStartMusic() { 
         }
 
-        public void SaveLocalSettings(String settingsGSON)
+        public void SaveLocalSettings(String settingsJson)
         {
-            ISharedPreferences reader = PreferenceManager.GetDefaultSharedPreferences(this);
-            ISharedPreferencesEditor editor = reader.Edit();
-            editor.PutString("AppSettings3", settingsGSON);
+            ISharedPreferences preferences = PreferenceManager.GetDefaultSharedPreferences(this);
+            ISharedPreferencesEditor editor = preferences.Edit();
+            editor.PutString("AppSettings3", settingsJson);
             editor.Apply();
         }
 

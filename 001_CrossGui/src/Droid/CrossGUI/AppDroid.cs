@@ -42,9 +42,9 @@ namespace RenvaLia.Droid.CrossGUI
         {
             try
             {
-                ISharedPreferences c = PreferenceManager.GetDefaultSharedPreferences(this);
-                string t = c.GetString(key, "");
-                if (t.Length > 0) return t;
+                ISharedPreferences preferences = PreferenceManager.GetDefaultSharedPreferences(this);
+                string value = preferences.GetString(key, "");
+                if (value.Length > 0) return value;
                 return null;
             }
             catch (Exception e) { return null; }
@@ -56,8 +56,8 @@ namespace RenvaLia.Droid.CrossGUI
 
         public void SaveString(string text, string key)
         {
-            ISharedPreferences c = PreferenceManager.GetDefaultSharedPreferences(this);
-            ISharedPreferencesEditor editor = c.Edit();
+            ISharedPreferences preferences = PreferenceManager.GetDefaultSharedPreferences(this);
+            ISharedPreferencesEditor editor = preferences.Edit();
             editor.PutString(key, text);
             editor.Apply();
         }
@@ -73,21 +73,21 @@ namespace RenvaLia.Droid.CrossGUI
             });
         }
 
-        public void ShowMessage(string masage, Action OnOK, Action OnCancel)
+        public void ShowMessage(string message, Action OnOK, Action OnCancel)
         {
-            AlertHelper.ShowAlertConfirm(Activity, masage, OnOK, OnCancel);
+            AlertHelper.ShowAlertConfirm(Activity, message, OnOK, OnCancel);
         }
 
-        public void ShowMessage(string masage, Action OnOK, Action OnCancel, string image)
+        public void ShowMessage(string message, Action OnOK, Action OnCancel, string image)
         {
-            AlertHelper.ShowAlertConfirm(Activity, masage, OnOK, OnCancel, image);
+            AlertHelper.ShowAlertConfirm(Activity, message, OnOK, OnCancel, image);
         }
 
         public void StartScreenController(Type type, bool hardStart = false)
         {
-            var t = ControllersConnector.GetNativeType(type);
-            if (t != null)
-                Activity.StartActivity(t);
+            var activityType = ControllersConnector.GetNativeType(type);
+            if (activityType != null)
+                Activity.StartActivity(activityType);
         }
 
         public void StopApp()
