@@ -412,9 +412,9 @@ namespace RenvaLia.Droid.AllActivity
 
                         tvAmmoCount.Post(new Action(() =>
                         {
-                            int renge = weapons.CurrWeapon.BulletLeft;
+                            int bulletsLeft = weapons.CurrWeapon.BulletLeft;
                             int current = weapons.CurrWeapon.BulletLeftinMagazine;
-                            tvAmmoCount.Text = renge.ToString()+"/"+current.ToString();
+                            tvAmmoCount.Text = bulletsLeft.ToString()+"/"+current.ToString();
                             tvAmmoCount.Visibility = ViewStates.Visible;
                             tvAmmoCount.RefreshDrawableState();
                         }
@@ -473,8 +473,8 @@ namespace RenvaLia.Droid.AllActivity
             }
             else
             {
-                int resa = size * 100 / CaptureCameraPreview.WIDTH;
-                var scale = resa / 20f;
+                int sizePercent = size * 100 / CaptureCameraPreview.WIDTH;
+                var scale = sizePercent / 20f;
                 lock (ivBloow)
                 {
                     ivBloow.Post(new Action(() =>

@@ -36,7 +36,7 @@ namespace RenvaLia.Droid.AllActivity
         Button bServer;
         ImageButton bAvatar;
 
-        int currentBTNredact = 0;
+        int buttonBeingSet = 0;
 
 
         LocalSettings settings;
@@ -82,35 +82,35 @@ namespace RenvaLia.Droid.AllActivity
             {
                 OnKeyDown(Keycode.Unknown, null);
                 TvShotBtn.Text = Resources.GetText(Resource.String.WaitingForKeHit);
-                currentBTNredact = 1;
+                buttonBeingSet = 1;
             };
 
             TvChangeBtn.Click += delegate
             {
                 OnKeyDown(Keycode.Unknown, null);
                 TvChangeBtn.Text = Resources.GetText(Resource.String.WaitingForKeHit);
-                currentBTNredact = 2;
+                buttonBeingSet = 2;
             };
 
             TvReloadBtn.Click += delegate
             {
                 OnKeyDown(Keycode.Unknown, null);
                 TvReloadBtn.Text = Resources.GetText(Resource.String.WaitingForKeHit);
-                currentBTNredact = 3;
+                buttonBeingSet = 3;
             };
 
             TvZoomBtn.Click += delegate
             {
                 OnKeyDown(Keycode.Unknown, null);
                 TvZoomBtn.Text = Resources.GetText(Resource.String.WaitingForKeHit);
-                currentBTNredact = 4;
+                buttonBeingSet = 4;
             };
 
             TvRediosetBtn.Click += delegate
             {
                 OnKeyDown(Keycode.Unknown, null);
                 TvRediosetBtn.Text = Resources.GetText(Resource.String.WaitingForKeHit);
-                currentBTNredact = 5;
+                buttonBeingSet = 5;
             };
 
 
@@ -177,10 +177,10 @@ namespace RenvaLia.Droid.AllActivity
 
 
             var full = Android.Graphics.BitmapFactory.DecodeFile(file.Path);
-            var bt = Android.Graphics.Bitmap.CreateScaledBitmap(full, 32, 48, true);
-            if (full != bt) full.Recycle();
+            var scaled = Android.Graphics.Bitmap.CreateScaledBitmap(full, 32, 48, true);
+            if (full != scaled) full.Recycle();
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
-            bt.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 20, ms);
+            scaled.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 20, ms);
 
             CrossApp.SaveString(System.Convert.ToBase64String(ms.ToArray()), "avatarimg");
 
@@ -281,19 +281,19 @@ namespace RenvaLia.Droid.AllActivity
         string convertKeyToString(int key)
         {
             Keycode keycode = (Keycode)key;
-            string t = keycode.ToString();
-            if (key == 5555) t = "AR-GUN button A";
-            if (key == 6666) t = "AR-GUN button B";
-            if (key == 7777) t = "AR-GUN button C";
+            string keyName = keycode.ToString();
+            if (key == 5555) keyName = "AR-GUN button A";
+            if (key == 6666) keyName = "AR-GUN button B";
+            if (key == 7777) keyName = "AR-GUN button C";
 
-            return t;
+            return keyName;
         }
 
         public override bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e)
         {
             int key = (int)keyCode;
 
-            switch (currentBTNredact)
+            switch (buttonBeingSet)
             {
                 case 1:
                     settings.ShotButtonCode = key;
@@ -313,7 +313,7 @@ namespace RenvaLia.Droid.AllActivity
                 default:
                     return base.OnKeyDown(keyCode, e);
             }
-            currentBTNredact = 0;
+            buttonBeingSet = 0;
             SaveSettings();
             SetViewModel(settings);
             return true;
