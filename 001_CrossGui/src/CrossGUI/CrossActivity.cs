@@ -92,15 +92,13 @@ namespace RenvaLia.CrossGUI
         {
             int id = Resources.GetIdentifier(name, "layout", BaseContext.PackageName);
             LayoutInflater linflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
-            View iv = linflater.Inflate(id, parent, false);
-            return iv;
+            return linflater.Inflate(id, parent, false);
         }
 
         public View FindNativeView(int id, ViewGroup parent)
         {
             LayoutInflater linflater = (LayoutInflater)GetSystemService(Context.LayoutInflaterService);
-            View iv = linflater.Inflate(id, parent, false);
-            return iv;
+            return linflater.Inflate(id, parent, false);
         }
 
         public CrossButton FindButton(string name)
@@ -113,8 +111,8 @@ namespace RenvaLia.CrossGUI
         public CrossCheckBox FindCheckBox(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            CheckBox but = FindViewById<CheckBox>(id);
-            return new CheckBoxDroid(this, but, name);
+            CheckBox checkBox = FindViewById<CheckBox>(id);
+            return new CheckBoxDroid(this, checkBox, name);
         }
 
         public CrossImageButton FindImageButton(string name)
@@ -135,29 +133,28 @@ namespace RenvaLia.CrossGUI
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
             ListView tab = FindViewById<ListView>(id);
-            var table = new TableDroid(this, name, tab);
-            return table;
+            return new TableDroid(this, name, tab);
         }
 
         public CrossTextLabel FindTextLabel(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            TextView but = FindViewById<TextView>(id);
-            return new TextLabelDroid(this, but, name);
+            TextView textView = FindViewById<TextView>(id);
+            return new TextLabelDroid(this, textView, name);
         }
 
         public CrossTextField FindTextField(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            EditText but = FindViewById<EditText>(id);
-            return new TextFieldDroid(this, but, name);
+            EditText editText = FindViewById<EditText>(id);
+            return new TextFieldDroid(this, editText, name);
         }
 
         public CrossView FindView(string name)
         {
             int id = Resources.GetIdentifier(name, "id", BaseContext.PackageName);
-            View but = FindViewById(id);
-            return new ViewDroid(this, but, name);
+            View view = FindViewById(id);
+            return new ViewDroid(this, view, name);
         }
 
         public byte[] GetImageData(string url)
@@ -174,9 +171,9 @@ namespace RenvaLia.CrossGUI
 
         public void StartTaskOnMainThred(Action action) => RunOnUiThread(action);
 
-        public void OpenURL(string name)
+        public void OpenURL(string url)
         {
-            Android.Net.Uri webpage = Android.Net.Uri.Parse(name);
+            Android.Net.Uri webpage = Android.Net.Uri.Parse(url);
             Intent intent = new Intent(Intent.ActionView, webpage);
             StartActivity(intent);
         }
@@ -222,9 +219,8 @@ namespace RenvaLia.CrossGUI
             ActivityManager am = GetSystemService(Context.ActivityService) as ActivityManager;
             ActivityManager.MemoryInfo outInfo = new ActivityManager.MemoryInfo();
             am.GetMemoryInfo(outInfo);
-            long availableMegs = outInfo.TotalMem;
 
-            return availableMegs;
+            return outInfo.TotalMem;
         }
 
         public bool IsLowMemory()

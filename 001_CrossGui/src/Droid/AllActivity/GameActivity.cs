@@ -141,15 +141,15 @@ namespace RenvaLia.Droid.AllActivity
             else 
                     particle = new ParticleEffectDroid(this, ivDetector);
             buttonRadio.Touch += ButtonRadio_Touch;
-            buttonBack.Click += (a, b) => { controller.ButtonDown((int)ButtonID.TO_BACK); };
+            buttonBack.Click += (a, b) => { controller.ButtonDown(ButtonID.TO_BACK); };
             ivShot.Touch += IvShot_Touch;
             ivUseEquip.Touch += IvUseEquip_Touch;
-            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_WEAPON); };
-            tvWeaponName.Click += (a, b) => { controller.ButtonDown((int)ButtonID.PREV_WEAPON); };
-            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown((int)ButtonID.RELOAD); };
-            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown((int)ButtonID.ZOOM); };
-            buttonNextEquip.Click += (a, b) => { controller.ButtonDown((int)ButtonID.NEXT_EQUIP); };
-            buttonGPS.Click += (a, b) => { controller.ButtonDown((int)ButtonID.MAP_OPEN); };
+            buttonChangeWeapon.Click += (a, b) => { controller.ButtonDown(ButtonID.NEXT_WEAPON); };
+            tvWeaponName.Click += (a, b) => { controller.ButtonDown(ButtonID.PREV_WEAPON); };
+            buttonReloadAmmo.Click += (a, b) => { controller.ButtonDown(ButtonID.RELOAD); };
+            buttonChangeZoom.Click += (a, b) => { controller.ButtonDown(ButtonID.ZOOM); };
+            buttonNextEquip.Click += (a, b) => { controller.ButtonDown(ButtonID.NEXT_EQUIP); };
+            buttonGPS.Click += (a, b) => { controller.ButtonDown(ButtonID.MAP_OPEN); };
             myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
             if (AppDroid.controller.UserSettings.ShowWeapon)
                 myBlow = Resources.GetDrawable(Resource.Drawable.prorez);
@@ -173,10 +173,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.USE_EQUIP_DOWN);
+                    controller.ButtonDown(ButtonID.USE_EQUIP_DOWN);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.USE_EQUIP_UP);
+                    controller.ButtonDown(ButtonID.USE_EQUIP_UP);
                     break;
             }
         }
@@ -186,10 +186,10 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.RADIO_SET_DOWD);
+                    controller.ButtonDown(ButtonID.RADIO_SET_DOWD);
                     break;
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.RADIO_SET_UP);
+                    controller.ButtonDown(ButtonID.RADIO_SET_UP);
                     break;
             }
         }
@@ -199,14 +199,14 @@ namespace RenvaLia.Droid.AllActivity
             switch (e.Event.Action)
             {
                 case MotionEventActions.Down:
-                    controller.ButtonDown((int)ButtonID.SHOT_DOWN);
+                    controller.ButtonDown(ButtonID.SHOT_DOWN);
                     break;
 
                 case MotionEventActions.Move:
                     break;
 
                 case MotionEventActions.Up:
-                    controller.ButtonDown((int)ButtonID.SHOT_UP);
+                    controller.ButtonDown(ButtonID.SHOT_UP);
                     break;
             }
         }
@@ -328,8 +328,7 @@ namespace RenvaLia.Droid.AllActivity
                             if (currEnemy.AvatarB64 != null && !currEnemy.AvatarB64.Equals(enemyAvatar))
                             {
                                 enemyAvatar = currEnemy.AvatarB64;
-                                Drawable d = ImgConverter.GetDrawableB64(enemyAvatar);
-                                ibEnemy.SetImageDrawable(d);
+                                ibEnemy.SetImageDrawable(ImgConverter.GetDrawableB64(enemyAvatar));
                             }
                             else if (currEnemy.AvatarB64 == null)
                             {
@@ -350,8 +349,7 @@ namespace RenvaLia.Droid.AllActivity
                         if (myPlayer.AvatarB64 != null && !myPlayer.AvatarB64.Equals(myAvatar))
                         {
                             myAvatar = myPlayer.AvatarB64;
-                            Drawable d = ImgConverter.GetDrawableB64(myAvatar);
-                            ibFrends.SetImageDrawable(d);
+                            ibFrends.SetImageDrawable(ImgConverter.GetDrawableB64(myAvatar));
                         }
                         else if (myPlayer.AvatarB64 == null)
                         {
@@ -414,9 +412,9 @@ namespace RenvaLia.Droid.AllActivity
 
                         tvAmmoCount.Post(new Action(() =>
                         {
-                            int renge = weapons.CurrWeapon.BulletLeft;
+                            int bulletsLeft = weapons.CurrWeapon.BulletLeft;
                             int current = weapons.CurrWeapon.BulletLeftinMagazine;
-                            tvAmmoCount.Text = renge.ToString()+"/"+current.ToString();
+                            tvAmmoCount.Text = bulletsLeft.ToString()+"/"+current.ToString();
                             tvAmmoCount.Visibility = ViewStates.Visible;
                             tvAmmoCount.RefreshDrawableState();
                         }
@@ -460,7 +458,7 @@ namespace RenvaLia.Droid.AllActivity
 
         public void ShowHit(int size)
         {
-            if (((ScreenController)this.contr).GetApp.UserSettings.ShowWeapon && particle != null)
+            if (this.contr.GetApp.UserSettings.ShowWeapon && particle != null)
             {
                 if (size < 40)
                     size = 40;
@@ -475,8 +473,8 @@ namespace RenvaLia.Droid.AllActivity
             }
             else
             {
-                int resa = size * 100 / CaptureCameraPreview.WIDTH;
-                var scale = resa / 20f;
+                int sizePercent = size * 100 / CaptureCameraPreview.WIDTH;
+                var scale = sizePercent / 20f;
                 lock (ivBloow)
                 {
                     ivBloow.Post(new Action(() =>
@@ -519,13 +517,12 @@ namespace RenvaLia.Droid.AllActivity
 
                     }
 
-                    Drawable d = null;
                     try
                     {
                         llEfects.Post(new Action(() =>
                         {
                             llEfects.Background = myBlow;
-                            llEfects.Alpha = (float)alpha;
+                            llEfects.Alpha = alpha;
                             llEfects.Visibility = ViewStates.Visible;
                         }
                         ));
@@ -591,8 +588,7 @@ namespace RenvaLia.Droid.AllActivity
             base.OnLowMemory();
             System.GC.Collect();
             Java.Lang.JavaSystem.Gc();
-                NativwApp nat = (NativwApp)contr.GetApp.NativeApp;
-            nat.ShowMessage("Low memory!");
+            ((NativwApp)contr.GetApp.NativeApp).ShowMessage("Low memory!");
             CrossAct.LowMemory = true;
             ivBloow.SetBackgroundResource(Resource.Drawable.animation_blow);
             animationBloow = (Android.Graphics.Drawables.AnimationDrawable)ivBloow.Background;
