@@ -21,7 +21,7 @@ namespace RenvaLia.CrossGUI
         CrossTable FindTable(string name);
         bool IsActive();
         string GetLanguage();
-        void OpenURL(string name);
+        void OpenURL(string url);
         byte[] LoadData(string url);
         CrossImage LoadImage(string name);
         void PurchaseItem(int productId);

@@ -10,8 +10,8 @@ namespace RenvaLia.CrossGUI
         void SaveString(string text, string key);
         string GetString(string key);
         void ShowMessage(string text);
-        void ShowMessage(string masage, Action OnOK, Action OnCancel);
-        void ShowMessage(string masage, Action OnOK, Action OnCancel, string image);
+        void ShowMessage(string message, Action OnOK, Action OnCancel);
+        void ShowMessage(string message, Action OnOK, Action OnCancel, string image);
         NativeGUI GetGUIcontroller();
         void StartScreenController(Type type, bool hardStart = false);
         void LogErrors(string sc, string error);

@@ -11,7 +11,7 @@ namespace RenvaLia.ScreenControllerListeners
     {
         void LoadAndStartMusic();
         void StopMusic();
-        void SaveLocalSettings(string settingsGSON);
+        void SaveLocalSettings(string settingsJson);
         string GetLocalSettings(string defaultSettings);
         SocketClient GetSocketClient(string ServerURL);
         IBluetoothGUN GetNewBluetoothGUN(ScreenController controller);

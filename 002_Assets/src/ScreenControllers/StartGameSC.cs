@@ -498,7 +498,7 @@ namespace RenvaLia.ScreenControllers
         {
             int aTime = 400;
             int delay = 200;
-            buttonWeapon.SetImage(weapon.CurrWeapon.IconB64);
+            buttonWeapon.SetImage(weapon.CurrWeapon.IconName);
             buttonWeapon.Animation(aTime, 0, 0, 0, delay, 0);
             int bulletsLeft = weapon.CurrWeapon.BulletLeft;
             int bulletsInMagazine = weapon.CurrWeapon.BulletLeftinMagazine;

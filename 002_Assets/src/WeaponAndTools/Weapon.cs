@@ -40,7 +40,7 @@ namespace RenvaLia.WeaponAndTools
 
 
 
-        public string IconB64;
+        public string IconName;
         private string SightImageName = "optical_game";
         public static CrossImageView AimView;
         public static bool ShowAnim;
@@ -83,7 +83,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 25;
                     ShotSpeed = 100;
                     ReloadSpeed = 600;
-                    IconB64 = WeaponIcons.PM;
+                    IconName = WeaponIcons.PM;
                     isAutoGun = false;
                     Name = Strings.PM;
                     ShotSoundID = SoundHandler.pistol_shot;
@@ -98,7 +98,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
                     SightImageName = WeaponIcons.Collimator;
-                    IconB64 = "g_ak74";
+                    IconName = WeaponIcons.AK;
                     isAutoGun = true;
                     Name = Strings.AK74;
                     ShotSoundID = SoundHandler.ak_shot;
@@ -112,7 +112,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 30;
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
-                    IconB64 = WeaponIcons.AKS74U;
+                    IconName = WeaponIcons.AKS74U;
                     SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.AKS74U;
@@ -127,7 +127,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 30;
                     ShotSpeed = 90;
                     ReloadSpeed = 2000;
-                    IconB64 = WeaponIcons.PK;
+                    IconName = WeaponIcons.PK;
                     SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.PK;
@@ -144,7 +144,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 100;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    IconB64 = WeaponIcons.SVD;
+                    IconName = WeaponIcons.SVD;
                     SightImageName = WeaponIcons.Opticall;
                     isAutoGun = false;
                     Name = Strings.SVD;
@@ -160,7 +160,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 80;
                     ReloadSpeed = 2000;
                     MaxZoom = 0.5f;
-                    IconB64 = WeaponIcons.NSV;
+                    IconName = WeaponIcons.NSV;
                     SightImageName = WeaponIcons.Collimator;
                     isAutoGun = true;
                     Name = Strings.NSV;
@@ -176,7 +176,7 @@ namespace RenvaLia.WeaponAndTools
                     ShotSpeed = 1000;
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
-                    IconB64 = WeaponIcons.BARRET;
+                    IconName = WeaponIcons.BARRET;
                     SightImageName = WeaponIcons.Opticall;
                     isAutoGun = false;
                     Name = Strings.BARRETT;
@@ -193,7 +193,7 @@ namespace RenvaLia.WeaponAndTools
                     DestructiveForce = 40;
                     ShotSpeed = 300;
                     ReloadSpeed = 5000;
-                    IconB64 = WeaponIcons.REMINGTON;
+                    IconName = WeaponIcons.REMINGTON;
                     SightImageName = WeaponIcons.Collimator;
                     isAutoGun = false;
                     BuletsInAmmo = 3;
@@ -211,7 +211,7 @@ namespace RenvaLia.WeaponAndTools
                     ReloadSpeed = 2000;
                     MaxZoom = 1f;
                     ShotType = WeaponType.MUFFLER;
-                    IconB64 = WeaponIcons.VAL;
+                    IconName = WeaponIcons.VAL;
                     SightImageName = WeaponIcons.Opticall;
                     isAutoGun = true;
                     Name = Strings.Val;

@@ -395,7 +395,7 @@ namespace RenvaLia.Droid.AllActivity
                         {
                             lastWeapon = weapons.CurrWeapon;
                             tvWeaponName.Text = weapons.CurrWeapon.Name;
-                            buttonChangeWeapon.SetImageDrawable(ImgConverter.GetDrawable(weapons.CurrWeapon.IconB64));
+                            buttonChangeWeapon.SetImageDrawable(ImgConverter.GetDrawable(weapons.CurrWeapon.IconName));
                         }
                         if (lastEqip != weapons.CurrEquip)
                         {
